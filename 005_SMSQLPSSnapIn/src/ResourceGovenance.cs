@@ -1,0 +1,6 @@
+using SmSqlConfig;
+using SM.Admin;
+
+namespace SMSQLPSSnapIn
+{
+}

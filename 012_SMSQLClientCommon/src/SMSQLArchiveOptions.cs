@@ -1,0 +1,8 @@
+namespace SMSQLClientCommon
+{
+    public class SMSQLArchiveOptions
+    {
+        public bool bArchive = false;
+        public bool bGenericNamaing = false;
+    }
+}

@@ -1,0 +1,7 @@
+namespace SMSQLClientCommon
+{
+    public class SMSQLCommonTypes
+    {
+
+    }
+}
