@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using SMSQLUISnapIn;
 
 namespace SMUIBaseLib
 {
