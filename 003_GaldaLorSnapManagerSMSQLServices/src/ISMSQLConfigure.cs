@@ -422,5 +422,13 @@ namespace GaldaLor.SnapManager.SMSQLServices
         [OperationContract]
         [FaultContract(typeof(SmException))]
         void SetSmSqlMonitorSettings(SmSqlMonitorOption pMonitorOption);
+
+        /// <summary>
+        /// Whether databases may be laid out freely on the disks
+        /// </summary>
+        /// <param name="bEnabled">out bool bEnabled</param>
+        [OperationContract]
+        [FaultContract(typeof(SmException))]
+        void GetFreeLayoutEnabled(out bool bEnabled);
     }
 }

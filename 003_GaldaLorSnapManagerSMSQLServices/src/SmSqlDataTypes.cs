@@ -56,6 +56,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
 
         public Boolean bIsSnapmirrorSource;
         public Boolean bSMBshare;
+        public Boolean bFreeLayout;
         public int nUniqueDiskID;  // This is for the multi-database on the same lun case.
         public int nDriveNumber;    // this is a drive letter if the lun is not mps root
         public Boolean bMountPointRoot;
@@ -179,6 +180,8 @@ namespace GaldaLor.SnapManager.SMSQLServices
 
 	   // snapshot lun info
 	   public Boolean bSnapshotLUN;
+	   public Boolean bLeafClone;
+	   public int lCloneLevel;
 
 	   //Db files, log files located in different disks
 	   public Boolean bTwoDisks_AllFiles;
@@ -198,7 +201,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
        public EnumSnapMirrorStatus eSnapMirror;
 
        public bool bHasBadDestVolumes;
-       public GaldaLor.SnapManager.SMFW.EnumFlexCloneDestVolumeStatus eDestVolumesState;
+       public SMFW.EnumFlexCloneDestVolumeStatus eDestVolumesState;
 
        public Boolean bDataSetEnabled;
        public string wszDataSet;
@@ -481,6 +484,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
 
         public EnumRetentionType retentType;
         public Boolean bUseRecent;
+        public Boolean bUseRecentAdvanced;
         public Boolean bDelRetainUpMin;
 
         public Int32 nMaxDbJob;
@@ -495,7 +499,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
         public EnumRemoteRetentionType remoteRetentType;
         public Boolean bVerifyOnRemoteBackup;
         public Boolean bRunVerifOnDestVolumes;
-        public GaldaLor.SnapManager.SMFW.SmwSrcDestVolumeList overrideUserSelectedDestVolumeList;
+        public SMFW.SmwSrcDestVolumeList overrideUserSelectedDestVolumeList;
         public float fUtmKeep;
         public Boolean bUtmDays;
         public Boolean bNewUtm;
@@ -639,6 +643,8 @@ namespace GaldaLor.SnapManager.SMSQLServices
        public Boolean[] pbHasForkLSN;
        public string[] ppwszFirstRecoveryId;
        public string[] ppwszLastRecoveryId;
+       public EnumDbStatus[] pDbStatus;
+       public string[] ReconciledForkId;
 
        // Restore by VDISK only
        public Boolean[] pbSelected;
@@ -713,6 +719,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
        public Boolean bHasForkLSN;
        public string wszFirstRecoveryId;
        public string wszLastRecoveryId;
+       public Boolean bIsBackupDatavault;
        public Boolean bLocalBackup;
        public Boolean bRemoteBackup;
        public EnumRemoteRetentionType nRemoteRetentLevel;
@@ -731,7 +738,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
 
        public SmSqlDataSetByVdisk pByVdiskSet;  // restore by vdisk only
 
-       public GaldaLor.SnapManager.SMFW.EnumFlexCloneDestVolumeStatus eDestVolumesState;
+       public SMFW.EnumFlexCloneDestVolumeStatus eDestVolumesState;
        public EnumHasSnapMirror eHasSnapMirror;
 
        public Boolean IsBkIntervalValid()
@@ -765,6 +772,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
     public class SmSqlDataSetByVdiskLogInstance
     {
        public string wszInstance;
+       public string wszBackupSvrName;
        public uint cByVDbs;
        public SmSqlDataSetByVdiskLogDb[] pByVDbSet;
     }
@@ -896,7 +904,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
        /// </summary>
        public SmSqlRestoreDbIn()
        {
-           restoreJobControlAction = GaldaLor.SnapManager.SMFW.SMRestoreAction.SMSQL_RESTORE;
+           restoreJobControlAction = SMFW.SMRestoreAction.SMSQL_RESTORE;
        }
 
        public string wszSQLInstance;     // New to be restored
@@ -966,8 +974,8 @@ namespace GaldaLor.SnapManager.SMSQLServices
        public string wszProxyServer;            	// If running DR-restore from other than backup server was selected
 
        public Boolean bRunVerifOnDestVolumes;
-       public GaldaLor.SnapManager.SMFW.SmwSrcDestVolumeList overrideUserSelectedDestVolumeList;
-       public GaldaLor.SnapManager.SMFW.SMRestoreAction restoreJobControlAction; // Enable/disable restore.. default to SMSQL_RESTORE.
+       public SMFW.SmwSrcDestVolumeList overrideUserSelectedDestVolumeList;
+       public SMFW.SMRestoreAction restoreJobControlAction; // Enable/disable restore.. default to SMSQL_RESTORE.
 
        // Pre command
        public Boolean bRunCmdPre;
@@ -1119,7 +1127,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
        public string wszDataSet;
        public uint nBackupVersion;
 
-       public GaldaLor.SnapManager.SMFW.SmwSrcDestVolume[] pSrcDestVolumeList; // for mounting clones in DR case
+       public SMFW.SmwSrcDestVolume[] pSrcDestVolumeList; // for mounting clones in DR case
 
        public Boolean[] pbDrvDatabaseHasBadDestVolumes;
     }
@@ -1159,9 +1167,9 @@ namespace GaldaLor.SnapManager.SMSQLServices
        public Boolean bRunVerifnOnDestVolumes;
 
        public Boolean bMonitorSnapmirrorUpdateProgress;
-       public GaldaLor.SnapManager.SMFW.SmwVerifyOnDestVolumeSettings pRemoteVerifnOnDestVolumeSettings;
+       public SMFW.SmwVerifyOnDestVolumeSettings pRemoteVerifnOnDestVolumeSettings;
 
-       public GaldaLor.SnapManager.SMFW.SmwSrcDestVolume[] pOverrideUserSelectedDestVolumeList; // for mounting clones in DR case
+       public SMFW.SmwSrcDestVolume[] pOverrideUserSelectedDestVolumeList; // for mounting clones in DR case
 
        public Int32 nVaultSet;
     }

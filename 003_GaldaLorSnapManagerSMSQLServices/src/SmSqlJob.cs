@@ -1,5 +1,5 @@
 namespace GaldaLor.SnapManager.SMSQLServices {
-    using GaldaLor.SnapManager.SMFW;
+    using SMFW;
     using System.Collections.Generic;
     using System;
     using System.Xml.Serialization;

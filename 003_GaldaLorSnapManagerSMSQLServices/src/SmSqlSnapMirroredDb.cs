@@ -50,14 +50,14 @@ namespace GaldaLor.SnapManager.SMSQLServices
     [Serializable]
     public class SmSqlSnapMirrorVolume
     {
-        public GaldaLor.SnapManager.SMFW.SmwFilerVolumeName SourceFilerVolName;
-        public GaldaLor.SnapManager.SMFW.SmwFilerVolumeName SelectedDestVolName;
+        public SMFW.SmwFilerVolumeName SourceFilerVolName;
+        public SMFW.SmwFilerVolumeName SelectedDestVolName;
         /// <summary>
         /// This index points into DestVolumeList and has to stay within its bounds.
         /// </summary>
         public int SelectedDestVolNameIndex;
         public List<SmSqlLunDB> LunList;
-        public List<GaldaLor.SnapManager.SMFW.SmwFilerVolumeName> DestVolumeList;
+        public List<SMFW.SmwFilerVolumeName> DestVolumeList;
 
         /// <summary>
         /// Both lists start empty. The two filer volume names are left null until they are set.
@@ -65,7 +65,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
         public SmSqlSnapMirrorVolume()
         {
             this.LunList = new List<SmSqlLunDB>();
-            this.DestVolumeList = new List<GaldaLor.SnapManager.SMFW.SmwFilerVolumeName>();
+            this.DestVolumeList = new List<SMFW.SmwFilerVolumeName>();
         }
     }
 }

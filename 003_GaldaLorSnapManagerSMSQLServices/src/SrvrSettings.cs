@@ -15,7 +15,6 @@ using System.ServiceModel.Description;
 using System.ServiceModel.Channels;
 using System.Runtime.Serialization;
 using System.ServiceModel.Configuration;
-using GaldaLor.Filer.Utils;
 using TaskScheduler;
 
 
@@ -31,6 +30,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
     public class SmwBackupSettingsOnClient
     { 
         [DataMember] [XmlElement(ElementName = "NAMING_CONVENTION")] public ulong uUseRecent; 
+        [DataMember] public ulong uUseRecentAdvanced;
         [DataMember] [XmlElement(ElementName = "BACKUP_SET_TO_KEEP")] public ulong uKeepLastNSnapshot; 
         [DataMember] [XmlElement(ElementName = "BACKUP_SET_TO_KEEP_IN_DAYS")] public ulong uKeepLastNSnapshotOlder;         
         [DataMember] [XmlElement(ElementName = "LOG_BACKUP_SET_TO_KEEP")] public ulong uKeepLastNSnapshotLogs;       

@@ -461,14 +461,14 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * dictionary of: SmSqlSqlServer objects.
 	 */
-    public partial class SmSqlServersMarshaler : ICustomMarshaler
+    public partial class SmSqlServersMarshaler
     {
         /// <summary>
         /// The runtime calls this method by name when it resolves a custom marshaler, and it
         /// requires this exact signature. The cookie is ignored, and every call after the first
         /// returns the same shared instance.
         /// </summary>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             // Several threads can reach this check during their first calls, and each may create
             // its own marshaler. After those first calls, the last one assigned is the instance
@@ -499,14 +499,14 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * ArrayList of: SmSqlInstance objects.
 	 */
-    public partial class SmSqlInstancesMarshaler : ICustomMarshaler
+    public partial class SmSqlInstancesMarshaler
     {
 
         /// <summary>
         /// The cookie is ignored here as well, and the same single instance is used for every
         /// parameter that names this marshaler.
         /// </summary>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlInstancesMarshaler();
@@ -530,13 +530,13 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * ArrayList of: SmSqlDatabase Objects.
 	 */
-    public partial class SmSqlDatabasesMarshaler : ICustomMarshaler
+    public partial class SmSqlDatabasesMarshaler
     {
 
         /// <summary>
         /// There is one shared instance per marshaler type, and the cookie has no effect.
         /// </summary>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDatabasesMarshaler();
@@ -560,14 +560,14 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlDatabase Object.
 	 */
-    public partial class SmSqlDatabaseMarshaler : ICustomMarshaler
+    public partial class SmSqlDatabaseMarshaler
     {
 
         /// <summary>
         /// There is one shared instance for all calls, so the marshaler must not keep any per-call
         /// state in fields.
         /// </summary>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDatabaseMarshaler();
@@ -591,13 +591,13 @@ namespace GaldaLor.SnapManager.SMSQLServices
     }
 
 
-    public partial class SmSqlAGMarshaler : ICustomMarshaler
+    public partial class SmSqlAGMarshaler
     {
 
         /// <summary>
         /// The cookie is ignored, and the shared instance is created on first use.
         /// </summary>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlAGMarshaler();
@@ -619,13 +619,13 @@ namespace GaldaLor.SnapManager.SMSQLServices
     }
 
 
-    public partial class SmSqlAGReplicaMarshaler : ICustomMarshaler
+    public partial class SmSqlAGReplicaMarshaler
     {
 
         /// <summary>
         /// The cookie is ignored, and the shared instance is created on first use.
         /// </summary>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlAGReplicaMarshaler();
@@ -648,10 +648,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * ArrayList of: SmSqlDatabase objects.
 	 */
-    public partial class SmSqlAGDatabaseMarshaler : ICustomMarshaler
+    public partial class SmSqlAGDatabaseMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlAGDatabaseMarshaler();
@@ -678,10 +678,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * SmSqlHost Object.
 	 */
-    public partial class SmSqlSQLHostMarshaler : ICustomMarshaler
+    public partial class SmSqlSQLHostMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlSQLHostMarshaler();
@@ -707,10 +707,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlFileGroup Object.
 	 */
-    public partial class SmSqlFileGroupMarshaler : ICustomMarshaler
+    public partial class SmSqlFileGroupMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlFileGroupMarshaler();
@@ -734,10 +734,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlDbLogFile Object.
 	 */
-    public partial class SmSqlDbLogFileMarshaler : ICustomMarshaler
+    public partial class SmSqlDbLogFileMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDbLogFileMarshaler();
@@ -763,10 +763,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlBackup Object.
 	 */
-    public partial class SmSqlBackupInMarshaler : ICustomMarshaler
+    public partial class SmSqlBackupInMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlBackupInMarshaler();
@@ -793,10 +793,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * ArrayList of: SmSqlBackup objects.
 	 */
-    public partial class SmSqlBackupDbInMarshaler : ICustomMarshaler
+    public partial class SmSqlBackupDbInMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlBackupDbInMarshaler();
@@ -822,10 +822,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * SmSqlCoBackupInfo Object.
 	 */
-    public partial class SmSqlCoBackupInfoMarshaler : ICustomMarshaler
+    public partial class SmSqlCoBackupInfoMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlCoBackupInfoMarshaler();
@@ -847,10 +847,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * ArrayList of: SmSqlBackup objects.
 	 */
-    public partial class SmSqlBackupDataInfoMarshaler : ICustomMarshaler
+    public partial class SmSqlBackupDataInfoMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlBackupDataInfoMarshaler();
@@ -875,10 +875,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * ArrayList of: SmSqlBackupDbOut objects.
 	 */
-    public partial class SmSqlBackupDbOutMarshaler : ICustomMarshaler
+    public partial class SmSqlBackupDbOutMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlBackupDbOutMarshaler();
@@ -904,10 +904,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlBackup Object.
 	 */
-    public partial class SmSqlBackupOutMarshaler : ICustomMarshaler
+    public partial class SmSqlBackupOutMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlBackupOutMarshaler();
@@ -929,10 +929,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlBackupAllOut Object.
 	 */
-    public partial class SmSqlBackupAllOutMarshaler : ICustomMarshaler
+    public partial class SmSqlBackupAllOutMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlBackupAllOutMarshaler();
@@ -957,10 +957,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * SmSqlBackupResult Object.
 	 */
-    public partial class SmSqlBackupResultMarshaler : ICustomMarshaler
+    public partial class SmSqlBackupResultMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlBackupResultMarshaler();
@@ -986,10 +986,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * ArrayList of: SmSqlBackupResult objects.
 	 */
-    public partial class SmSqlBackupResultsMarshaler : ICustomMarshaler
+    public partial class SmSqlBackupResultsMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlBackupResultsMarshaler();
@@ -1011,10 +1011,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlRestore Object.
 	 */
-    public partial class SmSqlRestoreInMarshaler : ICustomMarshaler
+    public partial class SmSqlRestoreInMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlRestoreInMarshaler();
@@ -1036,10 +1036,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * ArrayList of: SmSqlRestore objects.
 	 */
-    public partial class SmSqlRestoreDbInMarshaler : ICustomMarshaler
+    public partial class SmSqlRestoreDbInMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlRestoreDbInMarshaler();
@@ -1064,10 +1064,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlNewRestorePath Object.
 	 */
-    public partial class SmSqlNewRestorePathMarshaler : ICustomMarshaler
+    public partial class SmSqlNewRestorePathMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlNewRestorePathMarshaler();
@@ -1093,13 +1093,13 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlRestoreByVdikReplicas Object.
 	 */
-    public partial class SmSqlRestoreByVdiskReplicasMarshaler : ICustomMarshaler
+    public partial class SmSqlRestoreByVdiskReplicasMarshaler
     {
 
         /// <summary>
         /// The cookie is ignored, and the shared instance is created on first use.
         /// </summary>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlRestoreByVdiskReplicasMarshaler();
@@ -1123,10 +1123,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlRestoreLogByVdisk Object.
 	 */
-    public partial class SmSqlRestoreLogByVdiskMarshaler : ICustomMarshaler
+    public partial class SmSqlRestoreLogByVdiskMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlRestoreLogByVdiskMarshaler();
@@ -1148,10 +1148,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlRestoreLogOneByVdisk Object.
 	 */
-    public partial class SmSqlRestoreLogOneByVdiskMarshaler : ICustomMarshaler
+    public partial class SmSqlRestoreLogOneByVdiskMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlRestoreLogOneByVdiskMarshaler();
@@ -1173,10 +1173,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * SmSqlDataSetByVdiskLogDb Object.
 	 */
-    public partial class SmSqlDataSetByVdiskLogDbMarshaler : ICustomMarshaler
+    public partial class SmSqlDataSetByVdiskLogDbMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDataSetByVdiskLogDbMarshaler();
@@ -1200,10 +1200,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlDataSetByVdiskLogInstance Object.
 	 */
-    public partial class SmSqlDataSetByVdiskLogInstanceMarshaler : ICustomMarshaler
+    public partial class SmSqlDataSetByVdiskLogInstanceMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDataSetByVdiskLogInstanceMarshaler();
@@ -1229,9 +1229,9 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlDataSetByVdiskLogs Object.
 	 */
-    public partial class SmSqlDataSetByVdiskLogsMarshaler : ICustomMarshaler
+    public partial class SmSqlDataSetByVdiskLogsMarshaler
     {
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDataSetByVdiskLogsMarshaler();
@@ -1252,10 +1252,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlDataSetByVdisk Object.
 	 */
-    public partial class SmSqlDataSetByVdiskMarshaler : ICustomMarshaler
+    public partial class SmSqlDataSetByVdiskMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDataSetByVdiskMarshaler();
@@ -1278,10 +1278,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlDataSetBackup Object.
 	 */
-    public partial class SmSqlDataSetBackupMarshaler : ICustomMarshaler
+    public partial class SmSqlDataSetBackupMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDataSetBackupMarshaler();
@@ -1305,10 +1305,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlDataSetFileGroup Object.
 	 */
-    public partial class SmSqlDataSetFileGroupMarshaler : ICustomMarshaler
+    public partial class SmSqlDataSetFileGroupMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDataSetFileGroupMarshaler();
@@ -1331,10 +1331,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlDataSetDatabase Object.
 	 */
-    public partial class SmSqlDataSetDatabaseMarshaler : ICustomMarshaler
+    public partial class SmSqlDataSetDatabaseMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDataSetDatabaseMarshaler();
@@ -1359,10 +1359,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * ArrayList of: SmSqlBackup objects.
 	 */
-    public partial class SmSqlDataSetDatabasesMarshaler : ICustomMarshaler
+    public partial class SmSqlDataSetDatabasesMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDataSetDatabasesMarshaler();
@@ -1386,10 +1386,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * ArrayList of: SmSqlDataSetInstance objects.
 	 */
-    public partial class SmSqlDataSetInstancesMarshaler : ICustomMarshaler
+    public partial class SmSqlDataSetInstancesMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlDataSetInstancesMarshaler();
@@ -1414,10 +1414,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlCloneMultiDbPerDisk Object.
 	 */
-    public partial class SmSqlSnapInfoMultiDbPerDiskMarshaler : ICustomMarshaler
+    public partial class SmSqlSnapInfoMultiDbPerDiskMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlSnapInfoMultiDbPerDiskMarshaler();
@@ -1441,10 +1441,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * ArrayList of: SmSqlCloneMultiDbPerDisk objects.
 	 */
-    public partial class SmSqlSnapInfosMultiDbPerDiskMarshaler : ICustomMarshaler
+    public partial class SmSqlSnapInfosMultiDbPerDiskMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlSnapInfosMultiDbPerDiskMarshaler();
@@ -1468,10 +1468,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmSqlConfigIn Object.
 	 */
-    public partial class SmSqlConfigInMarshaler : ICustomMarshaler
+    public partial class SmSqlConfigInMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlConfigInMarshaler();
@@ -1496,10 +1496,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * SmSqlSnapshotDeletePreview Object.
 	 */
-    public partial class SmSqlSnapshotDeletePreviewMarshaler : ICustomMarshaler
+    public partial class SmSqlSnapshotDeletePreviewMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlSnapshotDeletePreviewMarshaler();
@@ -1524,10 +1524,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * SmSqlSnapshotDeletePreviewList Object.
 	 */
-    public partial class SmSqlSnapshotDeletePreviewListMarshaler : ICustomMarshaler
+    public partial class SmSqlSnapshotDeletePreviewListMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlSnapshotDeletePreviewListMarshaler();
@@ -1552,10 +1552,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * MountSnapshotInfo Object.
 	 */
-    public partial class MountSnapshotInfoMarshaler : ICustomMarshaler
+    public partial class MountSnapshotInfoMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new MountSnapshotInfoMarshaler();
@@ -1579,10 +1579,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
      * ArrayList of: MountInfo objects.
 	 */
-    public partial class MountInfoMarshaler : ICustomMarshaler
+    public partial class MountInfoMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new MountInfoMarshaler();
@@ -1607,10 +1607,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * SmNotifyInfo Object.
 	 */
-    public partial class SmNotifyInfoMarshaler : ICustomMarshaler
+    public partial class SmNotifyInfoMarshaler
     {
 
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmNotifyInfoMarshaler();
@@ -1635,13 +1635,13 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /*
 	 * ArrayList of: SmsqlClusterNode Objects.
 	 */
-    public partial class SmSqlClusterNodesMarshaler : ICustomMarshaler
+    public partial class SmSqlClusterNodesMarshaler
     {
 
         /// <summary>
         /// The cookie is ignored, and the shared instance is created on first use.
         /// </summary>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
                 marshaler = new SmSqlClusterNodesMarshaler();

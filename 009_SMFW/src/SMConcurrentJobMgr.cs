@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SMConfig.Data;
-using SMServer.PluginsData;
-using SMScheduler.SchedulerWMI;
 
 namespace SMFW
 {

@@ -12,7 +12,7 @@ using SMFW;
 
 namespace SMFW
 {
-	public class SMConcurrentVerificationJobMgr : SMConcurrentJobMgr, IDisposable
+	public partial class SMConcurrentVerificationJobMgr : SMConcurrentJobMgr, IDisposable
 	{
 		private const uint E_FAIL = 0x80004005;
 

@@ -6,7 +6,6 @@ using System.ServiceModel.Dispatcher;
 using System.ServiceModel;
 using System.Net.Configuration;
 using System.ServiceModel.Channels;
-using System.ServiceModel.Activation.Configuration;
 using System.Runtime.Serialization.Configuration;
 using System.Runtime.InteropServices;
 
@@ -132,7 +131,7 @@ namespace SMFW
         private string m_applicationConfigurationFile;
         private Configuration m_configuration;
         private ServiceModelSectionGroup m_serviceModelSectionGroup;
-        private ServiceModelActivationSectionGroup m_serviceModelActivationSectionGroup;
+        private ConfigurationSectionGroup m_serviceModelActivationSectionGroup;
         private NetSectionGroup m_netSectionGroup;
         private SerializationSectionGroup m_runtimeSerializationSectionGroup;
         private System.Xml.Serialization.Configuration.SerializationSectionGroup m_xmlSerializationSectionGroup;
@@ -176,9 +175,10 @@ namespace SMFW
                         this.m_serviceModelSectionGroup = (ServiceModelSectionGroup)csg;
                         continue;
                     }
-                    if (csgType == typeof(ServiceModelActivationSectionGroup))
+                    // Matched by name: Mono has no ServiceModelActivationSectionGroup type.
+                    if (csgType.FullName == "System.ServiceModel.Activation.Configuration.ServiceModelActivationSectionGroup")
                     {
-                        this.m_serviceModelActivationSectionGroup = (ServiceModelActivationSectionGroup)csg;
+                        this.m_serviceModelActivationSectionGroup = csg;
                         continue;
                     }
                     if (csgType == typeof(NetSectionGroup))
@@ -225,7 +225,7 @@ namespace SMFW
         {
             get { return this.m_serviceModelSectionGroup; }
         }
-        public ServiceModelActivationSectionGroup ServiceModelActivationSectionGroup
+        public ConfigurationSectionGroup ServiceModelActivationSectionGroup
         {
             get { return this.m_serviceModelActivationSectionGroup; }
         }

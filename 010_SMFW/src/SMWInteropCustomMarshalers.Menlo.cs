@@ -7,7 +7,7 @@ namespace SMFW
 {
     #region Custom marshaler for SmwSrcDestVolume
 
-    public partial class SmwSrcDestVolumeMarshaler : ICustomMarshaler
+    public partial class SmwSrcDestVolumeMarshaler
     {
         /// <summary>
         /// One shared instance serves every call. The lazy creation below is not locked, so
@@ -37,7 +37,7 @@ namespace SMFW
         /// </summary>
         /// <param name="cookie"></param>
         /// <returns></returns>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             // The cookie is ignored, so every marshaling site gets the same instance.
             if (marshaler == null)
@@ -52,7 +52,7 @@ namespace SMFW
 
     #region Custom marshaler for SmwSrcDestVolumeList
 
-    public partial class SmwSrcDestVolumeListMarshaler : ICustomMarshaler
+    public partial class SmwSrcDestVolumeListMarshaler
     {
         /// <summary>
         /// One shared instance, created lazily without locking, and the cookie is ignored.
@@ -80,7 +80,7 @@ namespace SMFW
         /// </summary>
         /// <param name="cookie"></param>
         /// <returns></returns>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             if (marshaler == null)
             {
@@ -95,7 +95,7 @@ namespace SMFW
 
     #region Custom marshaler for SmwFilerNameMarshaler
 
-    public partial class SmwFilerVolumeNameMarshaler : ICustomMarshaler
+    public partial class SmwFilerVolumeNameMarshaler
     {
         /// <summary>
         /// One shared instance, created lazily without locking.
@@ -138,7 +138,7 @@ namespace SMFW
         /// </summary>
         /// <param name="cookie"></param>
         /// <returns></returns>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             // The cookie is ignored, and one instance is shared by every call.
             if (marshaler == null)
@@ -152,7 +152,7 @@ namespace SMFW
 
     #region Custom marshaler for SmwVerifyOnDestVolumeSettings
 
-    public partial class SmwVerifyOnDestVolumeSettingsMarshaler : ICustomMarshaler
+    public partial class SmwVerifyOnDestVolumeSettingsMarshaler
     {
         /// <summary>
         /// One shared instance, created lazily without locking.
@@ -202,7 +202,7 @@ namespace SMFW
         /// </summary>
         /// <param name="cookie"></param>
         /// <returns></returns>
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static object GetInstance(string cookie)
         {
             // The cookie is ignored, and one instance is shared by every call.
             if (marshaler == null)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using SMFW = GaldaLor.SnapManager.Common;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 
@@ -151,7 +150,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 throw new ArgumentException("Invalid argument value", "snapManagerServer");
             }
 
-            SMFW.ServiceModelChannelFactory factory = new GaldaLor.SnapManager.Common.ServiceModelChannelFactory();
+            SMFW.ServiceModelChannelFactory factory = new SMFW.ServiceModelChannelFactory();
             string spn = string.Format("smsqlqueueclient_config/{0}", System.Environment.MachineName);
             string[] strServer = null;
 

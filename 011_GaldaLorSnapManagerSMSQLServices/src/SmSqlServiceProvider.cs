@@ -1,7 +1,5 @@
 using System;
 using System.ServiceModel;
-using GaldaLor.SnapManager.SmSqlAppRef;
-using GaldaLor.SnapManager.SMCommonData;
 using System.Windows.Forms;
 using GaldaLor.SnapManager.SMSQLServices;
 using GaldaLor.SnapManager.FSRServices;

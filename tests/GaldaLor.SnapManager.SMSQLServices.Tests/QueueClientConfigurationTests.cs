@@ -1,0 +1,51 @@
+using System.IO;
+using System.ServiceModel;
+using GaldaLor.SnapManager.SMSQLServices;
+using SMFW;
+using Xunit;
+
+public class QueueClientConfigurationTests
+{
+    [Fact]
+    public void TheQueueClientsEndpointAndBindingComeFromItsConfigFile()
+    {
+        string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".config");
+        File.WriteAllText(file,
+@"<?xml version=""1.0"" encoding=""utf-8""?>
+<configuration>
+  <system.serviceModel>
+    <bindings>
+      <netTcpBinding>
+        <binding name=""queueBinding"" maxReceivedMessageSize=""1048576"">
+          <security mode=""None"" />
+        </binding>
+      </netTcpBinding>
+    </bindings>
+    <client>
+      <endpoint name=""SMSQLQueueService"" address=""net.tcp://localhost:8090/GaldaLorServices/SMSQLQueueService""
+                binding=""netTcpBinding"" bindingConfiguration=""queueBinding""
+                contract=""GaldaLor.SnapManager.SMSQLServices.ISMSQLQueueService"" />
+    </client>
+  </system.serviceModel>
+</configuration>");
+        try
+        {
+            SMConfiguration configuration = new SMConfiguration();
+            configuration.Init(file);
+            ServiceModelChannelFactory factory = new ServiceModelChannelFactory();
+            factory.Init(configuration);
+
+            DuplexChannelFactory<ISMSQLQueueService> channelFactory = factory.CreateDuplexChannelFactory<ISMSQLQueueService>(
+                new InstanceContext(new SmSqlJobClient()), "SMSQLQueueService");
+
+            Assert.Equal("net.tcp://localhost:8090/GaldaLorServices/SMSQLQueueService", channelFactory.Endpoint.Address.Uri.AbsoluteUri);
+            NetTcpBinding binding = Assert.IsType<NetTcpBinding>(channelFactory.Endpoint.Binding);
+            Assert.Equal(SecurityMode.None, binding.Security.Mode);
+            Assert.Equal(1048576, binding.MaxReceivedMessageSize);
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+}
