@@ -5,11 +5,11 @@ using System.ServiceModel;
 
 using SmSDBroker;
 using SDWServiceProxy;
-using SDWServiceProxy.SDDataset_10;
 using System.Threading;
 
 namespace SmSDBroker
 {
+    using SDWServiceProxy.SDDataset_10;
     public partial class CSmSDDataSet : CSmSDBrokerBase
     {
         /// <summary>
@@ -4769,7 +4769,7 @@ namespace SmSDBroker
 
                 // Create the request message.
 
-                pReq = new SDWServiceProxy.SDDataset_10.SDDatasetBackupDeleteRequest(strDataSet, nBackupVersion, nBackupId, SDWServiceProxy.SDDataset_10.WhatToDelete.ONLY_REMOTE_BACKUP);
+                pReq = new SDWServiceProxy.SDDataset_10.SDDatasetBackupDeleteRequest(strDataSet, nBackupVersion, nBackupId, SDWServiceProxy.SDDataset_10.WhatToDelete.DeleteAllRemote);
                 if (pReq == null)
                 {
                     NotifyClientEvent("Out of memory.");

@@ -1,6 +1,6 @@
 namespace SmSDBroker
 {
-    using SDWServiceProxy;
+    using URIConstant = SDWServiceProxy.URIConstant;
     using SmCommonData;
     using SnapDrive.Nsf.Interfaces;
     using SnapDrive.Proxy;

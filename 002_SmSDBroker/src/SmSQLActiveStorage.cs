@@ -1,3 +1,4 @@
+using SmCommonData;
 namespace SmSDBroker
 {
     /// <summary>

@@ -1,4 +1,5 @@
 namespace SDDRInterfaces {
+    using SDWServiceProxy;
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]

@@ -1,4 +1,5 @@
 namespace SDDRInterfaces {
+    using SDWServiceProxy;
     using System.Xml.Serialization;
     
     

@@ -88,7 +88,7 @@ namespace SDWServiceProxy {
             return base.Channel.SDDatasetBackupDelete(request);
         }
         
-        public SDMessage SDDatasetBackupDelete(string DatasetName, int BackupVersion, int BackupId, SDWServiceProxy.WhatToDelete WhatToDelete) {
+        public SDMessage SDDatasetBackupDelete(string DatasetName, int BackupVersion, int BackupId, SDWServiceProxy.SDDataset_10.WhatToDelete WhatToDelete) {
             SDDatasetBackupDeleteRequest inValue = new SDDatasetBackupDeleteRequest();
             inValue.DatasetName = DatasetName;
             inValue.BackupVersion = BackupVersion;

@@ -2,6 +2,7 @@ namespace SDWServiceProxy {
     using System;
     using System.Xml.Serialization;
     using SDWServiceProxy;
+    using SDDRInterfaces;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]

@@ -204,16 +204,16 @@ namespace SDWServiceProxy {
     public enum TransferStatus {
         
         /// <remarks/>
-        NotStarted,
+        NOTSTARTED,
         
         /// <remarks/>
-        InProgress,
+        INPROGRESS,
         
         /// <remarks/>
-        Failed,
+        FAILED,
         
         /// <remarks/>
-        Success,
+        SUCCESS,
         
         /// <remarks/>
         InvalidBackupVersion,

@@ -140,7 +140,7 @@ namespace SDWServiceProxy
                 NetTcpBinding m_Binding = new NetTcpBinding();
                 m_Binding.ReceiveTimeout = TimeSpan.MaxValue;
                 m_Binding.SendTimeout = TimeSpan.MaxValue;
-                m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
+                if (m_Binding.ReliableSession != null) m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
                 m_Binding.MaxReceivedMessageSize = Int32.MaxValue;
                 m_Binding.MaxBufferSize = Int32.MaxValue;
                 XmlDictionaryReaderQuotas readerQuotas = new XmlDictionaryReaderQuotas();
@@ -251,7 +251,7 @@ namespace SDWServiceProxy
                 NetTcpBinding m_Binding = new NetTcpBinding();
                 m_Binding.ReceiveTimeout = TimeSpan.MaxValue;
                 m_Binding.SendTimeout = TimeSpan.MaxValue;
-                m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
+                if (m_Binding.ReliableSession != null) m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
                 m_Binding.MaxReceivedMessageSize = Int32.MaxValue;
                 m_Binding.MaxBufferSize = Int32.MaxValue;
                 XmlDictionaryReaderQuotas readerQuotas = new XmlDictionaryReaderQuotas();
@@ -362,7 +362,7 @@ namespace SDWServiceProxy
                 NetTcpBinding m_Binding = new NetTcpBinding();
                 m_Binding.ReceiveTimeout = TimeSpan.MaxValue;
                 m_Binding.SendTimeout = TimeSpan.MaxValue;
-                m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
+                if (m_Binding.ReliableSession != null) m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
                 m_Binding.MaxReceivedMessageSize = Int32.MaxValue;
                 m_Binding.MaxBufferSize = Int32.MaxValue;
                 XmlDictionaryReaderQuotas readerQuotas = new XmlDictionaryReaderQuotas();
@@ -473,7 +473,7 @@ namespace SDWServiceProxy
                 NetTcpBinding m_Binding = new NetTcpBinding();
                 m_Binding.ReceiveTimeout = TimeSpan.MaxValue;
                 m_Binding.SendTimeout = TimeSpan.MaxValue;
-                m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
+                if (m_Binding.ReliableSession != null) m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
                 m_Binding.MaxReceivedMessageSize = Int32.MaxValue;
                 m_Binding.MaxBufferSize = Int32.MaxValue;
                 XmlDictionaryReaderQuotas readerQuotas = new XmlDictionaryReaderQuotas();
@@ -605,7 +605,7 @@ namespace SDWServiceProxy
                 NetTcpBinding m_Binding = new NetTcpBinding();
                 m_Binding.ReceiveTimeout = TimeSpan.MaxValue;
                 m_Binding.SendTimeout = TimeSpan.MaxValue;
-                m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
+                if (m_Binding.ReliableSession != null) m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
                 m_Binding.MaxReceivedMessageSize = Int32.MaxValue;
                 m_Binding.MaxBufferSize = Int32.MaxValue;
                 XmlDictionaryReaderQuotas readerQuotas = new XmlDictionaryReaderQuotas();
@@ -738,7 +738,7 @@ namespace SDWServiceProxy
                 NetTcpBinding m_Binding = new NetTcpBinding();
                 m_Binding.ReceiveTimeout = TimeSpan.MaxValue;
                 m_Binding.SendTimeout = TimeSpan.MaxValue;
-                m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
+                if (m_Binding.ReliableSession != null) m_Binding.ReliableSession.InactivityTimeout = TimeSpan.MaxValue;
                 m_Binding.MaxReceivedMessageSize = Int32.MaxValue;
                 m_Binding.MaxBufferSize = Int32.MaxValue;
                 XmlDictionaryReaderQuotas readerQuotas = new XmlDictionaryReaderQuotas();
