@@ -93,7 +93,7 @@ namespace SMSQLUISnapIn
         }
 
 
-        protected override void OnSelectionAction(Action action, AsyncStatus status)
+        protected override void OnSelectionAction(Microsoft.ManagementConsole.Action action, AsyncStatus status)
         {
         }
 

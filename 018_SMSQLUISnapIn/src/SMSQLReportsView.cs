@@ -78,7 +78,7 @@ namespace SMSQLUISnapIn
         /// </summary>
         /// <param name="action"></param>
         /// <param name="status"></param>
-        protected override void OnSelectionAction(Action action, AsyncStatus status)
+        protected override void OnSelectionAction(Microsoft.ManagementConsole.Action action, AsyncStatus status)
         {
         }
 

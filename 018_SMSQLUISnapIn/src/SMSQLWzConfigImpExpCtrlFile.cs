@@ -3,6 +3,7 @@ using SMSQLClientCommon;
 using SMSQLUISnapIn.Resources;
 using System;
 using System.Drawing;
+using SMUIBaseLib;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
