@@ -1,12 +1,7 @@
 using System.Management.Automation;
-using SmCommonData;
 using System.Security.Principal;
 using System.Management;
-using SqlManagerUiMerged = SqlManagerUI;
 using System.Security.AccessControl;
-using SmHelper;
-using SmSmbWrapper;
-using SM.FabricWrapper;
 using System.ServiceModel;
 
 namespace SMSQLPSSnapIn

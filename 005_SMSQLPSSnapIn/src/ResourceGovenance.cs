@@ -1,5 +1,3 @@
-using SmSqlConfig;
-using SM.Admin;
 
 namespace SMSQLPSSnapIn
 {

@@ -1741,7 +1741,7 @@ namespace SMSQLPSSnapIn
         for (int intDbIndex = 0; intDbIndex < (int)m_DBs.pDbs[intInstanceIndex].cDBs; intDbIndex++)
         {
           SmSqlBackupProviderCommon.GetDatabaseDisplayStatus(m_DBs.pDbs[intInstanceIndex], m_DBs.pDbs[intInstanceIndex].pDb[intDbIndex],
-                                ref bIsClone, ref strLUN);
+                                out bIsClone, out strLUN);
 
           // Clone databases are not required to be part of the LUN set.
           if (bIsClone == true)
@@ -1794,7 +1794,7 @@ namespace SMSQLPSSnapIn
         if (intInstanceIndex != -1 && intDbIndex != -1)
         {
           SmSqlBackupProviderCommon.GetDatabaseDisplayStatus(m_DBs.pDbs[intInstanceIndex], m_DBs.pDbs[intInstanceIndex].pDb[intDbIndex],
-          ref bIsClone, ref strLUN);
+          out bIsClone, out strLUN);
 
           if (bIsClone == false)
           { //Validate only non-clone db
@@ -1843,7 +1843,7 @@ namespace SMSQLPSSnapIn
       bool bIsClone = false;
       String strLUN = null;
       SmSqlBackupProviderCommon.GetDatabaseDisplayStatus(m_DBs.pDbs[instIndex], m_DBs.pDbs[instIndex].pDb[dbIndex],
-                                                         ref bIsClone, ref strLUN);
+                                                         out bIsClone, out strLUN);
       if (bIsClone == true)
       {
         if (showErrors)

@@ -2,7 +2,6 @@ using System;
 using System.Management.Automation;
 using GaldaLor.SnapManager.SMSQLServices;
 using System.ServiceModel;
-using SMFW = GaldaLor.SnapManager.Common;
 
 namespace SMSQLPSSnapIn
 {

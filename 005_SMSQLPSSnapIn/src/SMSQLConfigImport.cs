@@ -5,11 +5,9 @@ using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 using System.Security;
 
-using Microsoft.Management.Automation;
 using Microsoft.Win32;
 
 using System.ServiceModel;
-using Microsoft.Management.Automation.Internal;
 using System.Net;
 using System.Security.Principal;
 
@@ -545,9 +543,9 @@ namespace SMSQLPSSnapIn
                 verify.bAttachDb = false;
 
                 WriteVerbose("Get DBCC settings from registry.");
-                SMSQLClientCommon.SMConfigBase.GetDBCCOptions(ref clientKey, ref verify.bNoIndex,
-                    ref verify.bAllErrMsg, ref verify.bNoInFoMsg, ref verify.bTabLock, ref verify.bPhyOnly,
-                    ref verify.bAttachDb);
+                SMSQLClientCommon.SMConfigBase.GetDBCCOptions(ref clientKey, out verify.bNoIndex,
+                    out verify.bAllErrMsg, out verify.bNoInFoMsg, out verify.bTabLock, out verify.bPhyOnly,
+                    out verify.bAttachDb);
 
                 // These four flags are fixed for the validation call and do not come from the
                 // cmdlet parameters. The parameters are applied only to the storage config further
@@ -1419,7 +1417,7 @@ namespace SMSQLPSSnapIn
                                         string jobcmd = job.applicationName + " " + job.parameters;
                                         bool bSuccess1 = SMSQLClientCommon.SMSQLClientCommon.CreateSQLServerAgentJob(
                                         job.hostName,m_PSAgent.m_bNTAuth,m_PSAgent.m_strUserName, m_PSAgent.m_strPassword,job.jobName, jobcmd, 
-                                        job.smSqlJobSchedule,dephy, ref strResult);
+                                        job.smSqlJobSchedule,dephy, out strResult);
                                         // A job name that already exists is reported and left
                                         // unchanged without setting hr, so it does not make the
                                         // method return false. Any other failure sets hr.

@@ -3,9 +3,6 @@ using System.Linq;
 using System.Management.Automation;
 using GaldaLor.SnapManager.SMSQLServices;
 using System.ServiceModel;
-using GaldaLor.SnapManager.Common;
-using GaldaLor.SnapManager.JobScheduling;
-using SMFW = GaldaLor.SnapManager.Common;
 
 namespace SMSQLPSSnapIn
 {

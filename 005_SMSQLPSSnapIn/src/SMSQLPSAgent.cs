@@ -208,7 +208,7 @@ namespace SMSQLPSSnapIn
                 long snapMgrSqlVersion = 0;
                 try
                 {
-                    m_PSPrvdr.config.VerifySmSqlLanuch(strSQLInstance, m_strUserName, m_strPassword, m_bNTAuth, true, true, ref m_bMSCS, ref m_strMSCSNode, ref m_lSqlversion);
+                    m_PSPrvdr.config.VerifySmSqlLanuch(strSQLInstance, m_strUserName, m_strPassword, m_bNTAuth, true, true, out m_bMSCS, out m_strMSCSNode, out m_lSqlversion);
                 }
                 catch (FaultException<SmException> obFault)
                 {
@@ -235,7 +235,7 @@ namespace SMSQLPSSnapIn
                             {
                                 // Retries report cluster state into bMSCS, while the first attempt
                                 // uses m_bMSCS. Both are checked below.
-                                m_PSPrvdr.config.VerifySmSqlLanuch(strSQLInstance, m_strUserName, m_strPassword, m_bNTAuth, true, true, ref bMSCS, ref m_strMSCSNode, ref m_lSqlversion);
+                                m_PSPrvdr.config.VerifySmSqlLanuch(strSQLInstance, m_strUserName, m_strPassword, m_bNTAuth, true, true, out bMSCS, out m_strMSCSNode, out m_lSqlversion);
                                 hr = 0x0;
                             }
                             catch (FaultException<SmException> obFault)
@@ -302,7 +302,7 @@ namespace SMSQLPSSnapIn
                 // This overwrites the agent's own credential fields with the mount server login.
                 // It changes no ref parameter.
                 HandleAuthenticationMode(cmd, strMountSQLSvr, strMountLogin, strMountPasswd);
-                m_PSPrvdr.admin.ValidateMountSqlServer(strMountSQLSvr, m_strUserName, m_strPassword, m_bNTAuth, true, ref nVersion, false);
+                m_PSPrvdr.admin.ValidateMountSqlServer(strMountSQLSvr, m_strUserName, m_strPassword, m_bNTAuth, true, out nVersion, false);
             }
             catch (FaultException<SmException> obFault)
             {

@@ -6,7 +6,6 @@ using System.Management.Automation;
 using GaldaLor.SnapManager.SMSQLServices;
 using SMHelper;
 using SMSQLClientCommon;
-using SnapManager.SMScheduler;
 
 namespace SMSQLPSSnapIn
 {

@@ -212,7 +212,7 @@ namespace SMSQLPSSnapIn
 
                 //check for vdisk details
                 SmSqlDataSetDatabase oneDb = m_pDataset.pDBsSet[nInstanceIndex].pDbSet[nDbIndex];
-                if (SMSQLClientCommon.SmSqlHelper.IsArrayEmpty(oneDb.ppwszvInstance) || SMSQLClientCommon.SmSqlHelper.IsArrayEmpty(oneDb.ppwszvDbName))
+                if (global::SMSQLClientCommon.SmSqlHelper.IsArrayEmpty(oneDb.ppwszvInstance) || global::SMSQLClientCommon.SmSqlHelper.IsArrayEmpty(oneDb.ppwszvDbName))
                 {
                     WriteVerbose("Empty list of database or instance names in backup loaded for restore");
                     return false;
@@ -265,7 +265,7 @@ namespace SMSQLPSSnapIn
             {
                 // A failed registry read keeps the default value false, not the true default
                 // passed to GetBool.
-                m_bEnableOnDemandExpand = SMSQLClientReg.GetBool(SMSQLClientCommon.SMSQLKeyStringsBase.CLIENT_KEY_ONDEMAND_RESTORETREE, true);
+                m_bEnableOnDemandExpand = SMSQLClientReg.GetBool(global::SMSQLClientCommon.SMSQLKeyStringsBase.CLIENT_KEY_ONDEMAND_RESTORETREE, true);
             }
             catch { }
 

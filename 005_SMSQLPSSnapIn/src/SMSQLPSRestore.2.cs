@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
-using System.Management.Automation.Provider;
 using System.Reflection;
 using System.Configuration;
 using System.ServiceModel;

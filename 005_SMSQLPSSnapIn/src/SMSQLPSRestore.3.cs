@@ -6,9 +6,6 @@ using System.ServiceModel;
 using System.Security.Principal;
 using SMHelper;
 using SMSQLClientCommon;
-using SmCommonData;
-using SMSQLPSSnapIn;
-using GaldaLor.SnapManager.Scheduler;
 
 namespace SMSQLPSSnapIn
 {

@@ -2,8 +2,6 @@ namespace SMSQLPSSnapIn
 {
     using GaldaLor.SnapManager.SMSQLServices;
     using SMSQLClientCommon;
-    using SMSQLClientCommonEnum;
-    using SMSQLPSSnapIn;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
@@ -42,10 +40,10 @@ namespace SMSQLPSSnapIn
                 bool bstop = false;
 
                 // bstop is filled by the helper but not checked here.
-                SmSqlPsConfig.GetDbccOptionString(this, SMSQLClientCommon.SMConfigBase.GetDbccOptionsMask(this.DBCCOption), ref bstop, ref restoreIn.wszDBCCOptions);
+                SmSqlPsConfig.GetDbccOptionString(this, global::SMSQLClientCommon.SMConfigBase.GetDbccOptionsMask(this.DBCCOption), ref bstop, ref restoreIn.wszDBCCOptions);
 
                 string strMessage = string.Empty;
-                uint dwRet = SMSQLHResult.WBEM_S_NO_ERROR;
+                uint dwRet = SMSQLHResult.S_OK;
                 // Windows authentication is the default. It is turned off only when a verification
                 // login is supplied.
                 restoreIn.bMountNTAuth = true;

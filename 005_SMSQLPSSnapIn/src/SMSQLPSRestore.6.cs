@@ -1,11 +1,7 @@
 using System;
 using System.Management.Automation;
 using GaldaLor.SnapManager.SMSQLServices;
-using GaldaLor.SnapManager;
 using SMSQLClientCommon;
-using SMAction = GaldaLor.SnapManager.SMScheduler.SMAction;
-using SMSchedule = GaldaLor.SnapManager.SMScheduler.SMSchedule;
-using SmTaskType = GaldaLor.SnapManager.SmTaskType;
 using SMHelper;
 
 namespace SMSQLPSSnapIn

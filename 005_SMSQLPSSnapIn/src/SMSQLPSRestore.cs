@@ -4,12 +4,9 @@ using System.Diagnostics;
 using System.Linq;
 using System.Management.Automation;
 using System.ServiceModel;
-using GaldaLor.SnapManager.Common;
-using GaldaLor.SnapManager.SmFW.EventLogger;
 using GaldaLor.SnapManager.SMSQLServices;
 using SMFW;
 using SMSQLClientCommon;
-using SMSQLClientCommon.SnapVaultFW;
 
 namespace SMSQLPSSnapIn
 {
@@ -680,7 +677,7 @@ namespace SMSQLPSSnapIn
                     }
                     catch (FaultException<SmException> e)
                     {
-                        int nError = e.Detail.ErrorCode;
+                        uint nError = e.Detail.ErrorCode;
                         string strLocalMessage = "Validating mount point directory failed.\n" + SMSQLErrorHandler.Format(e);
                         cmd.WriteVerbose(strLocalMessage);
 

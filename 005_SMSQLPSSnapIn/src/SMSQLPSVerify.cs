@@ -3,11 +3,8 @@ using System.Linq;
 using System.Management.Automation;
 using System.Collections;
 using System.Collections.Generic;
-using SMFW = GaldaLor.SnapManager.SnapFramework.HttpService;
 using GaldaLor.SnapManager.SMSQLServices;
-using GaldaLor.SnapManager.SMService;
 using SMSQLClientCommon;
-using GaldaLor.SnapManager.VMService;
 using SMHelper;
 
 namespace SMSQLPSSnapIn

@@ -623,7 +623,7 @@ namespace SMSQLPSSnapIn
                 // The values set above are passed by ref, so any option GetDBCCOptions leaves
                 // unchanged is sent with its seeded value.
                 WriteVerbose("Get DBCC settings from registry.");
-                SMSQLClientCommon.SMConfigBase.GetDBCCOptions(ref clientkeyhandle, ref verifyInfo.bNoIndex, ref verifyInfo.bAllErrMsg, ref verifyInfo.bNoInFoMsg, ref verifyInfo.bTabLock, ref verifyInfo.bPhyOnly, ref verifyInfo.bAttachDb);
+                SMSQLClientCommon.SMConfigBase.GetDBCCOptions(ref clientkeyhandle, out verifyInfo.bNoIndex, out verifyInfo.bAllErrMsg, out verifyInfo.bNoInFoMsg, out verifyInfo.bTabLock, out verifyInfo.bPhyOnly, out verifyInfo.bAttachDb);
 
                 //Defaults
                 verifyInfo.bDBCC = true;

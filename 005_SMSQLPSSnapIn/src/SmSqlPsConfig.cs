@@ -2,7 +2,6 @@ using System;
 using System.Management.Automation;
 using System.Security;
 using GaldaLor.SnapManager.SMSQLServices;
-using SMSchedule = SnapMgrScheduler.SMSchedule;
 
 /*System.Management.Automation.ErrorCategory
  *   NotSpecified = 0, OpenError = 1, CloseError = 2, DeviceError = 3,
@@ -285,7 +284,7 @@ namespace SMSQLPSSnapIn
                 strActionDescription = string.Format("Setting the value for '{0}' in the Windows Registry failed.", strValueName);
             }
 
-            // The benign writer only prints to the console (NFY_CONSOLE), so registry errors never
+            // The benign writer only prints to the console (eNFY_OUTPUT), so registry errors never
             // terminate the pipeline or raise a PowerShell error record.
             SmSqlErrorPs.WriteExceptionBenign(cmd, ex, strActionDescription, ErrorCategory.InvalidArgument);            
         }
@@ -317,7 +316,7 @@ namespace SMSQLPSSnapIn
             string strRet = string.Empty;
             try
             {
-                strRet = SMSQLClientReg.GetString(strValueName);
+                strRet = SMSQLClientReg.GetString(strValueName, null);
             }
             catch (Exception ex)
             {
@@ -370,7 +369,7 @@ namespace SMSQLPSSnapIn
         {
             try
             {
-                SMSQLClientReg.SetString(strValueName, strData);
+                SMSQLClientReg.SetString(strValueName, strData, null);
             }
             catch (Exception ex)
             {

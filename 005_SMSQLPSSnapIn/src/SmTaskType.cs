@@ -1,10 +1,6 @@
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 using System.Security.Principal;
-using SM.Admin.Cmdlets;
-using SM.Admin.Cmdlets.Jobs;
-using SM.Admin.Cmdlets.Configure;
-using SM.Admin.Cmdlets.Invoke;
 
 namespace SMSQLPSSnapIn
 {

@@ -2,18 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Management.Automation;
 using System.Collections;
-using SQLServerInterface;
 using System.ServiceModel;
 using System.Xml.Serialization;
 using GaldaLor.SnapManager.SMSQLServices;
-using GaldaLor.SnapManager.SMSQLProviders;
-using SMSQLDB = GaldaLor.SnapManager.SMSQLDBSetting.SMSQLDB;
-using SMHelperLib;
 using System.Management;
 using System.Security;
 using SMSQLClientCommon;
 using Microsoft.Win32;
-using SMLicenseDetails;
 using TaskScheduler;
 
 /// <summary>
@@ -429,7 +424,7 @@ namespace SMSQLPSSnapIn
                         // If the SQL Agent job was deleted, the Task Scheduler cleanup is skipped;
                         // on a false result or an exception, the same name is tried as a scheduled
                         // task.
-                        if (true == SMSQLClientCommon.SMSQLClientCommon.DeleteSQLServerAgentJob(JobInstance, agent.m_bNTAuth, agent.m_strUserName, agent.m_strPassword, ResyncCloneJob, ref outInfo))
+                        if (true == SMSQLClientCommon.SMSQLClientCommon.DeleteSQLServerAgentJob(JobInstance, agent.m_bNTAuth, agent.m_strUserName, agent.m_strPassword, ResyncCloneJob, out outInfo))
                         {
                             WriteObject(outInfo);
                             return;
@@ -624,11 +619,11 @@ namespace SMSQLPSSnapIn
     {
         #region Local Constants
         /// <summary>
-        /// Console output plus a terminating error; NFY_ERR is not included, so non-terminating
+        /// Console output plus a terminating error; eNFY_ERROR is not included, so non-terminating
         /// error records are not written.
         /// </summary>
-        private const NotifyType NFY_ALL_CMDLET = NotifyType.NFY_CONSOLE
-                                                  | NotifyType.NFY_TERM;
+        private const NotifyType NFY_ALL_CMDLET = NotifyType.eNFY_OUTPUT
+                                                  | NotifyType.eNFY_FATAL;
         #endregion
 
         /**
@@ -670,16 +665,16 @@ namespace SMSQLPSSnapIn
 
             // Each notify bit is tested on its own, so several outputs can fire for one call, in
             // the order console, error record, terminating error.
-            if (NotifyType.NFY_CONSOLE == (NotifyType.NFY_CONSOLE & eNotify) && null != cmd)
+            if (NotifyType.eNFY_OUTPUT == (NotifyType.eNFY_OUTPUT & eNotify) && null != cmd)
             {
                 cmd.WriteObject(strErrorMessage);
             }
             // treat as a regular Cmdlet error message
-            if (NotifyType.NFY_ERR == (NotifyType.NFY_ERR & eNotify) && !String.IsNullOrEmpty(strFatalError) && null != cmd)
+            if (NotifyType.eNFY_ERROR == (NotifyType.eNFY_ERROR & eNotify) && !String.IsNullOrEmpty(strFatalError) && null != cmd)
             {
                 cmd.WriteError(new ErrorRecord(new System.Exception(strErrorMessage), strFatalError, eErrorCategory, cmd));
             }
-            if (NotifyType.NFY_TERM == (NotifyType.NFY_TERM & eNotify) && !String.IsNullOrEmpty(strFatalError) && null != cmd)
+            if (NotifyType.eNFY_FATAL == (NotifyType.eNFY_FATAL & eNotify) && !String.IsNullOrEmpty(strFatalError) && null != cmd)
             {
                 // ThrowTerminatingError does not return, so the return below is reached only when
                 // no termination was requested.
@@ -750,7 +745,7 @@ namespace SMSQLPSSnapIn
             // A null fatal identifier and a console-only notify mean this never raises an error
             // record or stops the pipeline.
             string strFatalError = null;
-            NotifyType eNotify = NotifyType.NFY_CONSOLE;
+            NotifyType eNotify = NotifyType.eNFY_OUTPUT;
 
             return WriteHResult(cmd, strErrorSummary, hr, strErrorDetails, eErrorCategory, strFatalError, eNotify);
         }
@@ -806,8 +801,8 @@ namespace SMSQLPSSnapIn
         * */
         public static string WriteException(Cmdlet cmd, Exception ex, string strErrorSummary, ErrorCategory eErrorCategory, string strFatalError, bool apicontext)
         {
-            uint hr = HR_S_OK;
-            // FormatAttributes fills hr from the exception; it stays HR_S_OK if the exception
+            uint hr = S_OK;
+            // FormatAttributes fills hr from the exception; it stays S_OK if the exception
             // carries none.
             string strErrorDetails = SMSQLErrorHandler.FormatAttributes(ex, ref hr);
 
@@ -843,11 +838,11 @@ namespace SMSQLPSSnapIn
         * */
         public static string WriteExceptionBenign(Cmdlet cmd, Exception ex, string strErrorSummary, ErrorCategory eErrorCategory)
         {
-            uint hr = HR_S_OK;
+            uint hr = S_OK;
             string strErrorDetails = SMSQLErrorHandler.FormatAttributes(ex, ref hr);
 
             // A null fatal identifier makes this console-only, whatever the category.
-            string strRet = WriteHResult(cmd, strErrorSummary, hr, strErrorDetails, eErrorCategory, null, NotifyType.NFY_CONSOLE);
+            string strRet = WriteHResult(cmd, strErrorSummary, hr, strErrorDetails, eErrorCategory, null, NotifyType.eNFY_OUTPUT);
 
             return strRet;
         }

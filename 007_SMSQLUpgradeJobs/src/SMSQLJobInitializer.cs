@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Microsoft.SqlServer.Management.Smo.Agent;
 using SMSQLUICommon;
+using SMScheduler;
 using SMSQLClientCommon;
 using TaskScheduler;
 

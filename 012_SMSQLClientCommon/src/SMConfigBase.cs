@@ -374,19 +374,14 @@ namespace SMSQLClientCommon
 		
 
         /// <summary>
-        /// Builds the path of the XML next to the calling assembly. CodeBase is a URI, so its
-        /// scheme prefix is removed by the length of URI_FORMAT. This only works if the directory
-        /// name keeps that prefix and it matches URI_FORMAT exactly.
+        /// Builds the path of the XML next to the calling assembly. CodeBase is a URI; its local
+        /// path is the assembly file.
         /// </summary>
         public static String GetRegDataFile()
         {
-            string dir = System.Reflection.Assembly.GetCallingAssembly().CodeBase;
+            string dir = new Uri(System.Reflection.Assembly.GetCallingAssembly().CodeBase).LocalPath;
             string path = Path.GetDirectoryName(dir);
             string storepath = Path.Combine(path, CONFIG);
-            // The prefix is removed after Path.Combine. The first URI_FORMAT.Length characters of
-            // the combined string are dropped, so that constant must match how the CodeBase
-            // starts.
-            storepath = storepath.Substring(SMSQLKeyStringsBase.URI_FORMAT.Length);
             return storepath;
         }
 

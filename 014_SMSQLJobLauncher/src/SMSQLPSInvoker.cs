@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.ObjectModel;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 
@@ -45,6 +47,38 @@ namespace SMSQLJobLauncher
             {
                 return false;
             }
+        }
+
+        /*                  ***********************
+         * The function runs the cmdlet line strCmd in the runspace opened by InitializeMonadRunSpace
+         *      cmdRes gets the objects the cmdlet wrote, strErr the text of the errors it wrote
+         *      a line given as  -PSConsoleFile "..." -Command <line>  runs only its <line>
+         */
+        public bool InvokeMonadCmdlet(string strCmd, ref Collection<PSObject> cmdRes, ref string strErr)
+        {
+            const string COMMAND_MARKER = "-Command ";
+            int iCmd = strCmd.IndexOf(COMMAND_MARKER, StringComparison.OrdinalIgnoreCase);
+            if (strCmd.TrimStart().StartsWith("-PSConsoleFile", StringComparison.OrdinalIgnoreCase) && iCmd != -1)
+            {
+                strCmd = strCmd.Substring(iCmd + COMMAND_MARKER.Length).Trim();
+                // A line given as one quoted argument runs without its quotes, as with powershell.exe.
+                if (strCmd.Length > 1 && strCmd[0] == '"' && strCmd[strCmd.Length - 1] == '"')
+                {
+                    strCmd = strCmd.Substring(1, strCmd.Length - 2);
+                }
+            }
+            IList errors;
+            // A terminating error (an unknown cmdlet, a failed connection) is thrown to the caller.
+            cmdRes = this.m_RSInvoker.Invoke(strCmd, null, out errors);
+            if (errors != null && errors.Count > 0)
+            {
+                foreach (object error in errors)
+                {
+                    strErr += error.ToString() + Environment.NewLine;
+                }
+                return false;
+            }
+            return true;
         }
     }
 

@@ -554,7 +554,7 @@ namespace SmSqlSMO
             String wszQry = "SELECT port FROM sys.tcp_endpoints WHERE type_desc = 'DATABASE_MIRRORING'";
             // Only the first row is read; on a server with more than one mirroring endpoint, which
             // port is returned depends on row order.
-            SqlDataReader rdr = m_pServer.ConnectionContext.ExecuteReader(wszQry);
+            var rdr = m_pServer.ConnectionContext.ExecuteReader(wszQry);
             if (!rdr.HasRows)
             {
                 rdr.Close();
@@ -696,6 +696,24 @@ namespace SmSqlSMO
 
             // Teminate
             return true;
+        }
+
+        /// <summary>
+        /// Closes the SMO connection. The cached database and availability group objects belong to
+        /// it, so they are dropped; the next connect reads them again.
+        /// </summary>
+        public void Disconnect()
+        {
+            m_pAvailGroups = null;
+            m_pAvailGroup = null;
+            m_pAvailReplicas = null;
+            m_pAvailDatabases = null;
+            m_pAvailDatabasesReplicaStates = null;
+            m_pDbs = null;
+            m_pDb = null;
+
+            if (m_pConn != null)
+                m_pConn.Disconnect();
         }
 
         [HandleProcessCorruptedStateExceptions]

@@ -6,7 +6,6 @@ using System.Collections.Specialized;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
 using SmSqlDMPReader;
-using SmSqlServiceContracts;
 
 namespace SmSqlSMO
 {

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Management.Automation;
+using System.Management.Automation.Runspaces;
+using SMSQLPSSnapIn;
+using Xunit;
+
+public class SnapInTests
+{
+    [Fact]
+    public void DeleteBackupWithoutInstanceDatabaseAndBackupIsRefused()
+    {
+        RunspaceConfiguration config = RunspaceConfiguration.Create();
+        config.AddPSSnapIn(typeof(SMSQLPSDelBk).Assembly.Location, out PSSnapInException warning);
+        Runspace runspace = RunspaceFactory.CreateRunspace(config);
+        runspace.Open();
+
+        RuntimeException ex = Assert.ThrowsAny<RuntimeException>(() => new RunspaceInvoke(runspace).Invoke("delete-backup -svr 'H'"));
+
+        Assert.Contains("ServerInstance", ex.Message);
+        Assert.Contains("Database", ex.Message);
+        Assert.Contains("Backup", ex.Message);
+    }
+
+    [Fact]
+    public void DatabaseListIsReadAsInstanceCountAndNames()
+    {
+        var info = new SMPSDatabaseInfo();
+
+        Assert.True(info.Initialize(new[] { @"H\I", "2", "db1", "db2", "J", "0" }, new SMSQLBackup(), -1));
+
+        Assert.Equal(new[] { @"H\I:db1", @"H\I:db2" }, info.dbInfo.ConvertAll(d => d.strInstance + ":" + d.strDatabase));
+        Assert.Equal(new[] { "J" }, info.instances);
+    }
+
+    [Fact]
+    public void DatabaseListWithTooFewNamesForItsCountIsRejected()
+    {
+        var info = new SMPSDatabaseInfo();
+
+        Assert.False(info.Initialize(new[] { "H", "3", "db1", "db2" }, new SMSQLBackup(), -1));
+    }
+
+    [Fact]
+    public void BackupJobLineListsDatabasesPerInstanceAndRetention()
+    {
+        var job = new SMSQLBackup();
+        job.m_PSBkupData.m_bNTAuth = true;
+        job.Server = "H";
+        job.dbInstInfo = new SMPSDatabaseInfo();
+        job.dbInstInfo.instances = new List<string> { @"H\I" };
+        job.dbInstInfo.dbInfo = new List<SMPSDatabase>
+        {
+            new SMPSDatabase { strInstance = @"H\I", strDatabase = "db1" },
+            new SMPSDatabase { strInstance = @"H\I", strDatabase = "db2" },
+        };
+        job.RetainBackups = 7;
+        job.ManagementGroup = "standard";
+
+        string line = job.ConvertToString();
+
+        Assert.StartsWith("new-backup –svr 'H' -d  'H\\I', '2', 'db1', 'db2'", line);
+        Assert.Contains(" -RetainBackups 7", line);
+        Assert.Contains(" –mgmt standard", line);
+    }
+}
