@@ -27,6 +27,11 @@ namespace SMSQLUISnapIn
         public static string SERVER_REPORT_FOLDER_SHARE = "SMSQLReportFolder";
         public static string SMSQL_SHARE_REMRAK = "*Created by SnapManager for SQL Server*";
         public static string SMSQL_APP_NAME = "SnapManager for SQL Server";
+        /// <summary>
+        /// The AppID of the SnapManager service's COM server: HKCR\APPID\{this}\RunAs names its
+        /// Run As account.
+        /// </summary>
+        public static string SMSQLSVRV_APP_GUID = "{E529E48A-37E9-4F4F-9B13-E079A03477A8}";
         public static int TOT_DEL_TYPE = 3;
         public static int UI_MAX_SQLINSTANCE = 16;
         public static string HOST = "host";

@@ -29,6 +29,14 @@ namespace SMSQLUISnapIn
         public bool bIsInit = false;
         public bool bOpInvoked = false;
         private uint m_nType;
+        /// <summary>
+        /// The operation numbers SetType takes for a restore and a reseed.
+        /// </summary>
+        public enum SQLSTATUS_DLG_TYPE : uint
+        {
+            SMSQLSTATUS_RESTORE = (uint)SMSQLOperation.SMOP_RESTORE,
+            SMSQLSTATUS_RESTORE_RESEED = (uint)SMSQLOperation.SMOP_RESEED
+        }
         public Form m_Launch = null;
         public SmSqlConfigIn m_pCfgIn;
         public SmSqlSnapInfosMultiDbPerDisk m_pOldMDbs;

@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace SMSQLUISnapIn
+{
+    /// <summary>
+    /// Window showing one operation report. LoadAsync runs it on the calling thread's message
+    /// loop, so SMSQLHelper.ShowReportAsync starts it on a thread of its own.
+    /// </summary>
+    public partial class SMSQLReportViewer : Form
+    {
+        public SMSQLReportViewer()
+        {
+            InitializeComponent();
+            Icon = SMSQLKeyStrings.AppIcon;
+        }
+
+        /// <summary>
+        /// Shows the report file and returns when the window is closed.
+        /// </summary>
+        public void LoadAsync(string strPath)
+        {
+            this.Text = Path.GetFileName(strPath);
+            try
+            {
+                txtReport.Text = File.ReadAllText(strPath);
+            }
+            catch (Exception ex)
+            {
+                txtReport.Text = "The report " + strPath + " cannot be read.\r\nDetails : " + ex.Message;
+            }
+            txtReport.Select(0, 0);
+            Application.Run(this);
+        }
+    }
+}
