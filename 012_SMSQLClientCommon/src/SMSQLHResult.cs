@@ -223,7 +223,11 @@ namespace SMSQLClientCommon
             eNFY_EVENTLOG=0x0008,
             eNFY_OUTPUT  =0x0010,
             eNFY_ERROR   =0x0020,
-            eNFY_FATAL   =0x0040
+            eNFY_FATAL   =0x0040,
+            // Names the console's restore pages pass: a message box, an error, and none
+            Information  =eNFY_MSGBOX,
+            error        =eNFY_ERROR,
+            Restore      =eNFY_NONE
         }
     }
 }

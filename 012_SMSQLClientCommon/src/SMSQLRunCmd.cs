@@ -15,6 +15,15 @@ namespace SMSQLClientCommon
         public string m_strArgs = string.Empty;
         public EnumHandleCmdError m_eHandleErrors;
 
+        /// <summary>
+        /// The operation a run-command setting belongs to, as EnumOp numbers it.
+        /// </summary>
+        public enum EnumRunCmd
+        {
+            EXEC_BACKUP = EnumOp.BACKUP,
+            EXEC_VERIFY = EnumOp.VERIFY
+        }
+
 
         public SMSQLRunCmd(bool bPreCmd)
         {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using SMUIBaseLib;
 using SMSQLClientCommon;
 using System.Management.Automation.Runspaces;
-using SMSQLUISnapIn.Local;
 
 using SMSQLUISnapIn.Resources;
 using SM = GaldaLor.SnapManager.SMSQLServices;

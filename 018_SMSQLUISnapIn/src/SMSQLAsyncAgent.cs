@@ -508,9 +508,9 @@ namespace SMSQLUISnapIn
                 m_svrAgent.m_Eventhandler.m_dlgStatus = m_dlgStatus;
                 m_svrAgent.m_Provider.OnNotifyEvent += m_svrAgent.m_Eventhandler.NotifyEventHandler;
 
-                Evt.hrResult = SMSQLKeyStrings.TASKID_DELETECLONE_START;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_DELETECLONE_START;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(NOTIFY_SETTEXT, Evt);
-                Evt.hrResult = SMSQLKeyStrings.TASKID_DELETECLONE_DELETE;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_DELETECLONE_DELETE;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(NOTIFY_SETTEXT, Evt);
                 SetProgress(1);
 
@@ -529,9 +529,9 @@ namespace SMSQLUISnapIn
                     SetProgress(iLoop + 2); // already 1 step done
                 }
 
-                Evt.hrResult = SMSQLKeyStrings.TASKID_DELETECLONE_CLEANUP;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_DELETECLONE_CLEANUP;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(NOTIFY_SETTEXT, Evt);
-                Evt.hrResult = SMSQLKeyStrings.TASKID_DELETECLONE_DONE;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_DELETECLONE_DONE;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(NOTIFY_SETTEXT, Evt);
 
                 m_strStatusMessage = "Delete clone operation completed successfully";
@@ -545,7 +545,7 @@ namespace SMSQLUISnapIn
             {
                 // Every failure path still posts the DONE task text, so the dialog leaves its
                 // running step.
-                Evt.hrResult = SMSQLKeyStrings.TASKID_DELETECLONE_DONE;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_DELETECLONE_DONE;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(NOTIFY_SETTEXT, Evt);
                 MessageBox.Show("Delete Clone operation failed. Details: " + ex.Message,
                    SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -553,14 +553,14 @@ namespace SMSQLUISnapIn
             }
             catch (FaultException<SmException> ex)
             {
-                Evt.hrResult = SMSQLKeyStrings.TASKID_DELETECLONE_DONE;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_DELETECLONE_DONE;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(NOTIFY_SETTEXT, Evt);
                 SMSQLHResult.ReportException(ex, "Delete Clone operation failed.");
                 OperationEnd(true, true);
             }
             catch (FaultException ex)
             {
-                Evt.hrResult = SMSQLKeyStrings.TASKID_DELETECLONE_DONE;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_DELETECLONE_DONE;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(NOTIFY_SETTEXT, Evt);
                 MessageBox.Show("Delete Clone operation failed. Details: " + ex.Message,
                    SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -568,7 +568,7 @@ namespace SMSQLUISnapIn
             }
             catch (Exception ex)
             {
-                Evt.hrResult = SMSQLKeyStrings.TASKID_DELETECLONE_DONE;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_DELETECLONE_DONE;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(NOTIFY_SETTEXT, Evt);
                 MessageBox.Show("Delete Clone operation failed. Details: " + ex.Message,
                     SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -614,10 +614,10 @@ namespace SMSQLUISnapIn
                 m_svrAgent.m_Eventhandler.m_dlgStatus = m_dlgStatus;
                 m_svrAgent.m_Provider.OnNotifyEvent += m_svrAgent.m_Eventhandler.NotifyEventHandler;
 
-                Evt.hrResult = SMSQLKeyStrings.TASKID_SPLITCLONE_START;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_SPLITCLONE_START;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(
                    NOTIFY_SETTEXT, Evt);
-                Evt.hrResult = SMSQLKeyStrings.TASKID_SPLITCLONE_SPLIT;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_SPLITCLONE_SPLIT;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(
                    NOTIFY_SETTEXT, Evt);
                 SetProgress(1);
@@ -634,7 +634,7 @@ namespace SMSQLUISnapIn
                         m_pVldList);
                 SetProgress(2);
 
-                Evt.hrResult = SMSQLKeyStrings.TASKID_SPLITCLONE_DONE;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_SPLITCLONE_DONE;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(
                    NOTIFY_SETTEXT, Evt);
 
@@ -648,7 +648,7 @@ namespace SMSQLUISnapIn
             }
             catch (System.ServiceModel.ProtocolException ex)
             {
-                Evt.hrResult = SMSQLKeyStrings.TASKID_SPLITCLONE_DONE;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_SPLITCLONE_DONE;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(
                    NOTIFY_SETTEXT, Evt);
                 MessageBox.Show("Split Clone operation failed. Details: " + ex.Message,
@@ -657,7 +657,7 @@ namespace SMSQLUISnapIn
             }
             catch (FaultException<SmException> ex)
             {
-                Evt.hrResult = SMSQLKeyStrings.TASKID_SPLITCLONE_DONE;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_SPLITCLONE_DONE;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(
                    NOTIFY_SETTEXT, Evt);
                 SMSQLHResult.ReportException(ex, "Split Clone operation failed.");
@@ -665,7 +665,7 @@ namespace SMSQLUISnapIn
             }
             catch (FaultException ex)
             {
-                Evt.hrResult = SMSQLKeyStrings.TASKID_SPLITCLONE_DONE;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_SPLITCLONE_DONE;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(
                    NOTIFY_SETTEXT, Evt);
                 MessageBox.Show("Split Clone operation failed. Details: " + ex.Message,
@@ -674,7 +674,7 @@ namespace SMSQLUISnapIn
             }
             catch (Exception ex)
             {
-                Evt.hrResult = SMSQLKeyStrings.TASKID_SPLITCLONE_DONE;
+                Evt.hrResult = (uint)SMSQLKeyStrings.TASKID_SPLITCLONE_DONE;
                 m_svrAgent.m_Eventhandler.NotifyEventHandler(
                    NOTIFY_SETTEXT, Evt);
                 MessageBox.Show("Split Clone operation failed. Details: " + ex.Message,

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SMUIBaseLib;
-using SnapinUtilities;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
@@ -1371,7 +1370,7 @@ namespace SMSQLUISnapIn
                 case ServiceState.StopPending:
                     wszStatus = "Service execution state in transition from running to stopped.";
                     break;
-                case ServiceState.Unkown:
+                case ServiceState.UNKNOWN:
                     wszStatus = "Unable to determine service execution state.";
                     break;
                 default:

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using GaldaLor.SnapManager.SMSQLClient;
 using GaldaLor.SnapManager.SMSQLServices;
 
 namespace SMSQLUISnapIn

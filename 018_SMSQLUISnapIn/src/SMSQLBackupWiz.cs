@@ -6,11 +6,9 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Microsoft.SqlServer.Management.Smo;
 using GaldaLor.SnapManager.SMSQLServices;
-using GaldaLor.SnapManager.UILib;
 using SMUIBaseLib;
 using System.Xml.Serialization;
 using SMSQLClientCommon;
-using GaldaLor.SnapManager.Common.Contract;
 
 namespace SMSQLUISnapIn
 {

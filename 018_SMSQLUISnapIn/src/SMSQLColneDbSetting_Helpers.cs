@@ -502,17 +502,17 @@ namespace SMSQLUISnapIn
             bRetentionInExcess = true;
             bool bPhysicalAndLogical = false;
             bool bCheckStructureOnly = false;
-            SMSQLClientCommon.SMConfigBase.GetDBCCSettings(ref bDBCCAfter,
-            ref bDBCCBefore, ref bPhysicalAndLogical, ref bCheckStructureOnly);
+            SMSQLClientCommon.SMConfigBase.GetDBCCSettings(out bDBCCAfter,
+            out bDBCCBefore, out bPhysicalAndLogical, out bCheckStructureOnly);
             int dwSifSnapShotNew = 0;
             float dwSifSnapShotRetaintionDays = 0;
             bool skipForceSnapshotDeletionCloning = false;
             EnumBackupToShareType dwBackupToShareOption =
                        EnumBackupToShareType.DB_SHARE_TYPE_TLOG_FOLDER_TSNAP;
-            SMSQLClientCommon.SMConfigBase.GetTLSettings(ref bSnapshotSIF,
-                          ref bDelSIFSnapshot, ref bNoTruncated, ref dwSifSnapShotNew,
-                          ref dwSifSnapShotRetaintionDays, ref skipForceSnapshotDeletionCloning, ref dwBackupToShareOption,
-                          ref bShDelLogs, ref iShRetain, ref shDayRetain, ref bShDayBasedRentention);
+            SMSQLClientCommon.SMConfigBase.GetTLSettings(out bSnapshotSIF,
+                          out bDelSIFSnapshot, out bNoTruncated, out dwSifSnapShotNew,
+                          out dwSifSnapShotRetaintionDays, out skipForceSnapshotDeletionCloning, out dwBackupToShareOption,
+                          out bShDelLogs, out iShRetain, out shDayRetain, out bShDayBasedRentention);
             // The retention figure depends on the skip flag. If it is set, fKeepSIFShot holds a
             // number of days; if not, it holds a count of snapshots, converted to float.
             bRetentionInExcess = !skipForceSnapshotDeletionCloning;

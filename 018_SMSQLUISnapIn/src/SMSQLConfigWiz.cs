@@ -964,7 +964,7 @@ namespace SMSQLUISnapIn
                                     bool status = SMSQLClientCommon.SMSQLClientCommon.CreateSQLServerAgentJob(m_Agent.m_strInstance,
                                         m_Agent.m_Data.m_bNTAuth, m_Agent.m_Data.m_strLogin, m_Agent.m_Data.m_strPasswd,
                                         smJob.jobName, params1, smJob.smSqlJobSchedule,
-                                        outcome, ref outcomeMsg);
+                                        outcome, out outcomeMsg);
                                     // outcomeMsg is filled through ref by the job creator. A
                                     // message ending in "already exists." is shown only as a
                                     // warning and does not set an error code.

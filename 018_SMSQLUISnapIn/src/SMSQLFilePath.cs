@@ -496,7 +496,7 @@ namespace SMSQLUISnapIn
                     return;
 
                 // Notify
-                if (type == SMSQLNotificationType.BK)
+                if (type == SMSQLNotificationType.BKUP)
                 {
                     // Each event is checked for subscribers first, since invoking a null event
                     // would throw.

@@ -405,7 +405,7 @@ namespace SMSQLUISnapIn
             string strCombo = combo.Text;
 
             // An empty or invalid text is rejected first, so a blank combo never counts as valid.
-            if (!strCombo.Valid())
+            if (!SMSTR.Valid(strCombo))
             {
                 return false;
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using SMHelper;
 using Microsoft.Win32;
-using SMUtils;
 using SMSQLClientCommon;
 
 namespace SMSQLUISnapIn

@@ -9,8 +9,6 @@ using Microsoft.Win32;
 using Microsoft.SqlServer.Management.Smo;
 using GaldaLor.SnapManager.SMSQLServices;
 using SMSQLClientCommon;
-using SMSQL.Locale;
-using SMSQL.Exceptions;
 using GaldaLor.SnapManager;
 using SMSQLUISnapIn.Resources;
 

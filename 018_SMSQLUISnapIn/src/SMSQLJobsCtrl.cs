@@ -12,19 +12,15 @@ using Microsoft.Win32;
 using Microsoft.ManagementConsole;
 using Microsoft.SqlServer.Management.Smo;
 using Microsoft.SqlServer.Management.Common;
-using SnapDrive;
 
 using GaldaLor.SnapManager.SMSQLServices;
-using GaldaLor.SnapManager.SMSQLServiceContracts;
-using GaldaLor.SnapInstaller;
 using SMHelper;
-using GaldaLor.SnapManager.SMCmdlets;
+using SMScheduler;
 using System.Windows.Forms.VisualStyles;
 using System.Diagnostics.Contracts;
 using System.Windows.Forms.VisualStyles;
 using System.Diagnostics.Contracts;
 using System.Management.Automation;
-using Microsoft.PowerShell.Commands;
 using TaskScheduler;
 
 namespace SMSQLUISnapIn

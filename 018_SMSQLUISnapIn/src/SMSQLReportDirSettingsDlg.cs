@@ -9,7 +9,6 @@ using System.Security.Principal;
 using Microsoft.Win32;
 using System.ServiceModel;
 
-using GaldaLor.SnapManager.Clientcommon;
 using SMSQLClientCommon;
 
 namespace SMSQLUISnapIn

@@ -21,6 +21,6 @@ namespace SMSQLUISnapIn
         public SMSQLAgent m_Agent = null;
 
         [XmlIgnore]
-        public SMSQLLoadRestoreBackups m_loadRestore = null;
+        public SMSQLLoadRestoreBackups m_loadRestore = new SMSQLLoadRestoreBackups();
     }
 }

@@ -188,15 +188,15 @@ namespace SMSQLUISnapIn
                 // still throws here.
                 if (m_bClone)
                 {
-                    SMSQLBackupOptions backupOptions = m_CWizard.m_BackupData;
+                    SMSQLBackupData backupOptions = m_CWizard.m_BackupData;
                 }
                 else if (m_bReplica)
                 {
-                    SMSQLBackupOptions backupOptions = m_RWizard.m_BackupData;
+                    SMSQLBackupData backupOptions = m_RWizard.m_BackupData;
                 }
                 else
                 {
-                    SMSQLBackupOptions backupOptions = m_Wizard.m_BackupData;
+                    SMSQLBackupData backupOptions = m_Wizard.m_BackupData;
                 }
                 
                 // Create the next Page

@@ -634,7 +634,7 @@ namespace SMSQLUISnapIn
                 verifyInfoClient.bTabLock = false;
                 verifyInfoClient.bPhyOnly = true;
                 verifyInfoClient.bAttachDb = false;
-                SMConfigBase.GetDBCCOptions(ref verifyInfoClient.bNoIndex, ref verifyInfoClient.bAllErrMsg, ref verifyInfoClient.bNoInFoMsg, ref verifyInfoClient.bTabLock, ref verifyInfoClient.bPhyOnly, ref verifyInfoClient.bAttachDb);
+                SMConfigBase.GetDBCCOptions(out verifyInfoClient.bNoIndex, out verifyInfoClient.bAllErrMsg, out verifyInfoClient.bNoInFoMsg, out verifyInfoClient.bTabLock, out verifyInfoClient.bPhyOnly, out verifyInfoClient.bAttachDb);
 
                 // These migration verification flags are fixed here and are not read from the
                 // registry.
@@ -1067,7 +1067,7 @@ namespace SMSQLUISnapIn
                 verifyInfoClient.bTabLock = false;
                 verifyInfoClient.bPhyOnly = true;
                 verifyInfoClient.bAttachDb = false;
-                SMConfigBase.GetDBCCOptions(ref verifyInfoClient.bNoIndex, ref verifyInfoClient.bAllErrMsg, ref verifyInfoClient.bNoInFoMsg, ref verifyInfoClient.bTabLock, ref verifyInfoClient.bPhyOnly, ref verifyInfoClient.bAttachDb);
+                SMConfigBase.GetDBCCOptions(out verifyInfoClient.bNoIndex, out verifyInfoClient.bAllErrMsg, out verifyInfoClient.bNoInFoMsg, out verifyInfoClient.bTabLock, out verifyInfoClient.bPhyOnly, out verifyInfoClient.bAttachDb);
 
                 verifyInfoClient.bDBCC = true;
                 verifyInfoClient.bDBCC2 = false;

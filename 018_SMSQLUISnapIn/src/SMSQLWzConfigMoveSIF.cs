@@ -394,7 +394,7 @@ namespace SMSQLUISnapIn
             if (bDiskFound == false)
             {
                 StringBuilder strvolumePathName = new StringBuilder();
-                uint retHR = SMSQLConfigHelper.GetVolumePathName(new StringBuilder(m_pNewSvr.pDbs[lIndex].wszDefaultSIF),
+                bool retHR = SMSQLConfigHelper.GetVolumePathName(new StringBuilder(m_pNewSvr.pDbs[lIndex].wszDefaultSIF),
                     strvolumePathName, Convert.ToUInt32(SMSQLKeyStrings.SMSQL_MAX_PATH - 1));
             }
 

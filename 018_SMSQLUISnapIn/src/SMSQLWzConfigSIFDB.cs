@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using GaldaLor.SnapManager.SMSQLServices;
-using SMSQLHelper;
 using SMUIBaseLib;
 using System.Data.SqlClient;
 using Microsoft.SqlServer.Management.Smo;

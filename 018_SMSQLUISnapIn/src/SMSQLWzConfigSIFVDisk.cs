@@ -7,7 +7,6 @@ using SMSQLUISnapIn.Resources;
 using SMUIBaseLib;
 using GaldaLor.SnapManager.SMSQLServices;
 using SM = GaldaLor.SnapManager.SMSQLServices;
-using SMSQLUISnapIn.Local;
 using SMSQLClientCommon;
 
 namespace SMSQLUISnapIn

@@ -6,8 +6,6 @@ using System.Xml;
 using System.ServiceModel;
 
 using SMUIBaseLib;
-using SMDefines;
-using SMClient;
 using SMSQLClientCommon;
 using SMSQLUISnapIn;
 using GaldaLor.SnapManager.SMSQLServices;
@@ -340,7 +338,7 @@ namespace SMSQLUISnapIn
                      // code, while any other exception goes to the outer catch and fails the page.
                      m_Agent.ServiceProvider.admin.ValidateMountSqlServer2( m_strMountSvrName, m_strLogin, m_strPasswd, 
                          bNTAuth,
-                         true, ref iVersion, false, ref isClusterInstance, ref isCnoMonitoredInstance);
+                         true, out iVersion, false, out isClusterInstance, out isCnoMonitoredInstance);
                      // Drive-letter mode is refused only when the instance is both clustered and
                      // CNO-monitored. Directory mode skips this check entirely.
                      if (m_bUseDrvIfAvail == true)

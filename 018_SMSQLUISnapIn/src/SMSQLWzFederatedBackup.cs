@@ -11,10 +11,8 @@ using System.Security.Principal;
 using Microsoft.SqlServer.Management.Smo;
 
 using SMUIBaseLib;
-using GaldaLor.SnapManager.SMSQLHelper;
-using GaldaLor.SnapManager.SmCommon;
 using GaldaLor.SnapManager.SMSQLServices;
-using GaldaLor.SnapManager.SMSQLClientCommon;
+using SMSQLClientCommon;
 
 
 namespace SMSQLUISnapIn

@@ -1,3 +1,4 @@
+using GaldaLor.SnapManager.SMSQLServices;
 using System;
 using System.Windows.Forms;
 using System.Drawing;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using SMUIBaseLib;
 using SMSQLClientCommon;
-using SmSqlServiceContracts;
+using GaldaLor.SnapManager.SMSQLServices;
 namespace SMSQLUISnapIn
 {
 	public class SMSQLWzRstrDBs : UserControl, ISMWizardPage

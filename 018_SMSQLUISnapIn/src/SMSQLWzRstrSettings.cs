@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.Management;
-using GaldaLor.SnapManager.SqlLogUtil;
 using GaldaLor.SnapManager.SMSQLServices;
 using SMUIBaseLib;
-using SMUIUC;
 
 using SMSQLClientCommon;
 using System.Data.SqlClient;

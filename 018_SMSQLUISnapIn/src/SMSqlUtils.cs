@@ -192,7 +192,7 @@ namespace SMSQLUISnapIn
             try
             {
                 string szFolder = string.Empty;
-                if (op == SMSQLOp.bkp)
+                if (op == SMSQLOp.bk)
                 {
                     szFolder = SMSQLKeyStrings.CLIENT_REPORT_FOLDER_BACKUP;
                     strOp = "Backup";

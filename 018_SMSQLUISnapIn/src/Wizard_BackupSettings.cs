@@ -10,10 +10,8 @@ using Microsoft.SqlServer.Management.Smo;
 using Microsoft.ManagementConsole;
 using SMSQLClientCommon;
 using SMUIBaseLib;
-using SMSQLUISnapIn.Controls;
-using SmSqlServiceContracts;
+using GaldaLor.SnapManager.SMSQLServices;
 using SMScheduler;
-using SMSQLCommon;
 using SMSQLUISnapIn.Resources;
 namespace SMSQLUISnapIn
 {
@@ -411,12 +409,12 @@ namespace SMSQLUISnapIn
                 // leave-attached; SetDBCCOptions takes the same order, so both calls must change
                 // together.
                 SMConfigBase.GetDBCCOptions(
-                            ref enm,
-                            ref eam,
-                            ref enim,
-                            ref etl,
-                            ref epo,
-                            ref dbAttach);
+                            out enm,
+                            out eam,
+                            out enim,
+                            out etl,
+                            out epo,
+                            out dbAttach);
                 this.chkAllErrMsg.Checked = eam;
                 this.chkLeaveDBAttached.Checked = dbAttach;
                 this.chkNoInfoMsg.Checked = enim;

@@ -57,6 +57,13 @@ namespace MmcHost
         private static SnapIn CreateSnapIn(string strAssembly, string strClass)
         {
             Assembly assembly = Assembly.LoadFrom(strAssembly);
+            // Like the console, the snap-in's own folder is where its dependencies are found.
+            string strDir = Path.GetDirectoryName(Path.GetFullPath(strAssembly));
+            AppDomain.CurrentDomain.AssemblyResolve += delegate(object sender, ResolveEventArgs args)
+            {
+                string strFile = Path.Combine(strDir, new AssemblyName(args.Name).Name + ".dll");
+                return File.Exists(strFile) ? Assembly.LoadFrom(strFile) : null;
+            };
             foreach (Type type in assembly.GetTypes())
             {
                 if (!type.IsAbstract && typeof(SnapIn).IsAssignableFrom(type)
