@@ -136,5 +136,7 @@ namespace SMFW
 	[Serializable]
 	public enum EnumFlexCloneDestVolumeStatus
 	{
+		// The value a field holds before anything sets it; the serializer needs it named.
+		None = 0
 	}
 }
