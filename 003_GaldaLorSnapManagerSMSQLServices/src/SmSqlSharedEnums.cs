@@ -358,6 +358,8 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /// <summary>Kind of storage system.</summary>
     public enum EnumFilerType
     {
+        // The value a field holds before anything sets it; the serializer needs it named.
+        None = 0
     }
 
     /// <summary>Sections of a configuration control file (flags).</summary>
