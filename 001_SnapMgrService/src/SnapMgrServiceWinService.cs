@@ -47,7 +47,7 @@ namespace SnapMgrService
             this.CanStop = true;
             this.CanPauseAndContinue = true;
             this.AutoLog = true;
-            this.ServiceName = "SnapMgrServiceWinService";
+            this.ServiceName = "SnapManagerService";
         }
 
         protected override void OnStart(string[] args)

@@ -32,6 +32,8 @@ namespace GaldaLor.SnapManager.SMSQLServices
         public event NotifyEventHandler OnNotifyEvent;
         public string serverName;
         public string servicePort = "808";
+        // Mono cannot share a port between listeners, so the FSR service has its own.
+        public string fsrServicePort = "8810";
 		public System.ServiceModel.Channels.IChannel smSqlServiceChannel;
 		public System.ServiceModel.Channels.IChannel fsrServiceChannel;
         public bool bDisposed = false;
@@ -117,7 +119,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 string spnName = String.Format("FSR_config/{0}", serverName);
                 NetTcpBinding FSRbinding = new NetTcpBinding();
-                string FSRBaseAddress = "net.tcp://" + serverName + ":" + servicePort + "/GaldaLorServices/FSRServices/";
+                string FSRBaseAddress = "net.tcp://" + serverName + ":" + fsrServicePort + "/GaldaLorServices/FSRServices/";
                 FSRbinding.MaxReceivedMessageSize = int.MaxValue;
                 FSRbinding.MaxBufferSize = int.MaxValue;
                 FSRbinding.ReceiveTimeout = TimeSpan.MaxValue;

@@ -1,0 +1,65 @@
+using System;
+using System.ServiceModel;
+using SMFW;
+
+namespace GaldaLor.SnapManager.SMSQLServices
+{
+    /// <summary>
+    /// The configure operations over the SQL Server layer (017) and the storage (002) that this
+    /// build does not carry out yet: each answers with the service's fault saying so.
+    /// </summary>
+    public partial class SMSQLService
+    {
+        #region ISMSQLAdmin
+
+        #endregion
+
+        #region ISMSQLVerify
+
+        public void GetFlexCloneDestVolumes(out SmSqlSnapMirrorVolume[] ppSnapMirrorVolumes, SmLunList lunList, bool bGetMirror, bool bGetVault)
+        {
+            throw NotInThisBuild("GetFlexCloneDestVolumes");
+        }
+
+        public void SetNewSelectedDestVolumes(SmwSrcDestVolume[] pListSrcDestVol, string wszHost)
+        {
+            throw NotInThisBuild("SetNewSelectedDestVolumes");
+        }
+
+        #endregion
+
+        #region ISMSQLConfigure
+
+        public void SendEmail(SmNotifyInfo pNotifyInfo, string wszRptFile, string wszMsg, bool bAllOK)
+        {
+            throw NotInThisBuild("SendEmail");
+        }
+
+        public void SendTextToServer(string wszServer, string wszText, string wszRptTimeStamp, uint ulType, bool bAllOK, bool bEmail)
+        {
+            throw NotInThisBuild("SendTextToServer");
+        }
+
+        public int ListDataSetPolicies(out SmeDataSetPolicyList pPolicyList)
+        {
+            throw NotInThisBuild("ListDataSetPolicies");
+        }
+
+        public void ExportConfigure(string strServer, string strHost, string strXMLFilePath, uint uSections, SmwVerifyInfoOnClient verifyInfoClient, SmwBackupSettingsOnClient bkupSettingsClient, string strLogin, string strPasswd)
+        {
+            throw NotInThisBuild("ExportConfigure");
+        }
+
+        public void ExportConfigureToString(string strServer, string strHost, uint uSections, SmwVerifyInfoOnClient verifyInfoClient, SmwBackupSettingsOnClient bkupSettingsClient, string strLogin, string strPasswd, out string strXmlConfig)
+        {
+            throw NotInThisBuild("ExportConfigureToString");
+        }
+
+        public void ValidateConfigure(string strServer, string strHost, uint uSections, string strXmlConfig, SmwVerifyInfoOnClient verifyInfoClient, SmwBackupSettingsOnClient bkupSettingsClient, bool bAllowLocal, string strLogin, string strPasswd, out SmwCommonConfigure commonConfig, out SmSqlInstances pOldSvr, out SmSqlInstances pNewSvr, out SmSqlSnapInfosMultiDbPerDisk pOldMDBs, out SmSqlSnapInfosMultiDbPerDisk pNewMDBs, out SmLunList pVldList, out SmSqlSnapMirrorVolume[] pSnapMirrorVolumeList)
+        {
+            throw NotInThisBuild("ValidateConfigure");
+        }
+
+        #endregion
+    }
+}

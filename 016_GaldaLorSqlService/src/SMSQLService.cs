@@ -1,0 +1,416 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.ServiceModel;
+using System.Xml;
+using SMFW;
+
+namespace GaldaLor.SnapManager.SMSQLServices
+{
+    /// <summary>
+    /// The SnapManager service every console and cmdlet talks to: ISMSQLService at
+    /// net.tcp://localhost:&lt;ServicePort&gt;/GaldaLorServices/SMSQLServices/Service, duplex with
+    /// ISMSQLNotifyCallback. The binding is the clients' (SmSqlServiceProvider) with security None.
+    /// Its settings are kept in settings.xml in the service's data folder, so they survive a restart.
+    /// </summary>
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
+    public partial class SMSQLService : SMFW.ISMService, ISMSQLService, ISMSQLVerificationRunner
+    {
+        public const string ServicePortSetting = "ServicePort";
+        public const string DataFolderSetting = "SMSQL_SERVICE_DATA";
+        public const string CliExePathSetting = "SchedCliExePath";
+
+        private const uint E_FAIL = 0x80004005;
+        private const uint E_ABORT = 0x80004004;
+
+        private ServiceHost m_host;
+        private string m_dataFolder;
+        private SMSQLServiceSettings m_settings;
+        private readonly object m_settingsLock = new object();
+
+        /// <summary>The subscribed sessions' callbacks, by session.</summary>
+        private readonly Dictionary<string, ISMSQLNotifyCallback> m_subscribers = new Dictionary<string, ISMSQLNotifyCallback>();
+
+        /// <summary>The sessions whose running operation was asked to stop.</summary>
+        private readonly Dictionary<string, bool> m_canceledSessions = new Dictionary<string, bool>();
+
+        public SMSQLService()
+            : this(Setting(DataFolderSetting, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".smsql/service")))
+        {
+        }
+
+        /// <summary>dataFolder: where the service keeps its settings and reports.</summary>
+        public SMSQLService(string dataFolder)
+        {
+            m_dataFolder = dataFolder;
+        }
+
+        /// <summary>A setting: the environment variable of that name, else the appSettings key.</summary>
+        internal static string Setting(string name, string defaultValue)
+        {
+            string value = Environment.GetEnvironmentVariable(name);
+            if (String.IsNullOrEmpty(value))
+            {
+                value = ConfigurationManager.AppSettings[name];
+            }
+            return String.IsNullOrEmpty(value) ? defaultValue : value;
+        }
+
+        #region ISMService Members
+
+        public void OnStart()
+        {
+            Directory.CreateDirectory(m_dataFolder);
+            m_settings = SMSQLServiceSettings.Load(SettingsFile);
+
+            string address = String.Format("net.tcp://localhost:{0}/GaldaLorServices/SMSQLServices/Service", Setting(ServicePortSetting, "808"));
+            ServiceHost host = new ServiceHost(this);
+            host.AddServiceEndpoint(typeof(ISMSQLService), CreateBinding(), address);
+            m_host = MonoServiceHost.Open(host);
+            SMSQLQueueService.VerificationRunner = this;
+            Trace.WriteLine(String.Format("SMSQLService listens at {0}.", address));
+        }
+
+        public void OnStop()
+        {
+            if (SMSQLQueueService.VerificationRunner == this)
+            {
+                SMSQLQueueService.VerificationRunner = null;
+            }
+            if (m_host != null)
+            {
+                MonoServiceHost.Close(m_host);
+                m_host = null;
+            }
+            lock (m_subscribers)
+            {
+                m_subscribers.Clear();
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The binding SmSqlServiceProvider builds, with security None: Mono has no Windows
+        /// transport security, and a Mono host serves only clients without it.
+        /// </summary>
+        internal static NetTcpBinding CreateBinding()
+        {
+            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
+            binding.MaxReceivedMessageSize = int.MaxValue;
+            binding.MaxBufferSize = int.MaxValue;
+            binding.ReceiveTimeout = TimeSpan.MaxValue;
+            binding.SendTimeout = new TimeSpan(48, 0, 0);
+            binding.OpenTimeout = new TimeSpan(0, 30, 0);
+            binding.CloseTimeout = new TimeSpan(0, 30, 0);
+            XmlDictionaryReaderQuotas readerQuotas = new XmlDictionaryReaderQuotas();
+            readerQuotas.MaxArrayLength = int.MaxValue;
+            readerQuotas.MaxBytesPerRead = int.MaxValue;
+            readerQuotas.MaxDepth = int.MaxValue;
+            readerQuotas.MaxNameTableCharCount = int.MaxValue;
+            readerQuotas.MaxStringContentLength = int.MaxValue;
+            binding.ReaderQuotas = readerQuotas;
+            return binding;
+        }
+
+        private string SettingsFile
+        {
+            get { return Path.Combine(m_dataFolder, "settings.xml"); }
+        }
+
+        /// <summary>Changes the settings and writes them to the settings file at once.</summary>
+        private void ChangeSettings(Action<SMSQLServiceSettings> change)
+        {
+            lock (m_settingsLock)
+            {
+                change(m_settings);
+                m_settings.Save(SettingsFile);
+            }
+        }
+
+        /// <summary>The fault the clients catch, with the HRESULT they test.</summary>
+        internal static FaultException<SmException> SmFault(uint errorCode, string message)
+        {
+            SmException detail = new SmException(errorCode, message, "SMSQLService", null, null);
+            return MonoServiceHost.Fault<SmException>(detail, message);
+        }
+
+        private static string SessionId
+        {
+            get
+            {
+                OperationContext context = OperationContext.Current;
+                return (context == null || context.SessionId == null) ? String.Empty : context.SessionId;
+            }
+        }
+
+        #region ISMSQLNotify Members
+
+        /// <summary>Keeps the session's callback: progress of its operations goes there.</summary>
+        public void Subscribe()
+        {
+            ISMSQLNotifyCallback callback = OperationContext.Current.GetCallbackChannel<ISMSQLNotifyCallback>();
+            MonoServiceHost.SendWithoutWaiting(callback);
+            lock (m_subscribers)
+            {
+                m_subscribers[SessionId] = callback;
+            }
+        }
+
+        public void Unsubscribe()
+        {
+            lock (m_subscribers)
+            {
+                m_subscribers.Remove(SessionId);
+            }
+        }
+
+        /// <summary>Sends the message to every subscribed client.</summary>
+        public void PublishNotifyClient(string msg, int hr, int type)
+        {
+            List<KeyValuePair<string, ISMSQLNotifyCallback>> subscribers;
+            lock (m_subscribers)
+            {
+                subscribers = new List<KeyValuePair<string, ISMSQLNotifyCallback>>(m_subscribers);
+            }
+            foreach (KeyValuePair<string, ISMSQLNotifyCallback> subscriber in subscribers)
+            {
+                Send(subscriber.Key, subscriber.Value, msg, hr, type);
+            }
+        }
+
+        #endregion
+
+        /// <summary>Progress of the calling session's operation, to that session's subscribed client.</summary>
+        protected void NotifyClient(string msg, int hr, int type)
+        {
+            string sessionId = SessionId;
+            ISMSQLNotifyCallback callback;
+            lock (m_subscribers)
+            {
+                if (!m_subscribers.TryGetValue(sessionId, out callback))
+                {
+                    return;
+                }
+            }
+            Send(sessionId, callback, msg, hr, type);
+        }
+
+        /// <summary>A client whose channel is gone is dropped from the subscribers.</summary>
+        private void Send(string sessionId, ISMSQLNotifyCallback callback, string msg, int hr, int type)
+        {
+            try
+            {
+                callback.NotifyClient(msg, hr, type);
+            }
+            catch (Exception e)
+            {
+                Trace.WriteLine(String.Format("SMSQLService: client of session {0} is gone: {1}", sessionId, e.Message));
+                lock (m_subscribers)
+                {
+                    m_subscribers.Remove(sessionId);
+                }
+            }
+        }
+
+        #region ISMSQLAdmin Members (no SQL Server needed)
+
+        /// <summary>Asks the session's running operation to stop at its next step.</summary>
+        public void CancelOperation()
+        {
+            lock (m_canceledSessions)
+            {
+                m_canceledSessions[SessionId] = true;
+            }
+            NotifyClient("The operation is being canceled.", 0, 0);
+        }
+
+        /// <summary>Whether the calling session asked to cancel; the running operation checks this between steps.</summary>
+        protected bool IsCancelRequested()
+        {
+            lock (m_canceledSessions)
+            {
+                return m_canceledSessions.ContainsKey(SessionId);
+            }
+        }
+
+        /// <summary>A new operation of the session starts uncanceled.</summary>
+        protected void BeginOperation()
+        {
+            lock (m_canceledSessions)
+            {
+                m_canceledSessions.Remove(SessionId);
+            }
+        }
+
+        /// <summary>This host is in no failover cluster: its one node is itself.</summary>
+        public void GetClusterNodes(string wszServer, out SmSqlClusterNodes ppNodes)
+        {
+            ppNodes = new SmSqlClusterNodes();
+            ppNodes.strActiveNode = Dns.GetHostName();
+            ppNodes.cNodeCount = 0;
+        }
+
+        #endregion
+
+        #region ISMSQLConfigure Members (no SQL Server needed)
+
+        public void SetMaxDbPerJob(int nMaxDbJob)
+        {
+            ChangeSettings(delegate(SMSQLServiceSettings s) { s.MaxDbPerJob = nMaxDbJob; });
+        }
+
+        public void GetMaxDbPerJob(out int nMaxDbJob)
+        {
+            nMaxDbJob = m_settings.MaxDbPerJob;
+        }
+
+        public void SetReportFolderPath(string wszReportPath)
+        {
+            if (String.IsNullOrEmpty(wszReportPath))
+            {
+                throw SmFault(E_FAIL, "The report directory is not given.");
+            }
+            ChangeSettings(delegate(SMSQLServiceSettings s) { s.ReportFolderPath = wszReportPath; });
+        }
+
+        /// <summary>The report folder is on this host; it is not a cluster instance's path.</summary>
+        public void GetReportFolderPath(out string bstrReportPath, out string bstrHostName, string wszServer, out bool bFCIPath)
+        {
+            bstrReportPath = String.IsNullOrEmpty(m_settings.ReportFolderPath) ? Path.Combine(m_dataFolder, "Report") : m_settings.ReportFolderPath;
+            bstrHostName = Dns.GetHostName();
+            bFCIPath = false;
+        }
+
+        public void SetAsupRegistrySettings(bool bEnableEMS, bool bEnableAsup, bool bEnableAsupOnFail)
+        {
+            ChangeSettings(delegate(SMSQLServiceSettings s)
+            {
+                s.EnableEMS = bEnableEMS;
+                s.EnableAsup = bEnableAsup;
+                s.EnableAsupOnFail = bEnableAsupOnFail;
+            });
+        }
+
+        public void GetAsupRegistrySettings(ref bool bEnableEMS, ref bool bEnableAsup, ref bool bEnableAsupOnFail)
+        {
+            bEnableEMS = m_settings.EnableEMS;
+            bEnableAsup = m_settings.EnableAsup;
+            bEnableAsupOnFail = m_settings.EnableAsupOnFail;
+        }
+
+        public void SetNotificationSettings(SmNotifyInfo pNotifyInfo)
+        {
+            ChangeSettings(delegate(SMSQLServiceSettings s) { s.NotifyInfo = pNotifyInfo; });
+        }
+
+        public void GetNotificationSettings(out SmNotifyInfo ppNotifyInfo)
+        {
+            ppNotifyInfo = m_settings.NotifyInfo ?? new SmNotifyInfo();
+        }
+
+        public void SetMountPointRegSettings(string bstrServer, string wszMountPointDir, bool bUseDrvLetterIfAvail)
+        {
+            ChangeSettings(delegate(SMSQLServiceSettings s)
+            {
+                s.MountPointSqlHost = bstrServer;
+                s.MountPointDir = wszMountPointDir;
+                s.UseDrvLetterIfAvail = bUseDrvLetterIfAvail;
+            });
+        }
+
+        /// <summary>The verification server and mount point directory last set; the host stays when none was set.</summary>
+        public void GetMountPointRegSettings(ref string bstrSqlHost, out string bstrMountPointDir, out bool pbUseDrvLetterIfAvail)
+        {
+            if (!String.IsNullOrEmpty(m_settings.MountPointSqlHost))
+            {
+                bstrSqlHost = m_settings.MountPointSqlHost;
+            }
+            bstrMountPointDir = m_settings.MountPointDir ?? String.Empty;
+            pbUseDrvLetterIfAvail = m_settings.UseDrvLetterIfAvail;
+        }
+
+        /// <summary>A mount point directory must exist on this host and be empty.</summary>
+        public void ValidateMountPoint(string bstrServer, string wszMountPointDir, out bool pbValid)
+        {
+            string directory = SMSQLPaths.Resolve(wszMountPointDir);
+            pbValid = directory != null && Directory.Exists(directory) && Directory.GetFileSystemEntries(directory).Length == 0;
+        }
+
+        /// <summary>
+        /// The job launcher the scheduled jobs run: the setting SchedCliExePath (a relative path is
+        /// taken from the service's folder), else SmsqlJobLauncher.exe beside the service.
+        /// </summary>
+        public void GetCliExePath(out string bstrCliPath)
+        {
+            string serviceFolder = Path.GetDirectoryName(typeof(SMSQLService).Assembly.Location);
+            bstrCliPath = Path.GetFullPath(Path.Combine(serviceFolder, Setting(CliExePathSetting, "SmsqlJobLauncher.exe")));
+        }
+
+        /// <summary>This host is in no failover cluster, so an instance never moves to another node.</summary>
+        public void IsMSCSFailover(string wszServer, string wszLastNode, out string bstrCurrNode)
+        {
+            bstrCurrNode = String.IsNullOrEmpty(wszLastNode) ? Dns.GetHostName() : wszLastNode;
+        }
+
+        public void GetRunCmd(bool bPreCmd, EnumOp eOp, out string strRunCmdHost, out string strCmdPath, out string strCmdAgrs, out bool bCmdExec, out EnumHandleCmdError eHandleErrors)
+        {
+            SMSQLRunCmdSetting runCmd = m_settings.FindRunCmd(bPreCmd, eOp);
+            strRunCmdHost = (runCmd == null) ? Dns.GetHostName() : runCmd.Host;
+            strCmdPath = (runCmd == null) ? String.Empty : runCmd.Path;
+            strCmdAgrs = (runCmd == null) ? String.Empty : runCmd.Arguments;
+            bCmdExec = (runCmd != null) && runCmd.Execute;
+            eHandleErrors = (runCmd == null) ? default(EnumHandleCmdError) : runCmd.HandleErrors;
+        }
+
+        public void SetRunCmd(bool bPreCmd, EnumOp eOp, string wszRunCmdHost, string wszCmdPath, string wszCmdArgs, bool bCmdExec, EnumHandleCmdError eHandleErrors)
+        {
+            ChangeSettings(delegate(SMSQLServiceSettings s)
+            {
+                SMSQLRunCmdSetting runCmd = s.FindRunCmd(bPreCmd, eOp);
+                if (runCmd == null)
+                {
+                    runCmd = new SMSQLRunCmdSetting();
+                    runCmd.PreCommand = bPreCmd;
+                    runCmd.Operation = eOp;
+                    s.RunCmds.Add(runCmd);
+                }
+                runCmd.Host = wszRunCmdHost;
+                runCmd.Path = wszCmdPath;
+                runCmd.Arguments = wszCmdArgs;
+                runCmd.Execute = bCmdExec;
+                runCmd.HandleErrors = eHandleErrors;
+            });
+        }
+
+        /// <summary>The version of this service: the one the clients of this build expect.</summary>
+        public void GetSmSql2KVersion(out int nVersion)
+        {
+            nVersion = ServiceVersion;
+        }
+
+        public void GetSmSqlMonitorSettings(out SmSqlMonitorOption pMonitorOption)
+        {
+            pMonitorOption = m_settings.MonitorOption ?? new SmSqlMonitorOption();
+        }
+
+        public void SetSmSqlMonitorSettings(SmSqlMonitorOption pMonitorOption)
+        {
+            ChangeSettings(delegate(SMSQLServiceSettings s) { s.MonitorOption = pMonitorOption; });
+        }
+
+        /// <summary>The storage this service uses has no free-layout LUNs.</summary>
+        public void GetFreeLayoutEnabled(out bool bEnabled)
+        {
+            bEnabled = false;
+        }
+
+        #endregion
+
+        /// <summary>The version the clients compare with their SMSQL_VERSION_CURRENT.</summary>
+        public const int ServiceVersion = 7;
+    }
+}
