@@ -16,15 +16,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
 
         #region ISMSQLVerify
 
-        public void GetFlexCloneDestVolumes(out SmSqlSnapMirrorVolume[] ppSnapMirrorVolumes, SmLunList lunList, bool bGetMirror, bool bGetVault)
-        {
-            throw NotInThisBuild("GetFlexCloneDestVolumes");
-        }
 
-        public void SetNewSelectedDestVolumes(SmwSrcDestVolume[] pListSrcDestVol, string wszHost)
-        {
-            throw NotInThisBuild("SetNewSelectedDestVolumes");
-        }
 
         #endregion
 
@@ -40,10 +32,6 @@ namespace GaldaLor.SnapManager.SMSQLServices
             throw NotInThisBuild("SendTextToServer");
         }
 
-        public int ListDataSetPolicies(out SmeDataSetPolicyList pPolicyList)
-        {
-            throw NotInThisBuild("ListDataSetPolicies");
-        }
 
         public void ExportConfigure(string strServer, string strHost, string strXMLFilePath, uint uSections, SmwVerifyInfoOnClient verifyInfoClient, SmwBackupSettingsOnClient bkupSettingsClient, string strLogin, string strPasswd)
         {
@@ -55,10 +43,6 @@ namespace GaldaLor.SnapManager.SMSQLServices
             throw NotInThisBuild("ExportConfigureToString");
         }
 
-        public void ValidateConfigure(string strServer, string strHost, uint uSections, string strXmlConfig, SmwVerifyInfoOnClient verifyInfoClient, SmwBackupSettingsOnClient bkupSettingsClient, bool bAllowLocal, string strLogin, string strPasswd, out SmwCommonConfigure commonConfig, out SmSqlInstances pOldSvr, out SmSqlInstances pNewSvr, out SmSqlSnapInfosMultiDbPerDisk pOldMDBs, out SmSqlSnapInfosMultiDbPerDisk pNewMDBs, out SmLunList pVldList, out SmSqlSnapMirrorVolume[] pSnapMirrorVolumeList)
-        {
-            throw NotInThisBuild("ValidateConfigure");
-        }
 
         #endregion
     }

@@ -37,15 +37,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             throw NotInThisBuild("GetServerSideLicense");
         }
 
-        public void ChangeStreamBackRetentionLevel(string wszBackupPath, string wszServer, string wszDbName, string wszTimeStamp, string wszHost, EnumRetentionType nOldRetent, EnumRetentionType nNewRetent)
-        {
-            throw NotInThisBuild("ChangeStreamBackRetentionLevel");
-        }
 
-        public void ChangeBackupRetentionLevel(SmSqlBackupDataInfo pDataInfo, EnumRetentionType nNewRetent, EnumRetentionType nOldRetent)
-        {
-            throw NotInThisBuild("ChangeBackupRetentionLevel");
-        }
 
         #endregion
 
