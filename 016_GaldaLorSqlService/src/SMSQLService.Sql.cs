@@ -190,6 +190,15 @@ namespace GaldaLor.SnapManager.SMSQLServices
             string serviceName = null;
             smo.GetServiceName(server, ref serviceName);
             instance.wszServiceName = serviceName;
+            // The clients list the databases of an instance whose service runs; 017 answers in
+            // SMO's numbering, the contract has its own.
+            int smoState = 0;
+            ServiceState state = ServiceState.UNKNOWN;
+            if (new CSmSqlSMOService().GetSQLServerStatus(server, ref smoState, false))
+            {
+                Enum.TryParse(((Microsoft.SqlServer.Management.Smo.Wmi.ServiceState)smoState).ToString(), out state);
+            }
+            instance.lSvcStatus = (int)state;
             int maxThreads = 0, currentThreads = 0;
             smo.GetMaxWorkerThread(ref maxThreads, ref currentThreads);
             instance.lMaxWorkThread = maxThreads;
