@@ -148,8 +148,8 @@ namespace SMSQLPSSnapIn
                             _jobDetailedStatus.JobID,
                             _jobDetailedStatus.JobStatus));
 
-                        // Only the job types listed are shown; jobs of any other type are left out
-                        // with no message.
+                        // Only the job types listed are shown, among them the verification jobs
+                        // the SMSQL queue runs; jobs of any other type are left out with no message.
                         switch (_jobDetailedStatus.JobType)
                         {
                         case SMJobType.Backup:
@@ -160,6 +160,8 @@ namespace SMSQLPSSnapIn
                         case SMJobType.Unmount:
                         case SMJobType.StorageReclaim:
                         case SMJobType.VerifyMountedBackup:
+                        case SMJobType.SM_BACKUP_DEFERRED_INTEGRITY_VERIFICATION:
+                        case SMJobType.SM_RESTORE_INTEGRITY_VERIFICATION:
                             if (_jobDetailedStatus.JobStatus == SMJobStatus.Queued)
                             {
                                 try

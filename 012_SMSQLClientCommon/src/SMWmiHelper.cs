@@ -71,12 +71,16 @@ namespace SMSQLClientCommon
         /// <returns></returns>
         public string SystemModelEx(bool bToLowerCase)
         {
-            // Returns null when there is no scope, no result, or an empty Model value. WMI or
-            // connection errors are not caught here.
+            // Returns null when there is no scope, no result, or an empty Model value, and where
+            // WMI is not implemented (Mono); other WMI or connection errors are not caught here.
             if (!string.IsNullOrEmpty(m_scope_server))
             {
-                m_searcher = SmWmiConnection.GetSearcher(m_scope_server, SMWmiQueries._wql_ComputerSystemModel);
-                m_listMOFObjs = m_searcher.Get();
+                try
+                {
+                    m_searcher = SmWmiConnection.GetSearcher(m_scope_server, SMWmiQueries._wql_ComputerSystemModel);
+                    m_listMOFObjs = m_searcher.Get();
+                }
+                catch (NotImplementedException) { return null; }
                 if (m_listMOFObjs != null && m_listMOFObjs.Count > 0)
                 {
 

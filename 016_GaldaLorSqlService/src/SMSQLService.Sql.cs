@@ -172,6 +172,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 MarkDisks(db, ppLuns);
             }
+            MarkCloneDatabases(ppInstances);
         }
 
         private string CurrentServer()
