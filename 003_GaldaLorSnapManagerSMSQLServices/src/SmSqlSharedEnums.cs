@@ -90,10 +90,12 @@ namespace GaldaLor.SnapManager.SMSQLServices
 
         SMSQL_RETENTION_TIME_MIN_15 = 20,
         SMSQL_RETENTION_TIME_HOUR_9 = 21,
-        SMSQL_RETENTION_TIME_HOUR_24 = 22,
+        // The leading digit of a backup's time stamp names its "Recent" kind (the delete path reads
+        // 1, 2 and 3 so); the backup list reads the same digit as these three.
+        SMSQL_RETENTION_TIME_HOUR_24 = RETENT_DAILY,
         SMSQL_RETENTION_TIME_DAY_6 = 23,
-        SMSQL_RETENTION_TIME_DAY_7 = 24,
-        SMSQL_RETENTION_TIME_INFINITE = 25
+        SMSQL_RETENTION_TIME_DAY_7 = RETENT_WEEKLY,
+        SMSQL_RETENTION_TIME_INFINITE = RETENT_HOURLY
     }
 
     /// <summary>Retention group of a backup on the archive (remote) side.</summary>

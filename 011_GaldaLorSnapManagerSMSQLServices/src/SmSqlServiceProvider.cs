@@ -175,7 +175,9 @@ namespace GaldaLor.SnapManager.SMSQLServices
                         System.ServiceModel.IClientChannel smSqlChannel = (System.ServiceModel.IClientChannel)service;
                         if (smSqlChannel != null)
                         {
-                            smSqlChannel.Close();
+                            // Mono holds a duplex channel's Close for about a minute; after
+                            // Unsubscribe nothing is left to flush, so the channel is aborted.
+                            smSqlChannel.Abort();
                         }
 
                         System.ServiceModel.IClientChannel svcFSRChannel = (System.ServiceModel.IClientChannel)fsr;
