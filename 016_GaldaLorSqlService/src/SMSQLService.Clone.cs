@@ -84,10 +84,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
         }
 
         /// <summary>Mounts the backup's snapshots and attaches the database's files there under the new name.</summary>
-        private void CloneDatabase(SmSqlRestoreDbIn restoreIn, SMSQLBackupSetRecord set, string instance, string newDb)
+        private void CloneDatabase(SmSqlRestoreDbIn restoreIn, SMSQLBackupSetRecord set, string instance, string newDb, bool bNoRecovery)
         {
             NotifyTask(SMSQLKeyStringsBase.TASK_CLONE_PREPARE, SMSQLKeyStringsBase.TASKID_RESTORE_PREPARE);
-            CSmSqlSMODb db = ConnectSql(new CSmSqlSMODb(RestoreSqlLoginTimeout), instance);
+            CSmSqlSMOAG db = ConnectSql(new CSmSqlSMOAG(RestoreSqlLoginTimeout), instance);
             try
             {
                 if (db.GetCurrentDatabase(newDb))
@@ -100,7 +100,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 {
                     List<string> dataFiles = set.DataFiles.ConvertAll(delegate(string f) { return PathOnMount(mounts, f); });
                     List<string> logFiles = set.LogFiles.ConvertAll(delegate(string f) { return PathOnMount(mounts, f); });
-                    AttachDatabase(db, newDb, dataFiles, logFiles);
+                    AttachOrRestoreMetadata(db, set, bNoRecovery, newDb, dataFiles, logFiles);
                 }
                 catch
                 {

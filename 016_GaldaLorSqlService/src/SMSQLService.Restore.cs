@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Data;
 using System.IO;
 using System.ServiceModel;
 using SmSDBroker;
 using SmSqlSMO;
 using SMSQLClientCommon;
+using Microsoft.SqlServer.Management.Smo;
 
 namespace GaldaLor.SnapManager.SMSQLServices
 {
@@ -172,20 +174,23 @@ namespace GaldaLor.SnapManager.SMSQLServices
             bool bOtherDb = !String.Equals(targetDb, set.Database, StringComparison.OrdinalIgnoreCase)
                 || !String.Equals(targetInstance, set.Instance, StringComparison.OrdinalIgnoreCase)
                 || (restoreIn.bRstLocation && restoreIn.pNewRstPath != null);
+            // Logs to apply, or a database to be left restoring, need it restored from the backup's
+            // metadata WITH NORECOVERY over the snapshot's files instead of attached.
+            bool bNoRecovery = !restoreIn.bRecovery || (restoreIn.nLogBkCount > 0 && dbSet.pLogSet != null && Math.Max(restoreIn.nLogBkStartIndex, 0) < dbSet.pLogSet.Length);
             string done;
             if (restoreIn.bMountDB)
             {
-                CloneDatabase(restoreIn, set, targetInstance, targetDb);
+                CloneDatabase(restoreIn, set, targetInstance, targetDb, bNoRecovery);
                 done = String.Format("Database {0} is attached on {1} as a clone of {2} from snapshot {3}.", targetDb, targetInstance, set.Database, set.SnapshotName);
             }
             else if (bOtherDb)
             {
-                RestoreToOtherDatabase(restoreIn, set, targetInstance, targetDb);
+                RestoreToOtherDatabase(restoreIn, set, targetInstance, targetDb, bNoRecovery);
                 done = String.Format("Database {0} is restored on {1} from backup {2} of {3}.", targetDb, targetInstance, set.TimeStamp, set.Database);
             }
             else
             {
-                RestoreInPlace(restoreIn, set, targetInstance);
+                RestoreInPlace(restoreIn, set, targetInstance, bNoRecovery);
                 done = String.Format("Database {0} is restored from backup {1}.", targetDb, set.TimeStamp);
             }
             ApplyLogBackups(restoreIn, dbSet, targetInstance, targetDb);
@@ -194,9 +199,9 @@ namespace GaldaLor.SnapManager.SMSQLServices
         }
 
         /// <summary>Detaches the database, restores its files from the snapshot and attaches them again.</summary>
-        private void RestoreInPlace(SmSqlRestoreDbIn restoreIn, SMSQLBackupSetRecord set, string instance)
+        private void RestoreInPlace(SmSqlRestoreDbIn restoreIn, SMSQLBackupSetRecord set, string instance, bool bNoRecovery)
         {
-            CSmSqlSMODb db = ConnectSql(new CSmSqlSMODb(RestoreSqlLoginTimeout), instance);
+            CSmSqlSMOAG db = ConnectSql(new CSmSqlSMOAG(RestoreSqlLoginTimeout), instance);
             try
             {
                 if (db.GetCurrentDatabase(set.Database))
@@ -212,7 +217,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 files.AddRange(set.LogFiles);
                 RunBroker(delegate(CSmSDSnapShot broker) { return broker.RestoreSDSnapshot(files, set.SnapshotName, restoreIn.bForceRestore, true); },
                     String.Format("Failed to restore the files of database {0} from snapshot {1}.", set.Database, set.SnapshotName));
-                AttachDatabase(db, set.Database, set.DataFiles, set.LogFiles);
+                AttachOrRestoreMetadata(db, set, bNoRecovery, set.Database, set.DataFiles, set.LogFiles);
             }
             finally
             {
@@ -224,9 +229,9 @@ namespace GaldaLor.SnapManager.SMSQLServices
         /// Mounts the backup's snapshots, copies the database's files to their new paths, dismounts,
         /// and attaches the copies under the new name.
         /// </summary>
-        private void RestoreToOtherDatabase(SmSqlRestoreDbIn restoreIn, SMSQLBackupSetRecord set, string instance, string newDb)
+        private void RestoreToOtherDatabase(SmSqlRestoreDbIn restoreIn, SMSQLBackupSetRecord set, string instance, string newDb, bool bNoRecovery)
         {
-            CSmSqlSMODb db = ConnectSql(new CSmSqlSMODb(RestoreSqlLoginTimeout), instance);
+            CSmSqlSMOAG db = ConnectSql(new CSmSqlSMOAG(RestoreSqlLoginTimeout), instance);
             try
             {
                 if (db.GetCurrentDatabase(newDb))
@@ -254,7 +259,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 {
                     DismountLuns(new List<string>(mounts.Values), set.SnapshotName);
                 }
-                AttachDatabase(db, newDb, newDataFiles, newLogFiles);
+                AttachOrRestoreMetadata(db, set, bNoRecovery, newDb, newDataFiles, newLogFiles);
             }
             finally
             {
@@ -349,6 +354,52 @@ namespace GaldaLor.SnapManager.SMSQLServices
             if (!smo.AttachDatabase(database, files))
             {
                 throw new RestoreStepException(E_FAIL, SqlError(smo, String.Format("Failed to attach database {0}.", database)));
+            }
+        }
+
+        /// <summary>
+        /// Attaches the files, recovered; with bNoRecovery restores the backup's metadata
+        /// (Backup__&lt;db&gt;.dmp) over them WITH NORECOVERY instead, so log backups can follow.
+        /// </summary>
+        private void AttachOrRestoreMetadata(CSmSqlSMOAG smo, SMSQLBackupSetRecord set, bool bNoRecovery, string database, List<string> dataFiles, List<string> logFiles)
+        {
+            if (!bNoRecovery)
+            {
+                AttachDatabase(smo, database, dataFiles, logFiles);
+                return;
+            }
+            NotifyClient(String.Format("Restoring database {0} from backup metadata {1} with no recovery", database, set.MetadataPath), 0, 0);
+            DataTable fileList = null;
+            if (String.IsNullOrEmpty(set.MetadataPath) || !smo.GetBackupFileListTable(set.MetadataPath, ref fileList))
+            {
+                throw new RestoreStepException(E_FAIL, SqlError(smo, String.Format("Failed to read the backup metadata of database {0}.", set.Database)));
+            }
+            List<string> files = new List<string>(set.DataFiles);
+            files.AddRange(set.LogFiles);
+            List<string> newFiles = new List<string>(dataFiles);
+            newFiles.AddRange(logFiles);
+            System.Collections.ArrayList logicalNames = new System.Collections.ArrayList();
+            System.Collections.ArrayList paths = new System.Collections.ArrayList();
+            foreach (DataRow row in fileList.Rows)
+            {
+                int i = files.FindIndex(delegate(string f) { return String.Equals(f, (string)row["PhysicalName"], StringComparison.OrdinalIgnoreCase); });
+                if (i >= 0)
+                {
+                    logicalNames.Add(row["LogicalName"]);
+                    paths.Add(newFiles[i]);
+                }
+            }
+            string db = database;
+            string metadata = set.MetadataPath;
+            BackupDeviceItem device = new BackupDeviceItem(metadata, DeviceType.File);
+            try
+            {
+                smo.RestoreLocalDatabase(ref db, ref metadata, ref device, ref logicalNames, ref paths, true, false);
+            }
+            catch (Exception e)
+            {
+                smo.DisplayErrorMessage(e);
+                throw new RestoreStepException(E_FAIL, SqlError(smo, String.Format("Failed to restore database {0} from backup metadata {1}.", database, set.MetadataPath)));
             }
         }
 

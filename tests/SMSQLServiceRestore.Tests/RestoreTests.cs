@@ -221,6 +221,57 @@ namespace SMSQLServiceRestore.Tests
         }
 
         [Fact]
+        public void ASnapshotRestoreAppliesALogBackupOrIsLeftRestoring()
+        {
+            // The backup's metadata, as the backup writes it with the snapshot; then a change and its log backup.
+            m_backup.MetadataPath = @"C:\SMSQL_SnapInfo\SQL__" + m_server + @"\DB__SalesDB\FG__\" + m_backup.TimeStamp + @"\Backup__SalesDB.dmp";
+            CSmSqlSMOBackup backup = new CSmSqlSMOBackup(30);
+            Assert.True(backup.ConnectSqlInstance(m_server, null, null, true));
+            backup.SetBackupFileLocation(m_backup.MetadataPath);
+            Assert.True(backup.StreamFullBackup("SalesDB"));
+            using (FileStream stream = File.Create(Local(m_backup.MetadataPath.Replace("Backup__SalesDB.dmp", "SnapInfo.xml"))))
+            {
+                new DataContractSerializer(typeof(SMSQLBackupSetRecord)).WriteObject(stream, m_backup);
+            }
+            byte[] changedLog = { 9, 9, 9 };
+            File.WriteAllBytes(Local(@"F:\SalesDB\SalesDB_log.ldf"), changedLog);
+            Microsoft.SqlServer.Management.Smo.Backup logBackup = new Microsoft.SqlServer.Management.Smo.Backup();
+            logBackup.Action = Microsoft.SqlServer.Management.Smo.BackupActionType.Log;
+            logBackup.Database = "SalesDB";
+            logBackup.Devices.AddDevice(@"E:\Backup\log1.bak", Microsoft.SqlServer.Management.Smo.DeviceType.File);
+            logBackup.SqlBackup(backup.m_pServer);
+            backup.Dispose();
+            SmSqlDataSetDatabase dbSet = DataSet(m_backup.DataSetTimeStamp);
+            dbSet.pLogSet = new[] { new SmSqlDataSetBackup { wszFullLogPath = @"E:\Backup\log1.bak" } };
+            SmSqlRestoreDbIn restoreIn = RestoreIn(null, false);
+            restoreIn.nLogBkCount = 1;
+            SmSqlRestoreResult result;
+
+            m_service.Restore(restoreIn, dbSet, out result);
+
+            Assert.Equal(m_backedUpData, File.ReadAllBytes(Local(@"F:\SalesDB\SalesDB.mdf")));
+            Assert.Equal(changedLog, File.ReadAllBytes(Local(@"F:\SalesDB\SalesDB_log.ldf")));
+            Assert.False(Restoring("SalesDB"));
+
+            restoreIn.bRecovery = false;
+            restoreIn.nLogBkCount = 0;
+            m_service.Restore(restoreIn, dbSet, out result);
+
+            Assert.True(Restoring("SalesDB"));
+        }
+
+        bool Restoring(string database)
+        {
+            CSmSqlSMODb db = new CSmSqlSMODb(30);
+            Assert.True(db.ConnectSqlInstance(m_server, null, null, true));
+            Assert.True(db.GetCurrentDatabase(database));
+            bool bRestoring = false;
+            db.IsDbNormalStatus(ref bRestoring);
+            db.Dispose();
+            return bRestoring;
+        }
+
+        [Fact]
         public void ARestoreOfABackupThatDoesNotExistFailsWithTheServicesMessage()
         {
             SmSqlRestoreResult result;
