@@ -10,16 +10,6 @@ namespace GaldaLor.SnapManager.SMSQLServices
     /// </summary>
     public partial class SMSQLService
     {
-        #region ISMSQLAdmin
-
-        #endregion
-
-        #region ISMSQLVerify
-
-
-
-        #endregion
-
         #region ISMSQLConfigure
 
         public void SendEmail(SmNotifyInfo pNotifyInfo, string wszRptFile, string wszMsg, bool bAllOK)
@@ -31,18 +21,6 @@ namespace GaldaLor.SnapManager.SMSQLServices
         {
             throw NotInThisBuild("SendTextToServer");
         }
-
-
-        public void ExportConfigure(string strServer, string strHost, string strXMLFilePath, uint uSections, SmwVerifyInfoOnClient verifyInfoClient, SmwBackupSettingsOnClient bkupSettingsClient, string strLogin, string strPasswd)
-        {
-            throw NotInThisBuild("ExportConfigure");
-        }
-
-        public void ExportConfigureToString(string strServer, string strHost, uint uSections, SmwVerifyInfoOnClient verifyInfoClient, SmwBackupSettingsOnClient bkupSettingsClient, string strLogin, string strPasswd, out string strXmlConfig)
-        {
-            throw NotInThisBuild("ExportConfigureToString");
-        }
-
 
         #endregion
     }
