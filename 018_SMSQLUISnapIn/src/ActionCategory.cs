@@ -12,7 +12,8 @@ namespace SMSQLUISnapIn
         ActionCategoryUnknown = 0,
         ActionCategoryBackup = 0x1,
         ActionCategoryRestore = 0x2,
-        ActionCategoryRestoreData = 0x4,
+        // Restoring a backup's data offers the Restore and Reseed actions, so it carries their bit.
+        ActionCategoryRestoreData = ActionCategoryRestore | 0x4,
         ActionCategoryRestoreEnum = 0x8,
         ActionCategoryClone = 0x10,
         ActionCategoryDelete = 0x20,
