@@ -9,7 +9,7 @@ namespace StorageService
     using SnapDrive.Nsf.Interfaces;
     using SnapDrive.Proxy;
 
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Single)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Single, UseSynchronizationContext = false)]
     public partial class StorageOperations : SDSnapshot_v1_1, SDDiscovery_v10Channel, SDSnapRemote_v1_3, SDAdmin_v10, SDCloneSplit_v10
     {
         private readonly StorageModel m_model;
