@@ -34,7 +34,7 @@ namespace SMHelper
         }
 
         /// <summary>The local folder or file behind a Windows path.</summary>
-        internal static string ToLocalPath(string path)
+        public static string ToLocalPath(string path)
         {
             if (HasDrive(path))
             {

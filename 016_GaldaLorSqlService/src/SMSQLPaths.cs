@@ -27,12 +27,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 return null;
             }
-            if (windowsPath.Length >= 2 && Char.IsLetter(windowsPath[0]) && windowsPath[1] == ':')
-            {
-                string rest = windowsPath.Substring(2).Replace('\\', '/').TrimStart('/');
-                return Path.Combine(Path.Combine(DrivesRoot, Char.ToUpperInvariant(windowsPath[0]).ToString()), rest);
-            }
-            return windowsPath.Replace('\\', '/');
+            return SMHelper.SMWin32Adapter.ToLocalPath(windowsPath);
         }
     }
 }
