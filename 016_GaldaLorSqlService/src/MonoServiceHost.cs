@@ -25,12 +25,40 @@ namespace GaldaLor.SnapManager.SMSQLServices
         public static ServiceHost Open(ServiceHost host)
         {
             host.Description.Behaviors.Add(new MonoDuplexBehavior());
+            // Mono lets 10 sessions in at once where .NET lets in 100 a processor; the console, the
+            // cmdlets and the job launcher each hold their own.
+            host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 100 * Environment.ProcessorCount, MaxConcurrentCalls = 16 * Environment.ProcessorCount });
             foreach (ServiceEndpoint endpoint in host.Description.Endpoints)
             {
                 SmSqlServiceProvider.SetDataContractSerializerBehavior(endpoint.Contract);
             }
             host.Open();
+            WaitUntilAccepting(host);
             return host;
+        }
+
+        /// <summary>
+        /// Mono's TCP listener loses a connection that it accepts before its first accept call
+        /// waits, and then waits a whole receive timeout; so the host is handed on only once each
+        /// listener waits.
+        /// </summary>
+        private static void WaitUntilAccepting(ServiceHost host)
+        {
+            foreach (ChannelDispatcherBase dispatcher in host.ChannelDispatchers)
+            {
+                object listener = dispatcher.Listener;
+                FieldInfo inner;
+                while ((inner = listener.GetType().GetField("inner_listener", BindingFlags.Instance | BindingFlags.NonPublic)) != null)
+                {
+                    listener = inner.GetValue(listener);
+                }
+                FieldInfo handles = listener.GetType().GetField("accept_handles", BindingFlags.Instance | BindingFlags.NonPublic);
+                System.Collections.ICollection waiting = (handles == null) ? null : handles.GetValue(listener) as System.Collections.ICollection;
+                for (int i = 0; waiting != null && waiting.Count == 0 && i < 250; i++)
+                {
+                    System.Threading.Thread.Sleep(20);
+                }
+            }
         }
 
         /// <summary>Duplex sessions do not close in time under Mono, so a slow close is aborted.</summary>

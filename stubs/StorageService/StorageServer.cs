@@ -5,9 +5,14 @@
 namespace StorageService
 {
     using System;
+    using System.Collections;
     using System.Collections.Generic;
     using System.Configuration;
     using System.ServiceModel;
+    using System.Reflection;
+    using System.ServiceModel.Description;
+    using System.ServiceModel.Dispatcher;
+    using System.Threading;
     using SnapDrive.Proxy;
     using DS = SDWServiceProxy.SDDataset_10;
     using DS12 = SDWServiceProxy.SDDataset_10.SDDataset_11.SDDataset_12;
@@ -52,6 +57,9 @@ namespace StorageService
         private ServiceHost Host(object service, params KeyValuePair<Type, string>[] endpoints)
         {
             ServiceHost host = new ServiceHost(service);
+            // The broker keeps its channels open for its lifetime and never closes them; Mono's
+            // default of 10 sessions would soon leave every further connection waiting.
+            host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = int.MaxValue, MaxConcurrentCalls = int.MaxValue, MaxConcurrentInstances = int.MaxValue });
             NetTcpBinding binding = Binding();
             // The loopback address itself: Mono listens on every interface for a host name.
             Uri listen = new Uri(string.Format("net.tcp://127.0.0.1:{0}/SnapDrive", Port));
@@ -81,6 +89,19 @@ namespace StorageService
                 At(typeof(DS.SDDataset_v10), "SDDataset/v_10"),
                 At(typeof(DS12.SDDataset_v1_2), "SDDataset/v_1_2"));
             host.Open();
+            // Mono's TCP listener loses a connection that it accepts before its first accept call
+            // waits, so the server is ready only once each listener waits.
+            foreach (ChannelDispatcherBase dispatcher in host.ChannelDispatchers)
+            {
+                object listener = dispatcher.Listener;
+                FieldInfo inner;
+                while ((inner = listener.GetType().GetField("inner_listener", BindingFlags.Instance | BindingFlags.NonPublic)) != null)
+                    listener = inner.GetValue(listener);
+                FieldInfo handles = listener.GetType().GetField("accept_handles", BindingFlags.Instance | BindingFlags.NonPublic);
+                ICollection waiting = (handles == null) ? null : handles.GetValue(listener) as ICollection;
+                for (int i = 0; waiting != null && waiting.Count == 0 && i < 250; i++)
+                    Thread.Sleep(20);
+            }
         }
 
         public void Dispose()
