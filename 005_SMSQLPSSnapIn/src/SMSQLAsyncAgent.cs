@@ -341,8 +341,8 @@ namespace SMSQLPSSnapIn
 		}
 
 		/// <summary>
-		/// Same steps and the same Backup call as BackupThreadProc; only the messages differ, so
-		/// the input decides what the server does.
+		/// Same steps as BackupThreadProc, but the input runs as a deferred verification job of
+		/// the server's queue.
 		/// </summary>
 		public void VerifyThreadProc()
 		{
@@ -358,11 +358,14 @@ namespace SMSQLPSSnapIn
 				m_bUserCancel = false;
 				m_svrAgent.m_PSPrvdr.OnNotifyEvent += m_svrAgent.m_Eventhandler.NotifyEventHandler;
 				m_svrAgent.m_Eventhandler.cmd = cmd;
-				SmSqlBackupResults backupResultsOut = null;
-				m_svrAgent.m_PSPrvdr.backup.Backup(invoker.m_BackupInfo, out backupResultsOut);
-				if (backupResultsOut != null)
+				// The verification waits its turn in the server's verification job queue, where
+				// Get-JobStatus, Change-JobPriority and Cancel-Job reach it; its messages come
+				// through the provider the handler listens to.
+				using (SmSqlJobClient jobClient = new SmSqlJobClient())
 				{
-					WriteToOutputPipe(backupResultsOut);
+					jobClient.ServiceProvider = m_svrAgent.m_PSPrvdr;
+					jobClient.Connect(m_svrAgent.Host, SMSQLPSSnapinConfig.GetPSSnapinConfiguration());
+					QueueDeferredIntegrityVerificationJob(m_svrAgent.strSQLInstance, jobClient, invoker.m_BackupInfo);
 				}
 				WriteObject("Please check the SnapManager Reports for more details.\n");
 			}

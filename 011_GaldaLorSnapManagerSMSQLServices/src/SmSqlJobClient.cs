@@ -444,7 +444,9 @@ namespace GaldaLor.SnapManager.SMSQLServices
                         {
                             QueueService.CloseJob(this.m_job.ProductionSnapManagerServer, m_job.JobID);
                         }
-                        clientProxy.Close();
+                        // Mono holds a duplex channel's Close for about a minute; after CloseJob
+                        // nothing is left to flush, so the channel is aborted.
+                        clientProxy.Abort();
                     }
                     catch (System.ServiceModel.FaultException ex)
                     {

@@ -176,6 +176,24 @@ namespace SMSQLServiceBackup.Tests
         }
 
         [Fact]
+        public void AQueuedDeferredVerificationChecksTheBackupAndACanceledOneStops()
+        {
+            Backup(BackupIn("12-14-2026_05.00.01", "SalesDB"));
+            SMSQLJob job = new SMSQLJob { BackupInput = BackupIn("12-14-2026_05.20.00", "SalesDB") };
+            job.BackupInput.bVerifyOnly = true;
+            job.BackupInput.fKeep = 1;
+
+            Assert.Equal(0u, m_service.RunVerification(job, new SMFW.SMVerificationJobEx(job, null, null)));
+            SmSqlDataSetDatabases instance = null;
+            m_client.admin.GetOneInstanceDataSets(m_server, Host, ref instance, null);
+            Assert.Equal(EnumDBCCResult.DBCC_CHK_OK, instance.pDbSet.Single(d => d.wszDbName == "SalesDB").pFGSet[0].pFullSet[0].nDBCC);
+
+            SMFW.SMVerificationJobEx canceled = new SMFW.SMVerificationJobEx(job, null, null);
+            canceled.CancelJob();
+            Assert.NotEqual(0u, m_service.RunVerification(job, canceled));
+        }
+
+        [Fact]
         public void DeletingOneBackupLeavesTheOtherListedAndItsSnapshotsGone()
         {
             Backup(BackupIn("12-14-2026_05.00.01", "SalesDB", "HRDB"));
