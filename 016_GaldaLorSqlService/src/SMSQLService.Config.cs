@@ -121,25 +121,43 @@ namespace GaldaLor.SnapManager.SMSQLServices
             }
         }
 
+        /// <summary>
+        /// Each file's LUN, and the database's disks: whether all its files are on one, and a
+        /// volume per LUN it is on.
+        /// </summary>
         private static void MarkDisks(SmSqlDatabase db, SmLunList luns)
         {
             int dataDisk = -1, logDisk = -1;
+            List<int> disks = new List<int>();
             foreach (SmSqlFileGroup group in db.pFileGroup)
             {
                 foreach (SmSqlDbLogFile file in group.pDbFile)
                 {
                     file.nDisk = LunIndex(luns, file.wszFilePath);
                     dataDisk = file.nDisk;
+                    if (!disks.Contains(file.nDisk)) disks.Add(file.nDisk);
                 }
             }
             foreach (SmSqlDbLogFile file in db.pLogFile)
             {
                 file.nDisk = LunIndex(luns, file.wszFilePath);
                 logDisk = file.nDisk;
+                if (!disks.Contains(file.nDisk)) disks.Add(file.nDisk);
             }
             db.nDbDisk1 = dataDisk;
             db.nDbDisk2 = logDisk;
             db.bTwoDisks_AllFiles = dataDisk != logDisk;
+            db.bSameDisk_AllFiles = disks.Count == 1;
+            List<SmVolumeInfo> volumes = new List<SmVolumeInfo>();
+            foreach (int disk in disks)
+            {
+                if (disk >= 0)
+                {
+                    volumes.Add(new SmVolumeInfo { strVolName = luns.rgVLDInfo[disk].strVolName, nVolDisk = disk, eLunType = luns.rgVLDInfo[disk].eVDType });
+                }
+            }
+            db.cVolume = (uint)volumes.Count;
+            db.pVolume = volumes.ToArray();
         }
 
         /// <summary>

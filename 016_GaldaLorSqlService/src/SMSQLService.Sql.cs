@@ -172,6 +172,19 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 MarkDisks(db, ppLuns);
             }
+            // A user database that shares its data LUN with another is backed up, cloned and
+            // deleted with it: the LUN is their multi-database disk; a database alone has none.
+            foreach (SmSqlDatabase db in instance.pDb)
+            {
+                db.nMultiDBsDiskID = -1;
+                foreach (SmSqlDatabase other in instance.pDb)
+                {
+                    if (other != db && !db.bSystemDb && !other.bSystemDb && db.nDbDisk1 >= 0 && other.nDbDisk1 == db.nDbDisk1)
+                    {
+                        db.nMultiDBsDiskID = db.nDbDisk1;
+                    }
+                }
+            }
             MarkCloneDatabases(ppInstances);
         }
 
@@ -248,7 +261,11 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 db.bSimpleRecoveryMode = simpleRecovery;
             }
-            db.bNoBackupPermission = smo.IsNoBackupPermission();
+            // A system administrator, the owner and a backup operator back up by their role; any
+            // other login needs both backup permissions granted.
+            bool backupRole = false;
+            smo.IsBackupOperator(ref backupRole);
+            db.bNoBackupPermission = !smo.IsSystemAdmin() && !backupRole && smo.IsNoBackupPermission();
 
             List<SmSqlFileGroup> groups = new List<SmSqlFileGroup>();
             int groupCount = 0;

@@ -177,7 +177,13 @@ public class SMSQLServiceTests : IDisposable
             Assert.Equal(string.Format(@"F:\SQLServer\MSSQLSERVER\{0}\{0}.mdf", name), db.pFileGroup[0].pDbFile[0].wszFilePath);
             Assert.Equal(EnumDbStatus.ENUM_DBSTATUS_ONLINE, db.dbStatus);
             Assert.True(File.Exists(Path.Combine(m_drives, "F", "SQLServer", "MSSQLSERVER", name, name + "_log.ldf")));
+            // Sharing LUN F:, the two are one multi-database disk, shown as on that LUN.
+            Assert.Equal(db.nDbDisk1, db.nMultiDBsDiskID);
+            Assert.True(db.bSameDisk_AllFiles);
+            Assert.Equal(EnumLunType.LUN, db.pVolume.Single().eLunType);
+            Assert.False(db.bNoBackupPermission);
         }
+        Assert.Equal(-1, readBack.pDbs[0].pDb.Single(d => d.wszDbName == "master").nMultiDBsDiskID);
         Assert.Equal(@"C:\SQLServer\MSSQLSERVER\master\master.mdf", readBack.pDbs[0].pDb.Single(d => d.wszDbName == "master").pFileGroup[0].pDbFile[0].wszFilePath);
     }
 }
