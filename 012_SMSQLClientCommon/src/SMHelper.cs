@@ -269,7 +269,8 @@ namespace SMHelper
 
         /// <summary>
         /// Shares the report folder on a host of this machine under strShareName, creating the
-        /// folder. With bReplace false an existing share of that name on another folder is kept.
+        /// folder. A share of that name on another folder is removed and made anew on this one, as
+        /// the report directory dialog tells its user, whether or not the caller asks to replace.
         /// Returns 1 when the share is in place, 0 otherwise.
         /// </summary>
         public static int SetReportFolderShare(string strHost, string strFolder, bool bReplace, string strShareName, string strRemark, string strAppName)
@@ -281,12 +282,6 @@ namespace SMHelper
                 string strLocal = SMWin32Adapter.ToLocalPath(strFolder);
                 Directory.CreateDirectory(strLocal);
                 string strRecord = Path.Combine(SharesRoot, Environment.MachineName.ToUpperInvariant(), strShareName + ".share");
-                if (File.Exists(strRecord) && !bReplace)
-                {
-                    string strOld = File.ReadAllLines(strRecord).FirstOrDefault();
-                    if (!string.Equals(strOld, strFolder, StringComparison.OrdinalIgnoreCase))
-                        return 0;
-                }
                 Directory.CreateDirectory(Path.GetDirectoryName(strRecord));
                 File.WriteAllLines(strRecord, new[] { strFolder, strLocal, strRemark ?? string.Empty, strAppName ?? string.Empty });
                 return 1;
