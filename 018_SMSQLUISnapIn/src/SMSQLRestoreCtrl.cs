@@ -500,8 +500,9 @@ namespace SMSQLUISnapIn
 
 				bool byVDisk = Convert.ToBoolean(data.m_cByVDisk);
 
-				// The database name is taken from the tree, two levels above the backup node.
-				string dbName = node.Parent.Parent.Text;
+				// The database name is the backup's database in the data set; a filegroup node
+				// stands between them only for a database of several filegroups.
+				string dbName = m_Provider.m_pDataSet.pDBsSet[instanceIndex].pDbSet[dbIndex].wszDbName;
 
                 // Stream-based full backups not held by virtual disk are deleted as files; all
                 // others go through the backup delete dialog.

@@ -245,6 +245,26 @@ namespace SMSQLUISnapIn
         #endregion
 
         /// <summary>
+        /// A backup's snapshot name, which the dialogs read its management group from: the time
+        /// stamp after its naming type digit (1 to 3 name the Recent backups), with __Daily or
+        /// __Weekly for those groups.
+        /// </summary>
+        private string BackupName(SmSqlDataSetBackup pSet)
+        {
+            string group = string.Empty;
+            if (pSet.nRetentLevel == EnumRetentionType.RETENT_DAILY)
+            {
+                group = SMSQLKeyStrings.TEXT_RETENT_SS_DAILY;
+            }
+            else if (pSet.nRetentLevel == EnumRetentionType.RETENT_WEEKLY)
+            {
+                group = SMSQLKeyStrings.TEXT_RETENT_SS_WEEKLY;
+            }
+            string name = SMSQLKeyStrings.SIF_PREFIX_SNAPSHOT + m_pDataSet.wszHost;
+            return (pSet.wszTimeStamp[0] == '0') ? name + "_" + pSet.wszTimeStamp.Substring(1) + group : name + group + "__Recent";
+        }
+
+        /// <summary>
         /// The tree data of one full backup; its ITEMDATA holds the indexes of the backup.
         /// </summary>
         public SMNode CreateBackupNode(int nInst, int nDb, int nFG, int nSet)
@@ -252,7 +272,7 @@ namespace SMSQLUISnapIn
             SmSqlDataSetDatabases pDbs = m_pDataSet.pDBsSet[nInst];
             SmSqlDataSetBackup pSet = pDbs.pDbSet[nDb].pFGSet[nFG].pFullSet[nSet];
             SMNode nodeSet = new SMNode();
-            nodeSet.m_strNodeName = pSet.wszTimeStamp;
+            nodeSet.m_strNodeName = BackupName(pSet);
             if (pSet.bStreamBased)
             {
                 nodeSet.m_strType = SMSQLKeyStrings.STREAM_BASED_BACKUPSET;
@@ -275,9 +295,9 @@ namespace SMSQLUISnapIn
             }
             nodeSet.m_Data.Add("DATA", pSet);
             nodeSet.m_Data.Add("ITEMDATA", new RestoreItemData(nInst, pDbs.bByVdisk ? 1 : 0, nDb, nFG, nSet));
-            nodeSet.m_lstList.Add("Backup", pSet.wszTimeStamp);
-            nodeSet.m_lstList.Add("Management Group", pSet.nRetentLevel.ToString());
-            nodeSet.m_lstList.Add("Verification", pSet.nDBCC.ToString());
+            nodeSet.m_lstList.Add("Backup", nodeSet.m_strNodeName);
+            nodeSet.m_lstList.Add("Management Group", pSet.nRetentLevel == EnumRetentionType.RETENT_DAILY ? "Daily" : pSet.nRetentLevel == EnumRetentionType.RETENT_WEEKLY ? "Weekly" : "Standard");
+            nodeSet.m_lstList.Add("Verification", pSet.nDBCC == EnumDBCCResult.DBCC_INIT ? "Unverified" : pSet.nDBCC == EnumDBCCResult.DBCC_CHK_OK || pSet.nDBCC == EnumDBCCResult.DBCC_PHY_OK ? "Verified" : "Failed");
             if (pSet.IsBkIntervalValid())
             {
                 nodeSet.m_lstList.Add("Started", pSet.GetBkIntervalStart().ToString());
