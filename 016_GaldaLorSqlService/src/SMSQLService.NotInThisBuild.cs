@@ -5,9 +5,9 @@ using SMFW;
 namespace GaldaLor.SnapManager.SMSQLServices
 {
     /// <summary>
-    /// NOT AVAILABLE IN THIS BUILD: the backup, verification, restore, clone and delete operations
-    /// (issues 7 and 8) and the licence operations. Each answers with the service's fault saying
-    /// so; the real operations replace this file.
+    /// NOT AVAILABLE IN THIS BUILD: verification for another server, proxy drives, the marked
+    /// transactions of log backups (the SQL Server stand-in keeps none) and the licence
+    /// operations. Each answers with the service's fault saying so.
     /// </summary>
     public partial class SMSQLService
     {
