@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.ServiceModel;
@@ -26,6 +27,9 @@ public class QueueServiceTests : IDisposable
     readonly string m_key = @"SOFTWARE\SnapMgrService.Tests\" + Guid.NewGuid().ToString("N");
     readonly GatedVerification m_verification = new GatedVerification();
     readonly SMSQLQueueService m_service;
+    // A duplex channel left open keeps polling after its test, and Mono then cannot unload the
+    // tests' domain: every client is closed when its test ends.
+    readonly List<SmSqlJobClient> m_clients = new List<SmSqlJobClient>();
 
     public QueueServiceTests()
     {
@@ -41,14 +45,22 @@ public class QueueServiceTests : IDisposable
     public void Dispose()
     {
         m_verification.Gate.Set();
+        m_clients.ForEach(client => client.Dispose());
         m_service.OnStop();
         Registry.LocalMachine.DeleteSubKeyTree(m_key, false);
     }
 
-    static SmSqlJobClient Queue()
+    SmSqlJobClient Client()
     {
         SmSqlJobClient client = new SmSqlJobClient();
+        m_clients.Add(client);
         client.Connect("localhost");
+        return client;
+    }
+
+    SmSqlJobClient Queue()
+    {
+        SmSqlJobClient client = Client();
         client.RunDeferredVerification("SQLSRV", new SmSqlBackupIn());
         return client;
     }
@@ -88,8 +100,7 @@ public class QueueServiceTests : IDisposable
     [Fact]
     public void AJobIDTheQueueDoesNotHoldGivesTheQueuesFault()
     {
-        SmSqlJobClient client = new SmSqlJobClient();
-        client.Connect("localhost");
+        SmSqlJobClient client = Client();
 
         FaultException<SMQueueServiceException> fault = Assert.Throws<FaultException<SMQueueServiceException>>(
             () => client.QueueService.GetJobStatus(Dns.GetHostName(), 987654));
