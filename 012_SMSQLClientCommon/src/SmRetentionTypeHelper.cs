@@ -195,5 +195,36 @@ namespace SMSQLClientCommon
 			}
 			return result;
 		}
+
+		/// <summary>
+		/// The product's backup name: sqlsnap__&lt;host&gt;_&lt;time stamp&gt;, with __Daily or __Weekly for
+		/// those management groups (the names get-backup and delete-backup build back).
+		/// </summary>
+		public static string SnapshotName(string host, string timeStamp, EnumRetentionType retention)
+		{
+			return SMSQLKeyStringsBase.SIF_PREFIX_SNAPSHOT + host + "_" + timeStamp + GroupSuffix(retention);
+		}
+
+		/// <summary>
+		/// The name of the most recent backup (generic naming): sqlsnap__&lt;host&gt;__Recent, with
+		/// __Daily or __Weekly before it for those management groups.
+		/// </summary>
+		public static string RecentSnapshotName(string host, EnumRetentionType retention)
+		{
+			return SMSQLKeyStringsBase.SIF_PREFIX_SNAPSHOT + host + GroupSuffix(retention) + "__Recent";
+		}
+
+		private static string GroupSuffix(EnumRetentionType retention)
+		{
+			if (retention == EnumRetentionType.RETENT_DAILY)
+			{
+				return SMSQLKeyStringsBase.TEXT_RETENT_SS_DAILY;
+			}
+			if (retention == EnumRetentionType.RETENT_WEEKLY)
+			{
+				return SMSQLKeyStringsBase.TEXT_RETENT_SS_WEEKLY;
+			}
+			return string.Empty;
+		}
 	}
 }

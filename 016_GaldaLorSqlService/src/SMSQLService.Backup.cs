@@ -221,42 +221,6 @@ namespace GaldaLor.SnapManager.SMSQLServices
         }
 
         /// <summary>
-        /// The product's backup name: sqlsnap__&lt;host&gt;_&lt;time stamp&gt;, with __Daily or __Weekly for
-        /// those management groups (the names get-backup and delete-backup build back).
-        /// </summary>
-        internal static string SnapshotName(string host, string timeStamp, EnumRetentionType retention)
-        {
-            string name = SMSQLKeyStringsBase.SIF_PREFIX_SNAPSHOT + host + "_" + timeStamp;
-            if (retention == EnumRetentionType.RETENT_DAILY)
-            {
-                name += SMSQLKeyStringsBase.TEXT_RETENT_SS_DAILY;
-            }
-            else if (retention == EnumRetentionType.RETENT_WEEKLY)
-            {
-                name += SMSQLKeyStringsBase.TEXT_RETENT_SS_WEEKLY;
-            }
-            return name;
-        }
-
-        /// <summary>
-        /// The name of the most recent backup (generic naming): sqlsnap__&lt;host&gt;__Recent, with
-        /// __Daily or __Weekly before it for those management groups.
-        /// </summary>
-        internal static string RecentSnapshotName(string host, EnumRetentionType retention)
-        {
-            string name = SMSQLKeyStringsBase.SIF_PREFIX_SNAPSHOT + host;
-            if (retention == EnumRetentionType.RETENT_DAILY)
-            {
-                name += SMSQLKeyStringsBase.TEXT_RETENT_SS_DAILY;
-            }
-            else if (retention == EnumRetentionType.RETENT_WEEKLY)
-            {
-                name += SMSQLKeyStringsBase.TEXT_RETENT_SS_WEEKLY;
-            }
-            return name + "__Recent";
-        }
-
-        /// <summary>
         /// Before a new most recent backup, the previous one gets the name of its time: its
         /// snapshot is renamed on its LUNs and its databases' records follow. Returns the error, or null.
         /// </summary>
@@ -268,7 +232,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 return null;
             }
             SMSQLBackupSetRecord previous = sets[0].Value;
-            string newName = SnapshotName(previous.Host, previous.TimeStamp, previous.RetentionType);
+            string newName = SmRetentionTypeHelper.SnapshotName(previous.Host, previous.TimeStamp, previous.RetentionType);
             List<string> luns = new List<string>();
             foreach (KeyValuePair<string, SMSQLBackupSetRecord> set in sets)
             {
@@ -375,7 +339,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
         {
             string host = BackupHost(backupIn);
             string timeStamp = String.IsNullOrEmpty(backupIn.wszTimeStamp) ? DateTime.Now.ToString("MM-dd-yyyy_HH.mm.ss") : backupIn.wszTimeStamp;
-            string snapshot = backupIn.bUseRecent ? RecentSnapshotName(host, backupIn.retentType) : SnapshotName(host, timeStamp, backupIn.retentType);
+            string snapshot = backupIn.bUseRecent ? SmRetentionTypeHelper.RecentSnapshotName(host, backupIn.retentType) : SmRetentionTypeHelper.SnapshotName(host, timeStamp, backupIn.retentType);
             DateTime start = DateTime.Now;
 
             op.Task(SMSQLKeyStringsBase.TASK_BACKUP_START_BACKUP, SMSQLKeyStringsBase.TASKID_BACKUP_START_BACKUP);

@@ -223,7 +223,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 return;
             }
-            string newName = SnapshotName(set.Host, set.TimeStamp, newRetention);
+            string newName = SmRetentionTypeHelper.SnapshotName(set.Host, set.TimeStamp, newRetention);
             if (newRetention == EnumRetentionType.eRetentMonthly)
             {
                 newName += SMSQLKeyStringsBase.TEXT_RETENT_SS_MONTHLY;

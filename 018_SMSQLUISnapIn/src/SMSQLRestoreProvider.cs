@@ -245,23 +245,14 @@ namespace SMSQLUISnapIn
         #endregion
 
         /// <summary>
-        /// A backup's snapshot name, which the dialogs read its management group from: the time
-        /// stamp after its naming type digit (1 to 3 name the Recent backups), with __Daily or
-        /// __Weekly for those groups.
+        /// A backup's snapshot name, which the dialogs read its management group from: its time
+        /// stamp after the naming type digit, or the Recent name for digits 1 to 3.
         /// </summary>
         private string BackupName(SmSqlDataSetBackup pSet)
         {
-            string group = string.Empty;
-            if (pSet.nRetentLevel == EnumRetentionType.RETENT_DAILY)
-            {
-                group = SMSQLKeyStrings.TEXT_RETENT_SS_DAILY;
-            }
-            else if (pSet.nRetentLevel == EnumRetentionType.RETENT_WEEKLY)
-            {
-                group = SMSQLKeyStrings.TEXT_RETENT_SS_WEEKLY;
-            }
-            string name = SMSQLKeyStrings.SIF_PREFIX_SNAPSHOT + m_pDataSet.wszHost;
-            return (pSet.wszTimeStamp[0] == '0') ? name + "_" + pSet.wszTimeStamp.Substring(1) + group : name + group + "__Recent";
+            return (pSet.wszTimeStamp[0] == '0')
+                ? SmRetentionTypeHelper.SnapshotName(m_pDataSet.wszHost, pSet.wszTimeStamp.Substring(1), pSet.nRetentLevel)
+                : SmRetentionTypeHelper.RecentSnapshotName(m_pDataSet.wszHost, pSet.nRetentLevel);
         }
 
         /// <summary>
