@@ -208,8 +208,8 @@ namespace SMSQLUpgradeJobs
 						}
 						else
 						{
-							SmSqlAgentJobMgr sqlJobMgr = new SmSqlAgentJobMgr();
-                            bRes = sqlJobMgr.DeleteSqlAgentJob(m_TargetInstance, strJob);
+							string strError;
+                            bRes = SMSQLClientCommon.SMSQLClientCommon.DeleteSQLServerAgentJob(m_TargetInstance, true, string.Empty, string.Empty, strJob, out strError);
 						}
 						if (bRes)
 						{

@@ -153,7 +153,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 if (disk >= 0)
                 {
-                    volumes.Add(new SmVolumeInfo { strVolName = luns.rgVLDInfo[disk].strVolName, nVolDisk = disk, eLunType = luns.rgVLDInfo[disk].eVDType });
+                    volumes.Add(new SmVolumeInfo { strVolName = luns.rgVLDInfo[disk].strVolName, nVolDisk = disk, nVolumeID = disk, eLunType = luns.rgVLDInfo[disk].eVDType });
                 }
             }
             db.cVolume = (uint)volumes.Count;

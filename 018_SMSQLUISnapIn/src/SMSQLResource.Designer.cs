@@ -1142,7 +1142,7 @@ namespace SMSQLUISnapIn {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Select Databases.
+        ///   Looks up a localized string similar to Up-to-the-minute Restore Options.
         /// </summary>
         internal static string W_BACKUP_UPTOMIN {
             get {
