@@ -277,8 +277,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 case EnumRetentionType.RETENT_UNVERIFIED:
                     return "Backup Management Group: Standard ";
                 case EnumRetentionType.RETENT_DAILY:
+                case EnumRetentionType.SMSQL_RETENTION_TIME_HOUR_9:
                     return "Backup Management Group: Daily ";
                 case EnumRetentionType.RETENT_WEEKLY:                        
+                case EnumRetentionType.SMSQL_RETENTION_TIME_DAY_6:
                     return "Backup Management Group: Weekly ";
                 default:
                     return retentionType.ToString();

@@ -6,8 +6,9 @@ namespace GaldaLor.SnapManager.SMSQLServices
     // ways; every spelling of one value is a name of that value.
 
     /// <summary>
-    /// Retention group of a backup. The digit of a backup's time stamp is one of Standard, Recent,
-    /// DailySpan and WeeklySpan, so those stay single digits.
+    /// Retention group of a backup. The digit of a backup's time stamp is its naming type: 0
+    /// (Standard), SMSQL_RETENTION_TIME_HOUR_9 or _DAY_6 for a uniquely named Daily or Weekly
+    /// backup, Recent, DailySpan or WeeklySpan for a generic (Recent) name; those stay single digits.
     /// </summary>
     public enum EnumRetentionType
     {
@@ -76,8 +77,8 @@ namespace GaldaLor.SnapManager.SMSQLServices
         monthly = 6,
         eRetentMonthly = monthly,
 
-        DailySpan = 7,
-        WeeklySpan = 8,
+        DailySpan = RETENT_DAILY,
+        WeeklySpan = RETENT_WEEKLY,
 
         enumRetentionTypeHalfhourly = 10,
         enumRetentionTypeOther = 11,
@@ -89,11 +90,12 @@ namespace GaldaLor.SnapManager.SMSQLServices
         SMSQL_RETENTION_WEEKLY_BASE = 17,
 
         SMSQL_RETENTION_TIME_MIN_15 = 20,
-        SMSQL_RETENTION_TIME_HOUR_9 = 21,
-        // The leading digit of a backup's time stamp names its "Recent" kind (the delete path reads
-        // 1, 2 and 3 so); the backup list reads the same digit as these three.
+        // The leading digit of a backup's time stamp: a uniquely named Daily or Weekly backup (the
+        // backup list adds __Daily or __Weekly for these two), or its "Recent" kind (the delete path
+        // reads 1, 2 and 3 so; the backup list reads the same digit as the other three).
+        SMSQL_RETENTION_TIME_HOUR_9 = 7,
         SMSQL_RETENTION_TIME_HOUR_24 = RETENT_DAILY,
-        SMSQL_RETENTION_TIME_DAY_6 = 23,
+        SMSQL_RETENTION_TIME_DAY_6 = 8,
         SMSQL_RETENTION_TIME_DAY_7 = RETENT_WEEKLY,
         SMSQL_RETENTION_TIME_INFINITE = RETENT_HOURLY
     }

@@ -249,7 +249,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             foreach (KeyValuePair<string, SMSQLBackupSetRecord> set in sets)
             {
                 set.Value.SnapshotName = newName;
-                set.Value.NamingType = 0;
+                set.Value.NamingType = SMSQLBackupSetRecord.UniqueNamingType(set.Value.RetentionType);
                 SMSQLSnapInfo.Write(set.Key, set.Value);
             }
             return null;
@@ -413,7 +413,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 record.TimeStamp = timeStamp;
                 record.RetentionType = backupIn.retentType;
                 record.SnapshotName = snapshot;
-                record.NamingType = !backupIn.bUseRecent ? 0 : backupIn.retentType == EnumRetentionType.RETENT_DAILY ? 2 : backupIn.retentType == EnumRetentionType.RETENT_WEEKLY ? 3 : 1;
+                record.NamingType = !backupIn.bUseRecent ? SMSQLBackupSetRecord.UniqueNamingType(backupIn.retentType) : backupIn.retentType == EnumRetentionType.RETENT_DAILY ? 2 : backupIn.retentType == EnumRetentionType.RETENT_WEEKLY ? 3 : 1;
                 record.Luns = files[i].Luns;
                 record.DataFiles = files[i].DataFiles;
                 record.LogFiles = files[i].LogFiles;

@@ -39,6 +39,13 @@ namespace GaldaLor.SnapManager.SMSQLServices
         [DataMember] public ulong BackupSize;
         [DataMember] public EnumDBCCResult DBCC;
 
+        /// <summary>The naming type of a uniquely named backup of this management group.</summary>
+        public static int UniqueNamingType(EnumRetentionType retention)
+        {
+            return retention == EnumRetentionType.RETENT_DAILY ? (int)EnumRetentionType.SMSQL_RETENTION_TIME_HOUR_9
+                : retention == EnumRetentionType.RETENT_WEEKLY ? (int)EnumRetentionType.SMSQL_RETENTION_TIME_DAY_6 : 0;
+        }
+
         /// <summary>The time stamp the clients read: the naming type's digit, then the time.</summary>
         public string DataSetTimeStamp
         {

@@ -250,7 +250,7 @@ namespace SMSQLUISnapIn
         /// </summary>
         private string BackupName(SmSqlDataSetBackup pSet)
         {
-            return (pSet.wszTimeStamp[0] == '0')
+            return (pSet.wszTimeStamp[0] < '1' || pSet.wszTimeStamp[0] > '3')
                 ? SmRetentionTypeHelper.SnapshotName(m_pDataSet.wszHost, pSet.wszTimeStamp.Substring(1), pSet.nRetentLevel)
                 : SmRetentionTypeHelper.RecentSnapshotName(m_pDataSet.wszHost, pSet.nRetentLevel);
         }

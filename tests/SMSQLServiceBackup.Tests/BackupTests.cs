@@ -4,6 +4,8 @@ using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Management.Automation;
+using System.Management.Automation.Runspaces;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
@@ -72,20 +74,20 @@ namespace SMSQLServiceBackup.Tests
             Directory.Delete(m_root, true);
         }
 
-        /// <summary>Moves a database's files to the root of a LUN, as configuration does: detach, move, attach.</summary>
-        void MoveToLun(string db, char lun)
+        /// <summary>Moves a database's files to the root of a LUN (its log to logLun if given), as configuration does: detach, move, attach.</summary>
+        void MoveToLun(string db, char lun, char logLun = '\0')
         {
             CSmSqlSMODb smo = new CSmSqlSMODb(30);
             Assert.True(smo.ConnectSqlInstance(m_server, null, null, true));
             Assert.True(smo.DetachDatabase(db, false, false));
             string source = Path.Combine(m_drives, "C", "SQLServer", "MSSQLSERVER", db);
-            string target = Path.Combine(m_drives, lun.ToString(), db);
-            Directory.CreateDirectory(target);
             StringCollection files = new StringCollection();
             foreach (string name in new[] { db + ".mdf", db + "_log.ldf" })
             {
-                File.Move(Path.Combine(source, name), Path.Combine(target, name));
-                files.Add(lun + @":\" + db + @"\" + name);
+                char to = (logLun != '\0' && name.EndsWith(".ldf")) ? logLun : lun;
+                Directory.CreateDirectory(Path.Combine(m_drives, to.ToString(), db));
+                File.Move(Path.Combine(source, name), Path.Combine(m_drives, to.ToString(), db, name));
+                files.Add(to + @":\" + db + @"\" + name);
             }
             Assert.True(smo.AttachDatabase(db, files));
         }
@@ -219,6 +221,46 @@ namespace SMSQLServiceBackup.Tests
             Assert.StartsWith("Database requested has not been configured for backup.", fault.Detail.Message);
             Assert.Contains("Database:InvDB", fault.Detail.Message);
             Assert.Empty(ListedBackups());
+        }
+
+        [Fact]
+        public void SplitCloneSplitsACloneOnTwoLuns()
+        {
+            MoveToLun("InvDB", 'H', 'I');
+            Backup(BackupIn("12-14-2026_05.00.01", "InvDB"));
+            SmSqlDataSetBackup full = new SmSqlDataSetBackup { wszTimeStamp = "012-14-2026_05.00.01" };
+            SmSqlDataSetFileGroup fg = new SmSqlDataSetFileGroup { wszFGName = "", cSets = 1, pFullSet = new[] { full } };
+            SmSqlRestoreResult result;
+            m_client.restore.Restore(new SmSqlRestoreDbIn { wszOldInstance = m_server, wszNewServer = m_server, wszNewDbName = "InvDB_clone", bRecovery = true, bMountDB = true },
+                new SmSqlDataSetDatabase { wszDbName = "InvDB", cFGs = 1, pFGSet = new[] { fg } }, out result);
+
+            new RunspaceInvoke(SnapInRunspace()).Invoke("split-clone -svr " + m_server + " -inst " + m_server + " -d InvDB_clone");
+
+            Assert.Equal(2, m_storage.Model.LoadClones().Count);
+            Assert.All(m_storage.Model.LoadClones(), c => Assert.True(c.Split));
+        }
+
+        Runspace SnapInRunspace()
+        {
+            RunspaceConfiguration config = RunspaceConfiguration.Create();
+            config.AddPSSnapIn(typeof(SMSQLPSSnapIn.SMSQLPSBkupLst).Assembly.Location, out PSSnapInException warning);
+            Runspace runspace = RunspaceFactory.CreateRunspace(config);
+            runspace.Open();
+            return runspace;
+        }
+
+        [Fact]
+        public void GetBackupListsADailyBackupUnderItsDailyNameAndGroup()
+        {
+            SmSqlBackupIn input = BackupIn("12-14-2026_05.00.01", "SalesDB");
+            input.retentType = EnumRetentionType.RETENT_DAILY;
+            Backup(input);
+
+            SmSQLBackup listed = new RunspaceInvoke(SnapInRunspace()).Invoke("get-backup -svr " + m_server + " -inst " + m_server + " -d SalesDB")
+                .Select(o => o.BaseObject).OfType<SmSQLBackup>().Single();
+
+            Assert.Equal("sqlsnap__" + m_server + "_12-14-2026_05.00.01__Daily", listed.Backup);
+            Assert.Equal("Backup Management Group: Daily ", listed.Retention_Type);
         }
     }
 }
