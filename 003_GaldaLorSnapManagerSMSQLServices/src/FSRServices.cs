@@ -25,7 +25,8 @@ namespace GaldaLor.SnapManager.FSRServices
     public enum PolicyStatus
     {
         FSR_POLICY_STATUS_UNINIT = 0,
-        FSR_POLICY_STATUS_DELETED = 1
+        FSR_POLICY_STATUS_DELETED = 1,
+        FSR_POLICY_STATUS_INIT = 2
     }
 
     [Serializable]

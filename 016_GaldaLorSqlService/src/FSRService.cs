@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.ServiceModel;
 using GaldaLor.SnapManager.SMSQLServices;
 
@@ -28,14 +30,32 @@ namespace GaldaLor.SnapManager.FSRServices
         }
 
         /// <summary>
-        /// The policies kept on this host. The storage this host uses keeps no fractional space
-        /// reservation policy, so the list of storage systems is empty.
+        /// The policies of the storage this host uses, as the configuration's LUN list gives it:
+        /// each storage system with its volumes, each volume's LUNs with their mount points, all
+        /// in force.
         /// </summary>
         public void GetPolicySettings(out FractSpacePolicySettings pSettings)
         {
+            const PolicyStatus inForce = PolicyStatus.FSR_POLICY_STATUS_INIT;
+            List<FilerPolicy> filers = new List<FilerPolicy>();
+            foreach (IGrouping<string, SmLunInfo> filerLuns in SMSQLService.ReadLunList().rgVLDInfo.GroupBy(l => l.strServer))
+            {
+                List<VolumePolicy> volumes = new List<VolumePolicy>();
+                foreach (IGrouping<string, SmLunInfo> volumeLuns in filerLuns.GroupBy(l => l.strVolName))
+                {
+                    List<LunPolicy> luns = new List<LunPolicy>();
+                    foreach (SmLunInfo lun in volumeLuns)
+                    {
+                        MpPolicy mountPoint = new MpPolicy { Status = inForce, MpName = lun.strVLD };
+                        luns.Add(new LunPolicy { Status = inForce, cMountPoints = 1, MountPoints = new MpPolicy[] { mountPoint } });
+                    }
+                    volumes.Add(new VolumePolicy { Status = inForce, VolumeName = volumeLuns.Key, cLuns = luns.Count, Luns = luns.ToArray() });
+                }
+                filers.Add(new FilerPolicy { Status = inForce, FilerName = filerLuns.Key, cVolumes = volumes.Count, Volumes = volumes.ToArray() });
+            }
             pSettings = new FractSpacePolicySettings();
-            pSettings.cFilers = 0;
-            pSettings.Filers = new FilerPolicy[0];
+            pSettings.cFilers = filers.Count;
+            pSettings.Filers = filers.ToArray();
         }
     }
 }

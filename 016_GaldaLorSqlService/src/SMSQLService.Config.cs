@@ -15,14 +15,15 @@ namespace GaldaLor.SnapManager.SMSQLServices
     {
         /// <summary>
         /// The disks of this host: every drive of the shared drives folder, which the storage keeps
-        /// as LUNs, except the system drive C:.
+        /// as LUNs, except the system drive C:. The host is no virtual machine, so its LUNs are
+        /// not mapped through a hypervisor.
         /// </summary>
         public void GetLunList(string bstrServer, out SmLunList pVldList, int nIndex, bool bInternalCall)
         {
             pVldList = ReadLunList();
         }
 
-        private static SmLunList ReadLunList()
+        internal static SmLunList ReadLunList()
         {
             List<SmLunInfo> luns = new List<SmLunInfo>();
             string drivesRoot = SMSQLPaths.DrivesRoot;
@@ -61,7 +62,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             lun.bGaldaLorDisk = true;
             lun.bCanShareDb = true;
             lun.bHasNTFS = true;
-            lun.eVDType = EnumLunType.LUN;
+            lun.eVDType = EnumLunType.NotMappedLun;
             lun.strVolName = "vol_" + letter;
             lun.strServer = Dns.GetHostName();
             lun.nDriveNumber = letter - 'A';
@@ -153,7 +154,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 if (disk >= 0)
                 {
-                    volumes.Add(new SmVolumeInfo { strVolName = luns.rgVLDInfo[disk].strVolName, nVolDisk = disk, nVolumeID = disk, eLunType = luns.rgVLDInfo[disk].eVDType });
+                    volumes.Add(new SmVolumeInfo { strVolName = luns.rgVLDInfo[disk].strVolName, nVolDisk = disk, nVolumeID = disk, eLunType = EnumLunType.LUN });
                 }
             }
             db.cVolume = (uint)volumes.Count;

@@ -109,7 +109,9 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 common.monitorSettings.bRptVerify = monitor.bRptVerify;
                 common.monitorSettings.bRptClone = monitor.bRptClone;
                 common.monitorSettings.nIntervalHours = monitor.nIntervalHours;
-                common.monitorSettings.strRptOClock = monitor.strRptOClock;
+                // Until the console sets a clock, the service reports at 4:00 AM, the console's own
+                // default.
+                common.monitorSettings.strRptOClock = String.IsNullOrEmpty(monitor.strRptOClock) ? "04:00:00" : monitor.strRptOClock;
             }
             if ((sections & CONTROL_FILE_SECTION.RUNCOMMAND) != 0)
             {

@@ -310,6 +310,18 @@ namespace GaldaLor.SnapManager.SMSQLServices
             }
             db.cLogFiles = (uint)logs.Count;
             db.pLogFile = logs.ToArray();
+            // SQL Server reads an online database and writes it unless it is read-only. One it
+            // cannot read, or with a file off the LUNs, is not (yet) configured: bad.
+            if ((db.dbStatus & EnumDbStatus.ENUM_DBSTATUS_ONLINE) != 0)
+            {
+                db.dbAccess = readOnly ? EnumDbAccess.Readable | EnumDbAccess.eDbAccess_readonly_mode : EnumDbAccess.DB_ACCESS_READWRITE;
+            }
+            bool onLuns = logs.TrueForAll(f => IsLunPath(f.wszFilePath));
+            foreach (SmSqlFileGroup group in groups)
+            {
+                onLuns &= Array.TrueForAll(group.pDbFile, f => IsLunPath(f.wszFilePath));
+            }
+            db.bBad_DBs = db.dbAccess == 0 || !onLuns;
             db.cVolume = 0;
             db.pVolume = new SmVolumeInfo[0];
             return db;

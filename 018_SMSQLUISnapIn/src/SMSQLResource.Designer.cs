@@ -442,7 +442,7 @@ namespace SMSQLUISnapIn {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Guest File Restore.
+        ///   Looks up a localized string similar to Fractional Space Reservation Settings.....
         /// </summary>
         internal static string RES_SMSQL_ACTION_FSR {
             get {

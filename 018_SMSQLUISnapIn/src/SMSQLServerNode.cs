@@ -50,6 +50,8 @@ namespace SMSQLUISnapIn
                     new Microsoft.ManagementConsole.Action.ActionEventHandler(MountSettings_handler), ActionCategory.ActionCategoryUnknown),
                 new SMActionInfo(SMSQLResource.RES_SMSQL_ACTION_REPORT_DIR_SETTING, SMSQLResource.RES_SMSQL_ACTION_REPORT_DIR_SETTING, 0,
                     new Microsoft.ManagementConsole.Action.ActionEventHandler(ReportDirSettings_handler), ActionCategory.ActionCategoryUnknown),
+                new SMActionInfo(SMSQLResource.RES_SMSQL_ACTION_FSR, SMSQLResource.RES_SMSQL_ACTION_FSR, 0,
+                    new Microsoft.ManagementConsole.Action.ActionEventHandler(FSRSettings_handler), ActionCategory.ActionCategoryUnknown),
                 new SMActionInfo(SMSQLResource.RES_SMSQL_ACTION_RUNAS, SMSQLResource.RES_SMSQL_ACTION_RUNAS, 0,
                     new Microsoft.ManagementConsole.Action.ActionEventHandler(RunAs_handler), ActionCategory.ActionCategoryUnknown),
                 new SMActionInfo(ServerData.ClusterFlag ? SMSQLResource.RES_SMSQL_ACTION_DISCONNECT_CLUSTER : SMSQLResource.RES_SMSQL_ACTION_DISCONNECT_SERVER,
@@ -231,6 +233,20 @@ namespace SMSQLUISnapIn
         {
             SMSQLReportDirSettingsDlg dlg = new SMSQLReportDirSettingsDlg(m_SMSQLAgent);
             dlg.ShowDialog();
+        }
+
+        private void FSRSettings_handler(object sender, ActionEventArgs e)
+        {
+            try
+            {
+                SMSQLFSRSettingsDlg dlg = new SMSQLFSRSettingsDlg(m_SMSQLAgent);
+                dlg.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Failed to read the fractional space reservation settings.\nDetails : " + ex.Message, SMSQLResource.MSG_TITLE,
+                MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void RunAs_handler(object sender, ActionEventArgs e)

@@ -133,5 +133,37 @@ namespace SMSQLServiceBackup.Tests
             new XmlSerializer(typeof(SmSqlConfigure)).Serialize(writer, config);
             return writer.ToString();
         }
+
+        [Fact]
+        public void TheConfigurationsLunListGivesItsLunsATypeTheConfigurationWizardCounts()
+        {
+            bool admin;
+            int version;
+            m_client.admin.ConnectToSqlServer(m_server, null, null, true, out admin, out version);
+            SmSqlInstances dbs;
+            SmLunList luns;
+            SmSqlSnapInfosMultiDbPerDisk mdbs;
+            m_client.config.GetSmSqlConfig(out dbs, out luns, out mdbs);
+            Assert.Equal(new[] { @"F:\", @"G:\" }, luns.rgVLDInfo.Select(l => l.strVLD));
+            Assert.All(luns.rgVLDInfo, l => Assert.Equal(EnumLunType.NotMappedLun, l.eVDType));
+        }
+
+        [Fact]
+        public void TheConfigurationListsOnlineDatabasesReadableAndOneOffTheLunsAsNotConfigured()
+        {
+            bool admin;
+            int version;
+            m_client.admin.ConnectToSqlServer(m_server, null, null, true, out admin, out version);
+            SmSqlInstances dbs;
+            SmLunList luns;
+            SmSqlSnapInfosMultiDbPerDisk mdbs;
+            m_client.config.GetSmSqlConfig(out dbs, out luns, out mdbs);
+            SmSqlDatabase sales = dbs.pDbs[0].pDb.Single(d => d.wszDbName == "SalesDB");
+            SmSqlDatabase hr = dbs.pDbs[0].pDb.Single(d => d.wszDbName == "HRDB");
+            Assert.Equal(EnumDbAccess.DB_ACCESS_READWRITE, sales.dbAccess);
+            Assert.False(sales.bBad_DBs);
+            Assert.Equal(EnumDbAccess.DB_ACCESS_READWRITE, hr.dbAccess);
+            Assert.True(hr.bBad_DBs);
+        }
     }
 }
