@@ -408,6 +408,7 @@ namespace SMSQLPSSnapIn
                 // Taken before the connection is made because the availability group lookup below
                 // may replace the instance list through the ref argument.
                 string[] TempTargetServerInstance=ServerInstance;
+                string[] reseedInstances = ServerInstance;
                 // A failed connection ends the record quietly with no terminating error, so the
                 // caller sees only the backup description line written above.
                 if (!cmdRestore.CreateConnection())
@@ -415,19 +416,20 @@ namespace SMSQLPSSnapIn
                     return;
                 }
                 // With an availability group, its databases replace any Database value the user
-                // passed, and the restore target comes from the group rather than the given
-                // instances.
+                // passed, and the backups restored are its primary's rather than the given
+                // instances', which stay the restore's target.
                 if (m_AGName != null)
                 {
                     cmdRestore.FillAGDbs(m_AGName, ref TempTargetServerInstance, true);
                     Database = cmdRestore.Database;
                 }
-                // Runs for both paths so that a plain database list also ends with a resolved
-                // instance list; the parameter, the restore command and its target are then all
-                // kept equal to that list.
+                // Runs for both paths so that a plain database list also ends with resolved
+                // instance lists: the source instances (the parameter and the restore command's)
+                // and the target ones, equal to them without a group.
                 SmSqlPsParamHelper.GetSetInputServerInstance(this, Database, ref TempTargetServerInstance);
                 ServerInstance = TempTargetServerInstance;
-                cmdRestore.TargetServerInstance = TempTargetServerInstance;
+                SmSqlPsParamHelper.GetSetInputServerInstance(this, Database, ref reseedInstances);
+                cmdRestore.TargetServerInstance = reseedInstances;
                 // Copies the value back onto itself through the property, because VerifyDisable
                 // already reads from cmdRestore.
                 cmdRestore.VerifyDisable = VerifyDisable;

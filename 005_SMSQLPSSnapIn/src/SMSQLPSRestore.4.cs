@@ -352,7 +352,8 @@ namespace SMSQLPSSnapIn
 
         /// <summary>
         /// Asks each given instance in turn for the group's databases and stops at the first
-        /// instance that returns the group. With bReseed, a primary replica is rejected.
+        /// instance that returns the group. With bReseed, a primary replica is rejected, and the
+        /// instance list becomes the group's primary, whose backups a reseed restores.
         /// </summary>
         public void FillAGDbs(string avialabilityGroup, ref string[] serverInstance, bool bReseed)
         {
@@ -360,8 +361,8 @@ namespace SMSQLPSSnapIn
 
             for (int i = 0; i < serverInstance.Length; i++)
             {
-                bool bIsPrimaryReplica = false;
-                m_RstrAgent.m_PSPrvdr.restore.GetOneAGDatabasesForRestore(serverInstance[i], avialabilityGroup, out bIsPrimaryReplica, out pOutAG);
+                bool bIsSecondary = false;
+                m_RstrAgent.m_PSPrvdr.restore.GetOneAGDatabasesForRestore(serverInstance[i], avialabilityGroup, out bIsSecondary, out pOutAG);
 
                 if (pOutAG == null)
                 {
@@ -372,7 +373,7 @@ namespace SMSQLPSSnapIn
                 }
                 else
                 {
-                    if (bReseed && bIsPrimaryReplica)
+                    if (bReseed && !bIsSecondary)
                     {
                         string msg = "\nReseed is supported only on Secondary Availability Group Replicas.";
                         cmd.WriteObject(msg);
@@ -385,6 +386,10 @@ namespace SMSQLPSSnapIn
 
             if (pOutAG != null)
             {
+                if (bReseed)
+                {
+                    serverInstance = new string[] { pOutAG.wszPrimaryInstName };
+                }
 
                 // Databases given by the user come first, then the group's databases are added.
                 // Names are compared case-insensitively, so no name appears twice.

@@ -283,6 +283,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
 
         public void Backup(SmSqlBackupIn pBackupIn, out SmSqlBackupResults ppBackupResults)
         {
+            AddGroupDatabases(pBackupIn);
             if (pBackupIn == null || pBackupIn.pDbIn == null || pBackupIn.pDbIn.Length == 0)
             {
                 throw SmFault(E_FAIL, "No database was selected for backup.");

@@ -196,53 +196,12 @@ namespace GaldaLor.SnapManager.SMSQLServices
         /// <summary>An availability group of the instance, its replicas and databases, from 017's SQL Server.</summary>
         public void GetOneAGDatabasesForRestore(string strServer, string strAGName, out bool bIsSecondary, out SmSqlAG AvailiabilityGroup)
         {
-            CSmSqlSMODb smo = new CSmSqlSMODb(SqlLoginTimeout);
-            try
+            AvailiabilityGroup = ReadAvailabilityGroups(strServer).Find(delegate(SmSqlAG ag) { return String.Equals(ag.wszAGName, strAGName, StringComparison.OrdinalIgnoreCase); });
+            if (AvailiabilityGroup == null)
             {
-                if (!smo.ConnectSqlInstance(strServer, null, null, true))
-                {
-                    throw SmFault(E_FAIL, String.Format("Failed to connect to SQL Server instance {0}. {1}", strServer, smo.GetLastSMOError()));
-                }
-                AvailabilityGroup ag = smo.m_pServer.AvailabilityGroups.Contains(strAGName) ? smo.m_pServer.AvailabilityGroups[strAGName] : null;
-                if (ag == null)
-                {
-                    throw SmFault(E_FAIL, String.Format("Availability group {0} does not exist on {1}.", strAGName, strServer));
-                }
-                bIsSecondary = ag.LocalReplicaRole != AvailabilityReplicaRole.Primary;
-                AvailiabilityGroup = new SmSqlAG();
-                AvailiabilityGroup.wszAGName = ag.Name;
-                AvailiabilityGroup.wszPrimaryInstName = ag.PrimaryReplicaServerName;
-                AvailiabilityGroup.ulLocalReplicRole = (uint)ag.LocalReplicaRole;
-                List<SmSqlAGReplica> replicas = new List<SmSqlAGReplica>();
-                for (int i = 0; i < ag.AvailabilityReplicas.Count; i++)
-                {
-                    SmSqlAGReplica replica = new SmSqlAGReplica();
-                    replica.wszReplicaInstName = ag.AvailabilityReplicas[i].Name;
-                    replica.ulAGRole = (uint)ag.AvailabilityReplicas[i].Role;
-                    replica.ulBackupPrioirty = (uint)ag.AvailabilityReplicas[i].BackupPriority;
-                    replica.nFailoverMode = (int)ag.AvailabilityReplicas[i].FailoverMode;
-                    replica.nAvailabilityMode = (int)ag.AvailabilityReplicas[i].AvailabilityMode;
-                    replicas.Add(replica);
-                }
-                AvailiabilityGroup.cReplicas = (uint)replicas.Count;
-                AvailiabilityGroup.rgAvailabilityReplicas = replicas.ToArray();
-                List<SmSqlAGDatabase> databases = new List<SmSqlAGDatabase>();
-                for (int i = 0; i < ag.AvailabilityDatabases.Count; i++)
-                {
-                    SmSqlAGDatabase database = new SmSqlAGDatabase();
-                    database.wszDbName = ag.AvailabilityDatabases[i].Name;
-                    database.nDbIndex = i;
-                    database.ulAGSynchState = (uint)ag.AvailabilityDatabases[i].SynchronizationState;
-                    database.bIsJoined = ag.AvailabilityDatabases[i].IsJoined ? 1 : 0;
-                    databases.Add(database);
-                }
-                AvailiabilityGroup.cAGDbCount = (uint)databases.Count;
-                AvailiabilityGroup.rgAGDatabase = databases.ToArray();
+                throw SmFault(E_FAIL, String.Format("Availability group {0} does not exist on {1}.", strAGName, strServer));
             }
-            finally
-            {
-                smo.Dispose();
-            }
+            bIsSecondary = AvailiabilityGroup.ulLocalReplicRole != (uint)AvailabilityReplicaRole.Primary;
         }
 
         #endregion

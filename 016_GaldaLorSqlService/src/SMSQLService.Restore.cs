@@ -170,6 +170,12 @@ namespace GaldaLor.SnapManager.SMSQLServices
             NotifyTask(SMSQLKeyStringsBase.TASK_RESTORE_GET_SNAPINFO, SMSQLKeyStringsBase.TASKID_RESTORE_GET_SNAPINFO);
             SMSQLBackupSetRecord set = FindBackupSetToRestore(restoreIn, dbSet, sourceInstance, timeStamp);
             NotifyClient(String.Format("Restoring database {0} from backup {1} (snapshot {2}) to {3} on {4}.", dbSet.wszDbName, set.TimeStamp, set.SnapshotName, targetDb, targetInstance), 0, 0);
+            // clone-replica and reseed leave the database restoring, for its availability group to join.
+            string agName = (restoreIn.bCloneReplica || restoreIn.bReseed) ? GroupOf(dbSet, targetInstance, targetDb) : null;
+            if (agName != null)
+            {
+                restoreIn.bRecovery = false;
+            }
 
             bool bOtherDb = !String.Equals(targetDb, set.Database, StringComparison.OrdinalIgnoreCase)
                 || !String.Equals(targetInstance, set.Instance, StringComparison.OrdinalIgnoreCase)
@@ -183,6 +189,11 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 CloneDatabase(restoreIn, set, targetInstance, targetDb, bNoRecovery);
                 done = String.Format("Database {0} is attached on {1} as a clone of {2} from snapshot {3}.", targetDb, targetInstance, set.Database, set.SnapshotName);
             }
+            else if (restoreIn.bReseed && agName != null)
+            {
+                ReseedDatabase(set, targetInstance, targetDb, agName);
+                done = String.Format("Database {0} is reseeded on {1} from backup {2} of {3} on {4}.", targetDb, targetInstance, set.TimeStamp, set.Database, set.Instance);
+            }
             else if (bOtherDb)
             {
                 RestoreToOtherDatabase(restoreIn, set, targetInstance, targetDb, bNoRecovery);
@@ -194,6 +205,11 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 done = String.Format("Database {0} is restored from backup {1}.", targetDb, set.TimeStamp);
             }
             ApplyLogBackups(restoreIn, dbSet, targetInstance, targetDb);
+            if (agName != null)
+            {
+                JoinAvailabilityGroup(restoreIn, agName, set.Instance, targetInstance, targetDb);
+                done += String.Format(" It is joined to availability group {0} on {1}.", agName, targetInstance);
+            }
             NotifyClient(done, 0, 0);
             return done;
         }

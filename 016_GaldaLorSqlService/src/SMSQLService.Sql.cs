@@ -196,7 +196,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             }
         }
 
-        /// <summary>The instance's version, paths and databases as 017 reads them.</summary>
+        /// <summary>The instance's version, paths, databases and availability groups as 017 reads them.</summary>
         private static SmSqlDatabases ReadInstance(CSmSqlSMO smo, string server)
         {
             SmSqlDatabases instance = new SmSqlDatabases();
@@ -236,10 +236,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             }
             instance.cDBs = (uint)databases.Count;
             instance.pDb = databases.ToArray();
-            instance.cAGs = 0;
-            instance.rgAGs = new SmSqlAG[0];
-            instance.cReplicas = 0;
-            instance.ppwszAlwaysOnInstances = new string[0];
+            ReadAvailabilityGroups(instance);
             return instance;
         }
 

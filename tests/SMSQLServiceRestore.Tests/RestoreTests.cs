@@ -35,14 +35,7 @@ namespace SMSQLServiceRestore.Tests
             string drives = Path.Combine(m_root, "drives");
             Environment.SetEnvironmentVariable("SMSQL_DRIVES_ROOT", drives);
             Environment.SetEnvironmentVariable("SMSQL_DATA_ROOT", null);
-            string script = Path.Combine(Path.GetDirectoryName(new Uri(typeof(RestoreTests).Assembly.CodeBase).LocalPath), "make-instance.sh");
-            ProcessStartInfo psi = new ProcessStartInfo("sh", "\"" + script + "\" MSSQLSERVER SalesDB HRDB") { UseShellExecute = false };
-            psi.EnvironmentVariables["SMSQL_DRIVES_ROOT"] = drives;
-            using (Process p = Process.Start(psi))
-            {
-                p.WaitForExit();
-                Assert.Equal(0, p.ExitCode);
-            }
+            MakeInstance("MSSQLSERVER SalesDB HRDB");
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -86,6 +79,18 @@ namespace SMSQLServiceRestore.Tests
                 new DataContractSerializer(typeof(SMSQLBackupSetRecord)).WriteObject(stream, m_backup);
             }
             m_backedUpData = File.ReadAllBytes(Local(@"F:\SalesDB\SalesDB.mdf"));
+        }
+
+        void MakeInstance(string arguments)
+        {
+            string script = Path.Combine(Path.GetDirectoryName(new Uri(typeof(RestoreTests).Assembly.CodeBase).LocalPath), "make-instance.sh");
+            ProcessStartInfo psi = new ProcessStartInfo("sh", "\"" + script + "\" " + arguments) { UseShellExecute = false };
+            psi.EnvironmentVariables["SMSQL_DRIVES_ROOT"] = Path.Combine(m_root, "drives");
+            using (Process p = Process.Start(psi))
+            {
+                p.WaitForExit();
+                Assert.Equal(0, p.ExitCode);
+            }
         }
 
         public void Dispose()
@@ -224,15 +229,7 @@ namespace SMSQLServiceRestore.Tests
         public void ASnapshotRestoreAppliesALogBackupOrIsLeftRestoring()
         {
             // The backup's metadata, as the backup writes it with the snapshot; then a change and its log backup.
-            m_backup.MetadataPath = @"C:\SMSQL_SnapInfo\SQL__" + m_server + @"\DB__SalesDB\FG__\" + m_backup.TimeStamp + @"\Backup__SalesDB.dmp";
-            CSmSqlSMOBackup backup = new CSmSqlSMOBackup(30);
-            Assert.True(backup.ConnectSqlInstance(m_server, null, null, true));
-            backup.SetBackupFileLocation(m_backup.MetadataPath);
-            Assert.True(backup.StreamFullBackup("SalesDB"));
-            using (FileStream stream = File.Create(Local(m_backup.MetadataPath.Replace("Backup__SalesDB.dmp", "SnapInfo.xml"))))
-            {
-                new DataContractSerializer(typeof(SMSQLBackupSetRecord)).WriteObject(stream, m_backup);
-            }
+            CSmSqlSMOBackup backup = BackupMetadata();
             byte[] changedLog = { 9, 9, 9 };
             File.WriteAllBytes(Local(@"F:\SalesDB\SalesDB_log.ldf"), changedLog);
             Microsoft.SqlServer.Management.Smo.Backup logBackup = new Microsoft.SqlServer.Management.Smo.Backup();
@@ -260,10 +257,30 @@ namespace SMSQLServiceRestore.Tests
             Assert.True(Restoring("SalesDB"));
         }
 
+        /// <summary>The backup's metadata, as the backup writes it with the snapshot; the connection it was taken on.</summary>
+        CSmSqlSMOBackup BackupMetadata()
+        {
+            m_backup.MetadataPath = @"C:\SMSQL_SnapInfo\SQL__" + m_server + @"\DB__SalesDB\FG__\" + m_backup.TimeStamp + @"\Backup__SalesDB.dmp";
+            CSmSqlSMOBackup backup = new CSmSqlSMOBackup(30);
+            Assert.True(backup.ConnectSqlInstance(m_server, null, null, true));
+            backup.SetBackupFileLocation(m_backup.MetadataPath);
+            Assert.True(backup.StreamFullBackup("SalesDB"));
+            using (FileStream stream = File.Create(Local(m_backup.MetadataPath.Replace("Backup__SalesDB.dmp", "SnapInfo.xml"))))
+            {
+                new DataContractSerializer(typeof(SMSQLBackupSetRecord)).WriteObject(stream, m_backup);
+            }
+            return backup;
+        }
+
         bool Restoring(string database)
         {
+            return Restoring(m_server, database);
+        }
+
+        bool Restoring(string instance, string database)
+        {
             CSmSqlSMODb db = new CSmSqlSMODb(30);
-            Assert.True(db.ConnectSqlInstance(m_server, null, null, true));
+            Assert.True(db.ConnectSqlInstance(instance, null, null, true));
             Assert.True(db.GetCurrentDatabase(database));
             bool bRestoring = false;
             db.IsDbNormalStatus(ref bRestoring);
@@ -281,6 +298,62 @@ namespace SMSQLServiceRestore.Tests
             Assert.Equal(0xC004087Fu, fault.Detail.ErrorCode);
             Assert.Equal("The database 'SalesDB' from SQL server instance '" + m_server + "' was not found in the backup '0no_such_backup' to be restored.", fault.Detail.Message);
             Assert.Contains("SalesDB", Databases());
+        }
+
+        /// <summary>AG1 with this machine's default instance its primary, SalesDB in it; the replicas and joins given.</summary>
+        void WriteAG1(string replicas, string joined)
+        {
+            Directory.CreateDirectory(Local(@"C:\SQLServer\availability-groups"));
+            File.WriteAllText(Local(@"C:\SQLServer\availability-groups\AG1.xml"), "<AvailabilityGroup Name='AG1' PrimaryReplicaServerName='" + m_server + "'><Replica Name='" + m_server
+                + "' BackupPriority='50' FailoverMode='Automatic' AvailabilityMode='SynchronousCommit' ConnectionModeInSecondaryRole='AllowNoConnections' />" + replicas
+                + "<Database Name='SalesDB' JoinedReplicas='" + joined + "' /></AvailabilityGroup>");
+        }
+
+        [Fact]
+        public void ACloneReplicaCreatesTheReplicaAndJoinsTheDatabaseToTheGroup()
+        {
+            MakeInstance("INST3 HRDB3");
+            WriteAG1("", m_server);
+            BackupMetadata().Dispose();
+            string replica = m_server + @"\INST3";
+            SmSqlRestoreDbIn restoreIn = RestoreIn("SalesDB", true);
+            restoreIn.wszNewServer = replica;
+            restoreIn.bCloneReplica = restoreIn.bSyncRep = restoreIn.bFailMode = restoreIn.bReadableSecondary = true;
+            SmSqlDataSetDatabase dbSet = DataSet(m_backup.DataSetTimeStamp);
+            dbSet.wszAGName = "AG1";
+            SmSqlRestoreResult result;
+
+            m_service.Restore(restoreIn, dbSet, out result);
+
+            bool bIsSecondary;
+            SmSqlAG ag;
+            m_service.GetOneAGDatabasesForRestore(replica, "AG1", out bIsSecondary, out ag);
+            Assert.True(bIsSecondary);
+            Assert.Equal(1, ag.rgAGDatabase[0].bIsJoined);
+            SmSqlAGReplica created = Array.Find(ag.rgAvailabilityReplicas, r => r.wszReplicaInstName == replica);
+            Assert.Equal((int)Microsoft.SqlServer.Management.Smo.AvailabilityReplicaAvailabilityMode.SynchronousCommit, created.nAvailabilityMode);
+            Assert.Equal((int)Microsoft.SqlServer.Management.Smo.AvailabilityReplicaFailoverMode.Automatic, created.nFailoverMode);
+            Assert.Contains("ConnectionModeInSecondaryRole=\"AllowAllConnections\"", File.ReadAllText(Local(@"C:\SQLServer\availability-groups\AG1.xml")));
+        }
+
+        [Fact]
+        public void AReseedOnASecondaryRestoresThePrimarysBackupAndRejoinsTheGroup()
+        {
+            MakeInstance("INST3 SalesDB");
+            string replica = m_server + @"\INST3";
+            WriteAG1("<Replica Name='" + replica + "' FailoverMode='Manual' AvailabilityMode='AsynchronousCommit' ConnectionModeInSecondaryRole='AllowNoConnections' />", m_server);
+            BackupMetadata().Dispose();
+            SmSqlRestoreDbIn restoreIn = new SmSqlRestoreDbIn { wszOldInstance = m_server, wszNewServer = replica, bReseed = true, bForceRestore = true };
+            SmSqlRestoreResult result;
+
+            m_service.Restore(restoreIn, DataSet(m_backup.DataSetTimeStamp), out result);
+
+            Assert.Equal(m_backedUpData, File.ReadAllBytes(Local(@"C:\SQLServer\INST3\SalesDB\SalesDB.mdf")));
+            bool bIsSecondary;
+            SmSqlAG ag;
+            m_service.GetOneAGDatabasesForRestore(replica, "AG1", out bIsSecondary, out ag);
+            Assert.Equal(1, ag.rgAGDatabase[0].bIsJoined);
+            Assert.False(Restoring(replica, "SalesDB"));
         }
     }
 }
