@@ -211,6 +211,8 @@ namespace SMUIBaseLib
             {
                 Nodes.Clear();
                 m_SelNode = null;
+                // Mono's TreeView keeps a removed node as its selection; the rebuilt tree starts with none.
+                SelectedNode = null;
                 if (m_nodeRoot != null)
                 {
                     Nodes.Add(CreateTreeNode(m_nodeRoot));

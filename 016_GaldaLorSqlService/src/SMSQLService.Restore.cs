@@ -177,6 +177,10 @@ namespace GaldaLor.SnapManager.SMSQLServices
             // Logs to apply, or a database to be left restoring, need it restored from the backup's
             // metadata WITH NORECOVERY over the snapshot's files instead of attached.
             bool bNoRecovery = !restoreIn.bRecovery || (restoreIn.nLogBkCount > 0 && dbSet.pLogSet != null && Math.Max(restoreIn.nLogBkStartIndex, 0) < dbSet.pLogSet.Length);
+            if (!restoreIn.bNoLogBackup && !restoreIn.bMountDB)
+            {
+                BackupLogBeforeRestore(restoreIn, targetInstance, targetDb);
+            }
             string done;
             if (restoreIn.bMountDB)
             {
@@ -196,6 +200,29 @@ namespace GaldaLor.SnapManager.SMSQLServices
             ApplyLogBackups(restoreIn, dbSet, targetInstance, targetDb);
             NotifyClient(done, 0, 0);
             return done;
+        }
+
+        /// <summary>
+        /// Backs up the log of the database the restore overwrites into its SnapInfo directory, as a
+        /// backup does; a failure stops the restore when bLogBackFailAbort says so.
+        /// </summary>
+        private void BackupLogBeforeRestore(SmSqlRestoreDbIn restoreIn, string instance, string database)
+        {
+            string error;
+            SMSQLDatabaseFiles files = GetDatabaseFiles(instance, database, out error);
+            if (files == null || files.SimpleRecovery || files.SystemDb)
+            {
+                return;
+            }
+            NotifyTask(SMSQLKeyStringsBase.TASK_RESTORE_BACKUP_LOGS, SMSQLKeyStringsBase.TASKID_RESTORE_BACKUP_LOGS);
+            string dbSifDir = SMSQLSnapInfo.DatabaseDir(SnapInfoDirectory(instance, database), instance, database);
+            string logPath = SMSQLSnapInfo.LogBackupDir(dbSifDir) + @"\" + DateTime.Now.ToString("MM-dd-yyyy_HH.mm.ss") + "__" + database + SMSQLKeyStringsBase.LOGBACKUP_FILE_EXTENSION;
+            error = BackupLog(instance, database, logPath);
+            if (error != null && restoreIn.bLogBackFailAbort)
+            {
+                throw new RestoreStepException(E_FAIL, error + " The restore is stopped.");
+            }
+            NotifyClient(error ?? String.Format("The transaction log of database {0} is backed up to {1}.", database, logPath), 0, 0);
         }
 
         /// <summary>Detaches the database, restores its files from the snapshot and attaches them again.</summary>
@@ -424,10 +451,14 @@ namespace GaldaLor.SnapManager.SMSQLServices
             }
         }
 
-        /// <summary>The folder mount points go under: the client's, else the configured one; none means free drive letters.</summary>
+        /// <summary>The folder mount points go under: none when the client chose drive letters, else the client's, else the configured one; none is free drive letters.</summary>
         private string MountRoot(SmSqlRestoreDbIn restoreIn)
         {
-            if (!String.IsNullOrEmpty(restoreIn.wszMountDir) && !restoreIn.bUseDrvAvail)
+            if (restoreIn.bUseDrvAvail)
+            {
+                return null;
+            }
+            if (!String.IsNullOrEmpty(restoreIn.wszMountDir))
             {
                 return restoreIn.wszMountDir;
             }

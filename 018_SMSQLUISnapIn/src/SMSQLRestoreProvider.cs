@@ -1093,8 +1093,10 @@ namespace SMSQLUISnapIn
             SMSQLRestoreData rstData = new SMSQLRestoreData();
             rstData.m_bMountDb = true;
             rstData.m_strRestoreParam = m_strParameter;
-            rstData.m_strNewDbName = pSelDb.wszDbName;
-            rstData.m_strNewServer = string.IsNullOrEmpty(m_svrSMSQL.m_Data.m_strMountSvrName) ? m_pDataSet.pDBsSet[m_nInstanceIndex].wszServer : m_svrSMSQL.m_Data.m_strMountSvrName;
+            string strSourceServer = m_pDataSet.pDBsSet[m_nInstanceIndex].wszServer;
+            rstData.m_strNewServer = string.IsNullOrEmpty(m_svrSMSQL.m_Data.m_strMountSvrName) ? strSourceServer : m_svrSMSQL.m_Data.m_strMountSvrName;
+            // On the source's own instance the copy is named apart from the source, as the service names its verification copy.
+            rstData.m_strNewDbName = string.Equals(rstData.m_strNewServer, strSourceServer, StringComparison.OrdinalIgnoreCase) ? pSelDb.wszDbName + "__SMSQL_Mount" : pSelDb.wszDbName;
             rstData.m_bResMountAuth = m_svrSMSQL.m_Data.m_bMountNTAuth;
             rstData.m_strResMountLogin = m_svrSMSQL.m_Data.m_strMountLogin;
             rstData.m_strResMountPasswd = m_svrSMSQL.m_Data.m_strMountPasswd;
@@ -1117,7 +1119,7 @@ namespace SMSQLUISnapIn
             try
             {
                 m_svrSMSQL.ServiceProvider.restore.Restore(DBin, pSelDb, out result);
-                MessageBox.Show(string.Format("Backup {0} of database {1} is mounted and attached on {2}.", m_strTimeStamp, pSelDb.wszDbName, rstData.m_strNewServer),
+                MessageBox.Show(string.Format("Backup {0} of database {1} is mounted and attached on {2} as {3}.", m_strTimeStamp, pSelDb.wszDbName, rstData.m_strNewServer, rstData.m_strNewDbName),
                     SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)

@@ -85,7 +85,7 @@ namespace SMSQLUISnapIn
         {
             get
             {
-                return SMSQLResource.W_CONFIG_START;
+                return m_bReplica ? SMSQLResource.W_AGR_START : SMSQLResource.W_CONFIG_START;
             }
         }
 

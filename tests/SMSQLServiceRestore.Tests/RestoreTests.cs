@@ -282,5 +282,48 @@ namespace SMSQLServiceRestore.Tests
             Assert.Equal("The database 'SalesDB' from SQL server instance '" + m_server + "' was not found in the backup '0no_such_backup' to be restored.", fault.Detail.Message);
             Assert.Contains("SalesDB", Databases());
         }
+
+        [Fact]
+        public void ACloneOnDriveLettersMountsOnAFreeDriveLetterWhateverTheServicesMountFolder()
+        {
+            // The service reads its settings when it starts; its mount point folder is set, drive letters are not.
+            m_service.OnStart();
+            m_service.SetMountPointRegSettings(m_server, @"C:\SMSQL_Mounts", false);
+            m_service.OnStop();
+            SmSqlRestoreDbIn restoreIn = RestoreIn("SalesDB_clone", true);
+            restoreIn.bUseDrvAvail = true;
+            restoreIn.wszMountDir = @"C:\Mounts";
+            SmSqlRestoreResult result;
+
+            m_service.Restore(restoreIn, DataSet(m_backup.DataSetTimeStamp), out result);
+
+            Assert.Matches(@"^[D-Z]:\\$", m_storage.Model.LoadClones()[0].MountPath);
+            Assert.Contains("SalesDB_clone", Databases());
+        }
+
+        [Fact]
+        public void ARestoreBacksUpTheDatabasesLogFirstOrStopsWhenThatFails()
+        {
+            string logDir = Local(@"C:\SMSQL_SnapInfo\SQL__" + m_server + @"\DB__SalesDB\LogBackup");
+            File.WriteAllBytes(Local(@"F:\SalesDB\SalesDB.mdf"), new byte[] { 1, 2, 3 });
+            SmSqlRestoreDbIn restoreIn = RestoreIn(null, false);
+            restoreIn.bLogBackFailAbort = true;
+            SmSqlRestoreResult result;
+
+            // No full backup yet, so SQL Server takes no log backup and the restore stops.
+            Assert.Throws<FaultException<SmException>>(() => m_service.Restore(restoreIn, DataSet(m_backup.DataSetTimeStamp), out result));
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Local(@"F:\SalesDB\SalesDB.mdf")));
+
+            CSmSqlSMOBackup backup = new CSmSqlSMOBackup(30);
+            Assert.True(backup.ConnectSqlInstance(m_server, null, null, true));
+            backup.SetBackupFileLocation(@"E:\Backup\full.bak");
+            Assert.True(backup.StreamFullBackup("SalesDB"));
+            backup.Dispose();
+
+            m_service.Restore(restoreIn, DataSet(m_backup.DataSetTimeStamp), out result);
+
+            Assert.Single(Directory.GetFiles(logDir, "*__SalesDB.TRB"));
+            Assert.Equal(m_backedUpData, File.ReadAllBytes(Local(@"F:\SalesDB\SalesDB.mdf")));
+        }
     }
 }
