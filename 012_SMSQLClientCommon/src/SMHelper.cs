@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -197,18 +198,6 @@ namespace SMHelper
         /// <summary>Backup time stamps, as the backups name them.</summary>
         public const string TIMESTAMP_FORMAT = "MM-dd-yyyy_HH.mm.ss";
 
-        /// <summary>Share records: SMSQL_SHARES_ROOT, default ~/.smsql/shares, a folder per host.</summary>
-        static string SharesRoot
-        {
-            get
-            {
-                string root = Environment.GetEnvironmentVariable("SMSQL_SHARES_ROOT");
-                if (string.IsNullOrEmpty(root))
-                    root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".smsql", "shares");
-                return root;
-            }
-        }
-
         /// <summary>Takes the registry root of the brand that SMSQLKeyStringsBase.SetBranding chose,
         /// so the helper reads the same keys as the caller.</summary>
         public static void SetBranding()
@@ -267,9 +256,17 @@ namespace SMHelper
                 string.Equals(host, Environment.MachineName, StringComparison.OrdinalIgnoreCase);
         }
 
+        [DllImport("libc", SetLastError = true)]
+        static extern int symlink(string target, string link);
+
+        [DllImport("libc", SetLastError = true)]
+        static extern int unlink(string path);
+
         /// <summary>
         /// Shares the report folder on a host of this machine under strShareName, creating the
-        /// folder. A share of that name on another folder is removed and made anew on this one, as
+        /// folder: the share is a link to the folder where its UNC path \\host\share is on this
+        /// machine (ToLocalPath, as MONO_IOMAP maps it), so the clients reach the folder by that
+        /// path. A share of that name on another folder is removed and made anew on this one, as
         /// the report directory dialog tells its user, whether or not the caller asks to replace.
         /// Returns 1 when the share is in place, 0 otherwise.
         /// </summary>
@@ -281,10 +278,10 @@ namespace SMHelper
                     return 0;
                 string strLocal = SMWin32Adapter.ToLocalPath(strFolder);
                 Directory.CreateDirectory(strLocal);
-                string strRecord = Path.Combine(SharesRoot, Environment.MachineName.ToUpperInvariant(), strShareName + ".share");
-                Directory.CreateDirectory(Path.GetDirectoryName(strRecord));
-                File.WriteAllLines(strRecord, new[] { strFolder, strLocal, strRemark ?? string.Empty, strAppName ?? string.Empty });
-                return 1;
+                string strShare = SMWin32Adapter.ToLocalPath(@"\\" + strHost + @"\" + strShareName);
+                Directory.CreateDirectory(Path.GetDirectoryName(strShare));
+                unlink(strShare);
+                return symlink(Path.GetFullPath(strLocal), strShare) == 0 ? 1 : 0;
             }
             catch (Exception)
             {

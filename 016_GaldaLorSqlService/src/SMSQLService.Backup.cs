@@ -270,9 +270,9 @@ namespace GaldaLor.SnapManager.SMSQLServices
             return broker;
         }
 
-        private SMSQLOperation SessionOperation()
+        private SMSQLOperation SessionOperation(string reportKind = null, string timeStamp = null)
         {
-            BeginOperation();
+            BeginOperation(reportKind, timeStamp);
             SMSQLOperation op = new SMSQLOperation();
             op.Notify = NotifyClient;
             op.Canceled = IsCancelRequested;
@@ -287,7 +287,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 throw SmFault(E_FAIL, "No database was selected for backup.");
             }
-            SMSQLOperation op = SessionOperation();
+            SMSQLOperation op = SessionOperation(pBackupIn.bVerifyOnly ? ReportVerification : SMSQLKeyStringsBase.CLIENT_REPORT_FOLDER_BACKUP, pBackupIn.wszTimeStamp);
             SmSqlBackupOut groupOut = pBackupIn.bVerifyOnly ? VerifyOnly(pBackupIn, op) : BackupDatabases(pBackupIn, op);
 
             SmSqlBackupAllOut allOut = new SmSqlBackupAllOut();
@@ -881,7 +881,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             return mount.TrimEnd('\\') + @"\" + file.Substring(lun.Length);
         }
 
-        /// <summary>The queue service's deferred verification jobs: verification only of the job's backup input.</summary>
+        /// <summary>The queue service's deferred verification jobs: verification only of the job's backup input; its report is the job's ReportFilePath.</summary>
         public uint RunVerification(SMSQLJob job, SMJobEx runningJob)
         {
             if (job == null || job.BackupInput == null || job.BackupInput.pDbIn == null)
@@ -889,16 +889,19 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 throw new InvalidOperationException("The verification job names no backup to verify.");
             }
             SMSQLOperation op = new SMSQLOperation();
-            op.Notify = delegate(string msg, int hr, int type) { runningJob.NotifyClientEvent(msg, unchecked((uint)hr), (uint)type); };
+            string report = job.ReportFilePath = NewReport(ReportVerification, job.BackupInput.wszTimeStamp);
+            op.Notify = delegate(string msg, int hr, int type) { WriteReport(report, msg, hr, type); runningJob.NotifyClientEvent(msg, unchecked((uint)hr), (uint)type); };
             op.Canceled = delegate() { return runningJob.IsCancelRequested; };
             SmSqlBackupOut result = VerifyOnly(job.BackupInput, op);
             foreach (SmSqlBackupDbOut dbOut in result.rgDbResult)
             {
                 if (dbOut.hr != 0)
                 {
+                    EndReport(report, dbOut.wszErrorString);
                     return dbOut.hr;
                 }
             }
+            EndReport(report, null);
             return 0;
         }
 

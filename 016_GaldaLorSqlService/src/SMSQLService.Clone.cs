@@ -172,7 +172,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
         /// <summary>delete-clone: detaches the clone and dismounts the LUNs it was mounted on.</summary>
         public void DetachDatabaseOnSnapshotLun(SmSqlInstances pDbs, uint nInstance, uint nDb, bool bTerminateConnections)
         {
-            BeginOperation();
+            BeginOperation(ReportDeleteClone, null);
             SMSQLCloneRecord clone = CloneAt(pDbs, nInstance, nDb);
             try
             {
@@ -208,7 +208,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
         /// <summary>split-clone: splits the clone's LUNs from their snapshot, or (bGetStatus) tells whether they are.</summary>
         public void SplitDatabaseAndGetStatus(SmSqlInstances pDbs, uint nInstance, uint nDb, bool bGetStatus, out string bstrStatus, SmLunList pLuns)
         {
-            BeginOperation();
+            BeginOperation(bGetStatus ? null : ReportSplitClone, null);
             SMSQLCloneRecord clone = CloneAt(pDbs, nInstance, nDb);
             if (!bGetStatus && !clone.Split)
             {

@@ -168,7 +168,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
         /// </summary>
         public void SetSmSqlConfig(SmSqlInstances pOldSvr, SmSqlInstances pSvr, SmSqlSnapInfosMultiDbPerDisk pOldMDbs, SmSqlSnapInfosMultiDbPerDisk pNewMDbs, SmLunList lunList, SmSqlConfigIn pCfgIn)
         {
-            BeginOperation();
+            BeginOperation(SMSQLClientCommon.SMSQLKeyStringsBase.CLIENT_REPORT_FOLDER_CONFIG, pCfgIn == null ? null : pCfgIn.wszTimeStamp);
             if (pSvr == null || pSvr.pDbs == null)
             {
                 throw SmFault(E_FAIL, "The new configuration is empty.");

@@ -20,7 +20,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
         /// </summary>
         public void DeleteBackup(SmSqlBackupIn pBkInfo, float fKeepRestore, bool bDelRestoreExcess, string wszRptTimeStamp, bool bPreview, out SmSqlSnapshotDeletePreviewList ppDelPreviewSnapshotList)
         {
-            SMSQLOperation op = SessionOperation();
+            SMSQLOperation op = SessionOperation(SMSQLKeyStringsBase.CLIENT_REPORT_FOLDER_DELSHOT, wszRptTimeStamp);
             List<KeyValuePair<string, string>> databases = new List<KeyValuePair<string, string>>();
             if (pBkInfo != null && pBkInfo.pDbIn != null && pBkInfo.pDbIn.Length > 0)
             {
@@ -104,7 +104,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 throw SmFault(E_FAIL, "No backup was selected to delete.");
             }
-            SMSQLOperation op = SessionOperation();
+            SMSQLOperation op = SessionOperation(SMSQLKeyStringsBase.CLIENT_REPORT_FOLDER_DELSHOT, null);
             SMSQLBackupSetRecord set = SMSQLSnapInfo.Read(pDataInfo.wszSIFDir).Find(delegate(SMSQLBackupSetRecord r)
             {
                 return String.Equals(r.SnapshotName, pDataInfo.wszSnapshot, StringComparison.OrdinalIgnoreCase);

@@ -52,12 +52,12 @@ namespace GaldaLor.SnapManager.SMSQLServices
         /// </summary>
         public void RestoreAll(SmSqlRestoreIn pRestoreIn, SmSqlDataSetDatabases pRestoreDbSet, out SmSqlRestoreResult restoreResult)
         {
-            BeginOperation();
             if (pRestoreIn == null || pRestoreIn.pRestoreDbsIn == null || pRestoreDbSet == null || pRestoreDbSet.pDbSet == null
                 || pRestoreDbSet.pDbSet.Length < pRestoreIn.pRestoreDbsIn.Length)
             {
                 throw SmFault(E_FAIL, "The restore request names no database, or names more databases than backup sets.");
             }
+            BeginOperation(Array.Exists(pRestoreIn.pRestoreDbsIn, delegate(SmSqlRestoreDbIn d) { return d.bMountDB; }) ? ReportClone : SMSQLKeyStringsBase.CLIENT_REPORT_FOLDER_RESTORE, pRestoreIn.wszTimeStamp);
             NotifyTask(SMSQLKeyStringsBase.TASK_RESTORE_PREPARE, SMSQLKeyStringsBase.TASKID_RESTORE_PREPARE);
             List<SmSqlRestoreOut> results = new List<SmSqlRestoreOut>();
             List<string> failures = new List<string>();

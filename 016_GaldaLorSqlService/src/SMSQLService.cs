@@ -4,9 +4,14 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
 using System.Xml;
 using SMFW;
+using SMSQLClientCommon;
 
 namespace GaldaLor.SnapManager.SMSQLServices
 {
@@ -36,6 +41,19 @@ namespace GaldaLor.SnapManager.SMSQLServices
 
         /// <summary>The sessions whose running operation was asked to stop.</summary>
         private readonly Dictionary<string, bool> m_canceledSessions = new Dictionary<string, bool>();
+
+        /// <summary>The report file of each running operation that reports, by its call.</summary>
+        private readonly Dictionary<OperationContext, string> m_reports = new Dictionary<OperationContext, string>();
+
+        /// <summary>
+        /// The report folder's subfolders of the kinds of operation that have no name in
+        /// SMSQLKeyStringsBase, by names the console's Reports view knows (it picks a folder's icon
+        /// by Backup, Restore, Config or Delete in its name).
+        /// </summary>
+        internal const string ReportVerification = @"\Backup Verification";
+        internal const string ReportClone = @"\Clone";
+        internal const string ReportDeleteClone = @"\Delete Clone";
+        internal const string ReportSplitClone = @"\Split Clone";
 
         public SMSQLService()
             : this(Setting(DataFolderSetting, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".smsql/service")))
@@ -69,6 +87,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             string address = String.Format("net.tcp://localhost:{0}/GaldaLorServices/SMSQLServices/Service", Setting(ServicePortSetting, "808"));
             ServiceHost host = new ServiceHost(this);
             host.AddServiceEndpoint(typeof(ISMSQLService), CreateBinding(), address);
+            host.Description.Behaviors.Add(new SMSQLReportInvoker(this, null));
             m_host = MonoServiceHost.Open(host);
             SMSQLQueueService.VerificationRunner = this;
             Trace.WriteLine(String.Format("SMSQLService listens at {0}.", address));
@@ -187,6 +206,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
         /// <summary>Progress of the calling session's operation, to that session's subscribed client.</summary>
         protected void NotifyClient(string msg, int hr, int type)
         {
+            WriteReport(CurrentReport(false), msg, hr, type);
             string sessionId = SessionId;
             ISMSQLNotifyCallback callback;
             lock (m_subscribers)
@@ -244,6 +264,66 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 m_canceledSessions.Remove(SessionId);
             }
+        }
+
+        /// <summary>
+        /// A new operation of the session that a client called, whose messages to the client and
+        /// result go to a new report of the kind (a subfolder of the report folder; null for none)
+        /// named by the operation's time stamp.
+        /// </summary>
+        protected void BeginOperation(string reportKind, string timeStamp)
+        {
+            BeginOperation();
+            if (reportKind != null && OperationContext.Current != null)
+            {
+                string report = NewReport(reportKind, timeStamp);
+                lock (m_reports)
+                {
+                    m_reports[OperationContext.Current] = report;
+                }
+            }
+        }
+
+        /// <summary>A new report file of the kind, named by the time stamp (now when there is none).</summary>
+        internal string NewReport(string reportKind, string timeStamp)
+        {
+            string folder, host;
+            bool fciPath;
+            GetReportFolderPath(out folder, out host, null, out fciPath);
+            string report = SMSQLPaths.Resolve(folder + reportKind + @"\" + (String.IsNullOrEmpty(timeStamp) ? DateTime.Now.ToString(SMHelper.SMHelper.TIMESTAMP_FORMAT) : timeStamp) + SMSQLKeyStringsBase.CLIENT_REPORT_EXT);
+            Directory.CreateDirectory(Path.GetDirectoryName(report));
+            return report;
+        }
+
+        /// <summary>The report of the call running on this thread, null for none; once ended, the call has none.</summary>
+        internal string CurrentReport(bool end)
+        {
+            OperationContext context = OperationContext.Current;
+            string report = null;
+            lock (m_reports)
+            {
+                if (context != null && m_reports.TryGetValue(context, out report) && end)
+                {
+                    m_reports.Remove(context);
+                }
+            }
+            return report;
+        }
+
+        /// <summary>A line of the report: the time and the message, an error with its code; a task step is its text.</summary>
+        internal static void WriteReport(string report, string msg, int hr, int type)
+        {
+            if (report != null)
+            {
+                string error = (hr != 0 && type != SMSQLKeyStringsBase.PROGRESS_TYPE_TASK_STEP) ? String.Format("[Error 0x{0:X8}] ", hr) : String.Empty;
+                File.AppendAllText(report, String.Format("[{0:MM-dd-yyyy HH:mm:ss}] {1}{2}{3}", DateTime.Now, error, msg, Environment.NewLine));
+            }
+        }
+
+        /// <summary>The result of an operation, the last line of its report: done, or the failure.</summary>
+        internal static void EndReport(string report, string failure)
+        {
+            WriteReport(report, failure == null ? "The operation completed." : "The operation failed: " + failure, failure == null ? 0 : unchecked((int)E_FAIL), 0);
         }
 
         /// <summary>This host is in no failover cluster: its one node is itself.</summary>
@@ -412,5 +492,65 @@ namespace GaldaLor.SnapManager.SMSQLServices
 
         /// <summary>The version the clients compare with their SMSQL_VERSION_CURRENT.</summary>
         public const int ServiceVersion = 7;
+    }
+
+    /// <summary>
+    /// Ends the report of each operation of the SMSQL service with its result, whether the
+    /// operation returned or failed: as the host's behavior it wraps each operation's invoker.
+    /// </summary>
+    internal class SMSQLReportInvoker : IServiceBehavior, IOperationInvoker
+    {
+        private readonly SMSQLService m_service;
+        private readonly IOperationInvoker m_invoker;
+
+        public SMSQLReportInvoker(SMSQLService service, IOperationInvoker invoker)
+        {
+            m_service = service;
+            m_invoker = invoker;
+        }
+
+        public void AddBindingParameters(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase,
+            System.Collections.ObjectModel.Collection<ServiceEndpoint> endpoints, BindingParameterCollection bindingParameters)
+        {
+        }
+
+        public void ApplyDispatchBehavior(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
+        {
+            foreach (ChannelDispatcherBase dispatcher in serviceHostBase.ChannelDispatchers)
+            {
+                foreach (EndpointDispatcher endpoint in ((ChannelDispatcher)dispatcher).Endpoints)
+                {
+                    foreach (DispatchOperation operation in endpoint.DispatchRuntime.Operations)
+                    {
+                        operation.Invoker = new SMSQLReportInvoker(m_service, operation.Invoker);
+                    }
+                }
+            }
+        }
+
+        public void Validate(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
+        {
+        }
+
+        public object[] AllocateInputs() { return m_invoker.AllocateInputs(); }
+        public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state) { return m_invoker.InvokeBegin(instance, inputs, callback, state); }
+        public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result) { return m_invoker.InvokeEnd(instance, out outputs, result); }
+        public bool IsSynchronous { get { return m_invoker.IsSynchronous; } }
+
+        public object Invoke(object instance, object[] inputs, out object[] outputs)
+        {
+            object result;
+            try
+            {
+                result = m_invoker.Invoke(instance, inputs, out outputs);
+            }
+            catch (Exception e)
+            {
+                SMSQLService.EndReport(m_service.CurrentReport(true), (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message);
+                throw;
+            }
+            SMSQLService.EndReport(m_service.CurrentReport(true), null);
+            return result;
+        }
     }
 }

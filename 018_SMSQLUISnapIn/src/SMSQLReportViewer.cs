@@ -17,7 +17,9 @@ namespace SMSQLUISnapIn
         }
 
         /// <summary>
-        /// Shows the report file and returns when the window is closed.
+        /// Shows the report file. Mono's X11 driver can wait for ever when a second thread makes
+        /// the window while the console's thread reads the display, so the window is shown on the
+        /// console's thread when there is one; else this returns when the window is closed.
         /// </summary>
         public void LoadAsync(string strPath)
         {
@@ -31,7 +33,10 @@ namespace SMSQLUISnapIn
                 txtReport.Text = "The report " + strPath + " cannot be read.\r\nDetails : " + ex.Message;
             }
             txtReport.Select(0, 0);
-            Application.Run(this);
+            if (Application.OpenForms.Count > 0)
+                Application.OpenForms[0].BeginInvoke(new MethodInvoker(Show));
+            else
+                Application.Run(this);
         }
     }
 }

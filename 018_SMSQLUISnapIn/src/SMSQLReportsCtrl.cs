@@ -646,9 +646,9 @@ namespace SMSQLUISnapIn
               
                 foreach (string folder in folders)
                 {
-                    // The last segment after a backslash becomes the node text. For example,
+                    // The last segment after a backslash or slash becomes the node text. For example,
                     // "C:\Reports\Backup" is shown as "Backup" while the full path stays in Tag.
-                    list = folder.Split("\\".ToCharArray());
+                    list = folder.Split("\\/".ToCharArray());
                     if (list != null && list.Length > 0)
                     {
                         actionNode = root.Nodes.Add(list[list.Length - 1]);
@@ -658,7 +658,7 @@ namespace SMSQLUISnapIn
                         fileList = new ArrayList(files);
                         foreach (string filename in fileList)
                         {
-                            Filename = filename.Split("\\".ToCharArray());
+                            Filename = filename.Split("\\/".ToCharArray());
                             if (Filename != null && Filename.Length > 0)
                             {
                                 FilePath = Filename[Filename.Length - 1];

@@ -220,5 +220,15 @@ namespace SMSQLServiceBackup.Tests
             Assert.Contains("Database:InvDB", fault.Detail.Message);
             Assert.Empty(ListedBackups());
         }
+
+        [Fact]
+        public void ABackupWritesItsReportNamedByItsTimeStampUnderBackup()
+        {
+            Backup(BackupIn("12-14-2026_05.00.01", "SalesDB"));
+
+            string report = File.ReadAllText(Path.Combine(m_root, "service", "Report", "Backup", "12-14-2026_05.00.01.txt"));
+            Assert.Contains("Database [SalesDB] on [" + m_server + "] is backed up in snapshot sqlsnap__SQLHOST1_12-14-2026_05.00.01.", report);
+            Assert.EndsWith("The operation completed." + Environment.NewLine, report);
+        }
     }
 }
