@@ -134,16 +134,23 @@ namespace SMSQLServiceBackup.Tests
             return writer.ToString();
         }
 
-        [Fact]
-        public void TheConfigurationsLunListGivesItsLunsATypeTheConfigurationWizardCounts()
+        /// <summary>The configuration as the console reads it after connecting.</summary>
+        SmSqlInstances GetConfig(out SmLunList luns)
         {
             bool admin;
             int version;
             m_client.admin.ConnectToSqlServer(m_server, null, null, true, out admin, out version);
             SmSqlInstances dbs;
-            SmLunList luns;
             SmSqlSnapInfosMultiDbPerDisk mdbs;
             m_client.config.GetSmSqlConfig(out dbs, out luns, out mdbs);
+            return dbs;
+        }
+
+        [Fact]
+        public void TheConfigurationsLunListGivesItsLunsATypeTheConfigurationWizardCounts()
+        {
+            SmLunList luns;
+            GetConfig(out luns);
             Assert.Equal(new[] { @"F:\", @"G:\" }, luns.rgVLDInfo.Select(l => l.strVLD));
             Assert.All(luns.rgVLDInfo, l => Assert.Equal(EnumLunType.NotMappedLun, l.eVDType));
         }
@@ -151,13 +158,8 @@ namespace SMSQLServiceBackup.Tests
         [Fact]
         public void TheConfigurationListsOnlineDatabasesReadableAndOneOffTheLunsAsNotConfigured()
         {
-            bool admin;
-            int version;
-            m_client.admin.ConnectToSqlServer(m_server, null, null, true, out admin, out version);
-            SmSqlInstances dbs;
             SmLunList luns;
-            SmSqlSnapInfosMultiDbPerDisk mdbs;
-            m_client.config.GetSmSqlConfig(out dbs, out luns, out mdbs);
+            SmSqlInstances dbs = GetConfig(out luns);
             SmSqlDatabase sales = dbs.pDbs[0].pDb.Single(d => d.wszDbName == "SalesDB");
             SmSqlDatabase hr = dbs.pDbs[0].pDb.Single(d => d.wszDbName == "HRDB");
             Assert.Equal(EnumDbAccess.DB_ACCESS_READWRITE, sales.dbAccess);
