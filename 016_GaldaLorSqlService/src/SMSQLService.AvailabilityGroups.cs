@@ -114,6 +114,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             foreach (SmSqlAG ag in groups)
             {
                 SmSqlAGReplica local = Replica(ag, instance.wszServer);
+                bool preferred = local != null && local.wszReplicaInstName == PreferredBackupReplica(ag);
                 foreach (SmSqlAGReplica replica in ag.rgAvailabilityReplicas)
                 {
                     if (replica != local && !others.Exists(delegate(string o) { return String.Equals(o, replica.wszReplicaInstName, StringComparison.OrdinalIgnoreCase); }))
@@ -131,7 +132,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
                         db.ulAGRole = ag.ulLocalReplicRole;
                         db.ulAGSynchState = agDb.ulAGSynchState;
                         db.ulBackupPriority = local == null ? 0 : local.ulBackupPrioirty;
-                        db.bAGPreferredBackupReplica = local != null && local.wszReplicaInstName == PreferredBackupReplica(ag);
+                        db.bAGPreferredBackupReplica = preferred;
                     }
                 }
             }

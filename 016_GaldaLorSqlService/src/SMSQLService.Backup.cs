@@ -249,7 +249,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             foreach (KeyValuePair<string, SMSQLBackupSetRecord> set in sets)
             {
                 set.Value.SnapshotName = newName;
-                set.Value.NamingType = SMSQLBackupSetRecord.UniqueNamingType(set.Value.RetentionType);
+                set.Value.NamingType = SMSQLBackupSetRecord.NamingTypeOf(set.Value.RetentionType, false);
                 SMSQLSnapInfo.Write(set.Key, set.Value);
             }
             return null;
@@ -414,7 +414,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 record.TimeStamp = timeStamp;
                 record.RetentionType = backupIn.retentType;
                 record.SnapshotName = snapshot;
-                record.NamingType = !backupIn.bUseRecent ? SMSQLBackupSetRecord.UniqueNamingType(backupIn.retentType) : backupIn.retentType == EnumRetentionType.RETENT_DAILY ? 2 : backupIn.retentType == EnumRetentionType.RETENT_WEEKLY ? 3 : 1;
+                record.NamingType = SMSQLBackupSetRecord.NamingTypeOf(backupIn.retentType, backupIn.bUseRecent);
                 record.Luns = files[i].Luns;
                 record.DataFiles = files[i].DataFiles;
                 record.LogFiles = files[i].LogFiles;

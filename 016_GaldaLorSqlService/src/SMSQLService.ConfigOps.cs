@@ -246,7 +246,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 coSet.Value.SnapshotName = newName;
                 coSet.Value.RetentionType = newRetention;
-                coSet.Value.NamingType = SMSQLBackupSetRecord.UniqueNamingType(newRetention);
+                coSet.Value.NamingType = SMSQLBackupSetRecord.NamingTypeOf(newRetention, false);
                 SMSQLSnapInfo.Write(coSet.Key, coSet.Value);
             }
             op.Text(String.Format("Backup {0} is renamed {1}.", set.SnapshotName, newName));

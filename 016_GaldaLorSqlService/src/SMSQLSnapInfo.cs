@@ -39,11 +39,18 @@ namespace GaldaLor.SnapManager.SMSQLServices
         [DataMember] public ulong BackupSize;
         [DataMember] public EnumDBCCResult DBCC;
 
-        /// <summary>The naming type of a uniquely named backup of this management group.</summary>
-        public static int UniqueNamingType(EnumRetentionType retention)
+        /// <summary>The naming type of a backup of this management group: of its generic (Recent) name, or of its unique name.</summary>
+        public static int NamingTypeOf(EnumRetentionType retention, bool generic)
         {
-            return retention == EnumRetentionType.RETENT_DAILY ? (int)EnumRetentionType.SMSQL_RETENTION_TIME_HOUR_9
-                : retention == EnumRetentionType.RETENT_WEEKLY ? (int)EnumRetentionType.SMSQL_RETENTION_TIME_DAY_6 : 0;
+            if (retention == EnumRetentionType.RETENT_DAILY)
+            {
+                return (int)(generic ? EnumRetentionType.DailySpan : EnumRetentionType.SMSQL_RETENTION_TIME_HOUR_9);
+            }
+            if (retention == EnumRetentionType.RETENT_WEEKLY)
+            {
+                return (int)(generic ? EnumRetentionType.WeeklySpan : EnumRetentionType.SMSQL_RETENTION_TIME_DAY_6);
+            }
+            return generic ? (int)EnumRetentionType.Recent : 0;
         }
 
         /// <summary>The time stamp the clients read: the naming type's digit, then the time.</summary>
