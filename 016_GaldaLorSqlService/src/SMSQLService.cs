@@ -413,11 +413,19 @@ namespace GaldaLor.SnapManager.SMSQLServices
             pbUseDrvLetterIfAvail = m_settings.UseDrvLetterIfAvail;
         }
 
-        /// <summary>A mount point directory must exist on this host and be empty.</summary>
+        /// <summary>A mount point directory must exist on this host and be empty; the clients learn why one is refused from the fault.</summary>
         public void ValidateMountPoint(string bstrServer, string wszMountPointDir, out bool pbValid)
         {
             string directory = SMSQLPaths.Resolve(wszMountPointDir);
-            pbValid = directory != null && Directory.Exists(directory) && Directory.GetFileSystemEntries(directory).Length == 0;
+            if (directory == null || !Directory.Exists(directory))
+            {
+                throw SmFault(E_FAIL, String.Format("The mount point directory {0} does not exist on {1}.", wszMountPointDir, Dns.GetHostName()));
+            }
+            if (Directory.GetFileSystemEntries(directory).Length != 0)
+            {
+                throw SmFault(E_FAIL, String.Format("The mount point directory {0} on {1} is not empty.", wszMountPointDir, Dns.GetHostName()));
+            }
+            pbValid = true;
         }
 
         /// <summary>

@@ -178,7 +178,7 @@ namespace SMSQLUISnapIn {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Do you want to delete backup?.
+        ///   Looks up a localized string similar to Delete Backup.
         /// </summary>
         internal static string DEL_BKUP {
             get {
@@ -197,7 +197,7 @@ namespace SMSQLUISnapIn {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Settings.
+        ///   Looks up a localized string similar to Change Management Group.
         /// </summary>
         internal static string MGMT_GROUP {
             get {

@@ -300,6 +300,21 @@ namespace SMSQLServiceRestore.Tests
             Assert.Contains("SalesDB", Databases());
         }
 
+        [Fact]
+        public void AMountPointFolderThatIsMissingOrNotEmptyIsRefusedWithTheReason()
+        {
+            bool bValid;
+            FaultException<SmException> fault = Assert.Throws<FaultException<SmException>>(() => m_service.ValidateMountPoint(m_server, @"C:\Mounts", out bValid));
+            Assert.Contains("does not exist", fault.Detail.Message);
+            Directory.CreateDirectory(Local(@"C:\Mounts\used"));
+            fault = Assert.Throws<FaultException<SmException>>(() => m_service.ValidateMountPoint(m_server, @"C:\Mounts", out bValid));
+            Assert.Contains("is not empty", fault.Detail.Message);
+
+            m_service.ValidateMountPoint(m_server, @"C:\Mounts\used", out bValid);
+
+            Assert.True(bValid);
+        }
+
         /// <summary>AG1 with this machine's default instance its primary, SalesDB in it; the replicas and joins given.</summary>
         void WriteAG1(string replicas, string joined)
         {
