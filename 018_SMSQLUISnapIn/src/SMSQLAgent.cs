@@ -25,6 +25,8 @@ namespace SMSQLUISnapIn
         public bool m_bIsCluster;
         public SmLunList m_pVldList;
 
+        private bool m_bNTAuth = true;
+
         public SMSQLEventHandler m_Eventhandler = new SMSQLEventHandler();
         public SmSqlClusterNodes m_ClusterNodes = new SmSqlClusterNodes();
 
@@ -81,6 +83,17 @@ namespace SMSQLUISnapIn
             return hr;
         }
 
+        /// <summary>
+        /// The server nodes of one host share its service connection, whose configuration and
+        /// databases are those of the instance it connected to last: this connects it to this
+        /// agent's own instance again, before the agent lists that instance or acts on it.
+        /// </summary>
+        public void SelectInstance()
+        {
+            bool bConnected;
+            int lVersion;
+            m_Provider.admin.ConnectToSqlServer(m_strInstance, m_Data.m_strLogin, m_Data.m_strPasswd, m_bNTAuth, out bConnected, out lVersion);
+        }
 
         public bool ConnectToSQLServer(
     bool bFirstTime,
@@ -93,6 +106,7 @@ namespace SMSQLUISnapIn
         {
             m_Data.m_strLogin = strUserName;
             m_Data.m_strPasswd = strPassword;
+            m_bNTAuth = bNTAuth;
 
             m_statusConnection = SMSQLConnectionStatus.Connecting;
 

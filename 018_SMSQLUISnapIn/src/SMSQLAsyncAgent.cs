@@ -263,6 +263,7 @@ namespace SMSQLUISnapIn
                 // The config input is stamped with the timestamp given to the constructor before
                 // it is sent.
                 m_pCfgIn.wszTimeStamp = m_strTimeStamp;
+                m_svrAgent.SelectInstance();
                 m_svrAgent.ServiceProvider.config.SetSmSqlConfig(m_pDBs, m_pNewSvr,
                                                             m_pOldMDbs, m_pNewMDbs, m_pVldList, m_pCfgIn);
 

@@ -131,6 +131,7 @@ namespace SMSQLUISnapIn
                 {
                     try
                     {
+                        m_svrSMSQL.SelectInstance();
                         m_svrSMSQL.m_Provider.config.GetSmSqlConfig(out m_pDBInfo, out m_lVldList,out m_pMDBInfo);
                     }
                     catch (ProtocolException Pe)
@@ -526,6 +527,7 @@ namespace SMSQLUISnapIn
                     // refreshes it.
                     if (m_pDBInfo == null || m_lVldList == null)
                     {
+                        m_svrSMSQL.SelectInstance();
                         m_svrSMSQL.m_Provider.config.GetSmSqlConfig(out m_pDBInfo, out m_lVldList, out m_pMDBInfo);
                     }
                 }

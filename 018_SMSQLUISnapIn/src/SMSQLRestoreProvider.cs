@@ -506,7 +506,9 @@ namespace SMSQLUISnapIn
         }
 
         /// <summary>
-        /// The SQL Server instance, host and SnapInfo folder of the selected backup.
+        /// The SQL Server instance, the full name of that instance on its host (the host for the
+        /// default instance), where a restore goes by default, and the SnapInfo folder of the selected
+        /// backup.
         /// </summary>
         public bool GetSelectedDefaultRestoreSourceNames(out string strSql, out string strServer, out string strPath)
         {
@@ -522,9 +524,9 @@ namespace SMSQLUISnapIn
             string strHost = m_pDataSet.wszHost;
             string strAlwaysOnNode = null;
             SMSQLRestoreHelper.GetHostNamesBySmSqlDataSetInstances(m_pDataSet, m_nInstanceIndex, ref strHost, ref strAlwaysOnNode);
-            strServer = strHost;
+            SmSqlSrvName.BuildFullName(strHost, strSql, out strServer);
             strPath = pSelDb.wszDbSIFDir;
-            return !string.IsNullOrEmpty(strServer);
+            return !string.IsNullOrEmpty(strHost);
         }
 
         #endregion

@@ -184,6 +184,7 @@ namespace SMSQLUISnapIn
             bool bResult = false;
             try
             {
+                m_Agent.SelectInstance();
                 if (m_bReplica == false)
                 {
                     // The server is called only while a list is still null, so pressing Next again
