@@ -74,6 +74,18 @@ namespace SMSQLUISnapIn
                     return;
                 }
                 m_Wizard.m_AgData.m_selReplica = listAGs.SelectedItem as string;
+                // The later pages and the agent read the group and the instance it is listed on
+                // (the first one, as in the list) from the agent's data.
+                m_Agent.m_Data.m_strAgName = m_Wizard.m_AgData.m_selReplica;
+                var pDBs = m_Agent.m_Data.m_pDBs;
+                for (int i = (int)pDBs.cInstances - 1; i >= 0; i--)
+                {
+                    for (int j = 0; j < pDBs.pDbs[i].cAGs; j++)
+                    {
+                        if (pDBs.pDbs[i].rgAGs[j].wszAGName == m_Agent.m_Data.m_strAgName)
+                            m_Agent.m_Data.m_instName = pDBs.pDbs[i].wszServer;
+                    }
+                }
                 SMWzPageMetadata md = this.Tag as SMWzPageMetadata;
                 md.m_panelCurrent.Visible = false;
                 if (md.m_wzNext != null)

@@ -89,6 +89,8 @@ namespace SMSQLUISnapIn
                     table.Rows.Add(item.ToString(), false, false, false);
                 }
                 m_Wizard.m_AgData.m_ReplicaNodes = table;
+                // The clone replica is restored on the instance the restore data names: the first one.
+                m_Wizard.m_RstData.m_strNewServer = listReplicas.Items[0].ToString();
                 SMWzPageMetadata md = this.Tag as SMWzPageMetadata;
                 md.m_panelCurrent.Visible = false;
                 if (md.m_wzNext != null)
