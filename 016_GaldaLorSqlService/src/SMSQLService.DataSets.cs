@@ -69,11 +69,14 @@ namespace GaldaLor.SnapManager.SMSQLServices
             dbSet.pLogSet = logs.ToArray();
         }
 
-        /// <summary>An instance's databases with backups; in quick mode without their sets (loaded on demand).</summary>
+        /// <summary>
+        /// An instance's databases with backups; in quick mode without their sets (loaded on demand).
+        /// The clients read the instance by its leaf: the host's name for the default instance.
+        /// </summary>
         private static SmSqlDataSetDatabases InstanceDataSets(List<string> snapInfoDirs, string instance, bool quickMode, bool getLogs)
         {
             SmSqlDataSetDatabases dbsSet = new SmSqlDataSetDatabases();
-            dbsSet.wszServer = instance;
+            dbsSet.wszServer = new SmSqlSrvName(instance).GetInstanceLeaf();
             dbsSet.bByVdisk = false;
             dbsSet.bLoadAttempted = true;
             List<SmSqlDataSetDatabase> dbSets = new List<SmSqlDataSetDatabase>();
@@ -106,6 +109,20 @@ namespace GaldaLor.SnapManager.SMSQLServices
             return dbsSet;
         }
 
+        /// <summary>
+        /// The instance a client names: a leaf (as the restore datasets name instances) stands for
+        /// that instance on this host; a full name, and the host's name for its default instance, stay.
+        /// </summary>
+        private static string InstanceFullName(string instance)
+        {
+            string host = Dns.GetHostName();
+            if (String.IsNullOrEmpty(instance) || instance.IndexOf('\\') >= 0 || String.Equals(instance, host, StringComparison.OrdinalIgnoreCase))
+            {
+                return instance;
+            }
+            return host + @"\" + instance;
+        }
+
         #region ISMSQLRestore
 
         public void GetRestoreDataSets(out SmSqlDataSetInstances ppSets, string wszHost, string wszSIFDir, bool bArchiveOnly, bool bQuickMode, bool bGetLogs)
@@ -119,7 +136,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 List<string> names = new List<string>();
                 foreach (string root in roots)
                 {
-                    names.AddRange(SMSQLSnapInfo.Instances(root).FindAll(delegate(string n) { return !names.Contains(n); }));
+                    names.AddRange(SMSQLSnapInfo.Instances(root).FindAll(delegate(string n) { return !names.Exists(delegate(string m) { return String.Equals(m, n, StringComparison.OrdinalIgnoreCase); }); }));
                 }
                 foreach (string instance in names)
                 {
@@ -150,12 +167,14 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 throw SmFault(E_FAIL, "No database was given to list backups of.");
             }
+            wszInstance = InstanceFullName(wszInstance);
             LoadDbDataSet(DbSet, SnapInfoDirectory(wszInstance, DbSet.wszDbName), wszInstance, true);
         }
 
         /// <summary>The database as its backup nFullBkIndex holds it: its files, for the restore's paths.</summary>
         public void GetDetailRestoreDataSet(ref SmSqlDataSetDatabase ppRestoreDbSet, string wszOldHost, int nFullBkIndex, bool bArchiveOnly, string wszOldInstance, SmLunList pVldList, string wszAlwaysOnNode, bool bInternalCall, out SmSqlDatabases pDbs)
         {
+            wszOldInstance = InstanceFullName(wszOldInstance);
             if (ppRestoreDbSet != null && ppRestoreDbSet.cFGs == 0)
             {
                 LoadDbDataSet(ppRestoreDbSet, SnapInfoDirectory(wszOldInstance, ppRestoreDbSet.wszDbName), wszOldInstance, true);
@@ -211,7 +230,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
         /// <summary>All the backup sets of one instance, read from the SnapInfo directory given (else the service's).</summary>
         public void GetOneInstanceDataSets(string wszSqlServer, string wszHost, ref SmSqlDataSetDatabases pInstanceSet, string wszSnapInfoDir)
         {
-            pInstanceSet = InstanceDataSets(SnapInfoRoots(wszSnapInfoDir), wszSqlServer, false, true);
+            pInstanceSet = InstanceDataSets(SnapInfoRoots(wszSnapInfoDir), InstanceFullName(wszSqlServer), false, true);
         }
 
         #endregion

@@ -164,8 +164,8 @@ namespace GaldaLor.SnapManager.SMSQLServices
         /// <summary>Restores one database; the result text says what was done.</summary>
         private string RestoreOneDatabase(SmSqlRestoreDbIn restoreIn, SmSqlDataSetDatabase dbSet, string timeStamp)
         {
-            string sourceInstance = FirstGiven(restoreIn.wszOldInstance, restoreIn.wszSQLInstance, restoreIn.wszNewServer);
-            string targetInstance = FirstGiven(restoreIn.wszNewServer, restoreIn.wszSQLInstance, sourceInstance);
+            string sourceInstance = InstanceFullName(FirstGiven(restoreIn.wszOldInstance, restoreIn.wszSQLInstance, restoreIn.wszNewServer));
+            string targetInstance = InstanceFullName(FirstGiven(restoreIn.wszNewServer, restoreIn.wszSQLInstance, sourceInstance));
             string targetDb = FirstGiven(restoreIn.wszNewDbName, dbSet.wszDbName, null);
             NotifyTask(SMSQLKeyStringsBase.TASK_RESTORE_GET_SNAPINFO, SMSQLKeyStringsBase.TASKID_RESTORE_GET_SNAPINFO);
             SMSQLBackupSetRecord set = FindBackupSetToRestore(restoreIn, dbSet, sourceInstance, timeStamp);

@@ -81,10 +81,16 @@ namespace GaldaLor.SnapManager.SMSQLServices
             return String.IsNullOrEmpty(snapInfoDir) ? DefaultDirectory : snapInfoDir.TrimEnd('\\');
         }
 
-        /// <summary>The instance's folder name: SQL__ and the instance with its backslash as a dollar.</summary>
+        /// <summary>
+        /// The instance's folder name: SQL__ and the instance with its backslash as a dollar; an
+        /// existing folder of the instance named in another case is its folder (instance names go without case).
+        /// </summary>
         public static string InstanceDir(string snapInfoDir, string instance)
         {
-            return Root(snapInfoDir) + @"\SQL__" + instance.Replace('\\', '$');
+            string name = "SQL__" + instance.Replace('\\', '$');
+            string root = SMSQLPaths.Resolve(Root(snapInfoDir));
+            string existing = Directory.Exists(root) ? Array.Find(Directory.GetDirectories(root, "SQL__*"), delegate(string d) { return String.Equals(Path.GetFileName(d), name, StringComparison.OrdinalIgnoreCase); }) : null;
+            return Root(snapInfoDir) + @"\" + (existing == null ? name : Path.GetFileName(existing));
         }
 
         public static string DatabaseDir(string snapInfoDir, string instance, string database)
@@ -155,7 +161,11 @@ namespace GaldaLor.SnapManager.SMSQLServices
             {
                 foreach (string dir in Directory.GetDirectories(root, "SQL__*"))
                 {
-                    instances.Add(Path.GetFileName(dir).Substring(5).Replace('$', '\\'));
+                    string instance = Path.GetFileName(dir).Substring(5).Replace('$', '\\');
+                    if (!instances.Exists(delegate(string i) { return String.Equals(i, instance, StringComparison.OrdinalIgnoreCase); }))
+                    {
+                        instances.Add(instance);
+                    }
                 }
             }
             instances.Sort(StringComparer.OrdinalIgnoreCase);

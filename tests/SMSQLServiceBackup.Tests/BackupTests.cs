@@ -41,14 +41,7 @@ namespace SMSQLServiceBackup.Tests
             Environment.SetEnvironmentVariable("SMSQL_DRIVES_ROOT", m_drives);
             Environment.SetEnvironmentVariable("SMSQL_DATA_ROOT", null);
             Environment.SetEnvironmentVariable("SMSQL_SNAPINFO_DIR", null);
-            string script = Path.Combine(Path.GetDirectoryName(new Uri(typeof(BackupTests).Assembly.CodeBase).LocalPath), "make-instance.sh");
-            ProcessStartInfo psi = new ProcessStartInfo("sh", "\"" + script + "\" MSSQLSERVER SalesDB HRDB InvDB") { UseShellExecute = false };
-            psi.EnvironmentVariables["SMSQL_DRIVES_ROOT"] = m_drives;
-            using (Process p = Process.Start(psi))
-            {
-                p.WaitForExit();
-                Assert.Equal(0, p.ExitCode);
-            }
+            MakeInstance("MSSQLSERVER SalesDB HRDB InvDB");
             MoveToLun("SalesDB", 'F');
             MoveToLun("HRDB", 'G');
 
@@ -74,13 +67,25 @@ namespace SMSQLServiceBackup.Tests
             Directory.Delete(m_root, true);
         }
 
+        void MakeInstance(string arguments)
+        {
+            string script = Path.Combine(Path.GetDirectoryName(new Uri(typeof(BackupTests).Assembly.CodeBase).LocalPath), "make-instance.sh");
+            ProcessStartInfo psi = new ProcessStartInfo("sh", "\"" + script + "\" " + arguments) { UseShellExecute = false };
+            psi.EnvironmentVariables["SMSQL_DRIVES_ROOT"] = m_drives;
+            using (Process p = Process.Start(psi))
+            {
+                p.WaitForExit();
+                Assert.Equal(0, p.ExitCode);
+            }
+        }
+
         /// <summary>Moves a database's files to the root of a LUN (its log to logLun if given), as configuration does: detach, move, attach.</summary>
-        void MoveToLun(string db, char lun, char logLun = '\0')
+        void MoveToLun(string db, char lun, char logLun = '\0', string instance = null)
         {
             CSmSqlSMODb smo = new CSmSqlSMODb(30);
-            Assert.True(smo.ConnectSqlInstance(m_server, null, null, true));
+            Assert.True(smo.ConnectSqlInstance(instance == null ? m_server : m_server + @"\" + instance, null, null, true));
             Assert.True(smo.DetachDatabase(db, false, false));
-            string source = Path.Combine(m_drives, "C", "SQLServer", "MSSQLSERVER", db);
+            string source = Path.Combine(m_drives, "C", "SQLServer", instance ?? "MSSQLSERVER", db);
             StringCollection files = new StringCollection();
             foreach (string name in new[] { db + ".mdf", db + "_log.ldf" })
             {
@@ -261,6 +266,28 @@ namespace SMSQLServiceBackup.Tests
 
             Assert.Equal("sqlsnap__" + m_server + "_12-14-2026_05.00.01__Daily", listed.Backup);
             Assert.Equal("Backup Management Group: Daily ", listed.Retention_Type);
+        }
+
+        [Fact]
+        public void ANamedInstancesBackupIsListedAndRestoredByItsLeafName()
+        {
+            MakeInstance("INST3 OtherDB");
+            MoveToLun("OtherDB", 'H', instance: "INST3");
+            string data = Path.Combine(m_drives, "H", "OtherDB", "OtherDB.mdf");
+            SmSqlBackupIn input = BackupIn("12-14-2026_05.00.01", "OtherDB");
+            input.pDbIn[0].wszServer = m_server + @"\INST3";
+            Backup(input);
+            byte[] backedUp = File.ReadAllBytes(data);
+            File.WriteAllBytes(data, new byte[] { 1, 2, 3 });
+
+            SmSqlDataSetInstances sets;
+            m_client.restore.GetRestoreDataSets(out sets, Host, null, false, true, true);
+            SmSqlDataSetDatabases inst3 = sets.pDBsSet.Single(i => i.wszServer == "INST3");
+            m_client.admin.GetOneInstanceDataSets(inst3.wszServer, Host, ref inst3, null);
+            SmSqlRestoreResult result;
+            m_client.restore.Restore(new SmSqlRestoreDbIn { wszOldInstance = inst3.wszServer, bRecovery = true }, inst3.pDbSet.Single(), out result);
+
+            Assert.Equal(backedUp, File.ReadAllBytes(data));
         }
 
         [Fact]
