@@ -44,7 +44,8 @@ namespace SMSQLUISnapIn
         {
             string strSelected = listAGs.SelectedItem as string;
             listAGs.Items.Clear();
-            foreach (string strAG in SMSQLConfigHelper.GetListOfAGsPerServer(m_Agent.m_Data.m_pDBs))
+            // The groups of the server's databases, which the wizard's start page loaded.
+            foreach (string strAG in SMSQLConfigHelper.GetListOfAGsPerServer(m_Wizard.m_pDBs))
             {
                 listAGs.Items.Add(strAG);
             }
@@ -77,7 +78,7 @@ namespace SMSQLUISnapIn
                 // The later pages and the agent read the group and the instance it is listed on
                 // (the first one, as in the list) from the agent's data.
                 m_Agent.m_Data.m_strAgName = m_Wizard.m_AgData.m_selReplica;
-                var pDBs = m_Agent.m_Data.m_pDBs;
+                var pDBs = m_Wizard.m_pDBs;
                 for (int i = (int)pDBs.cInstances - 1; i >= 0; i--)
                 {
                     for (int j = 0; j < pDBs.pDbs[i].cAGs; j++)

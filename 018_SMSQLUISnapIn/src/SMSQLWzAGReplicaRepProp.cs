@@ -7,7 +7,7 @@ namespace SMSQLUISnapIn
 {
     /// <summary>
     /// AG replica wizard page: the properties of the new secondary replicas (commit mode, failover mode,
-    /// readable secondary), stored in each row of m_AgData.m_ReplicaNodes.
+    /// readable secondary), stored in each row of m_AgData.m_ReplicaNodes and in the agent's data.
     /// </summary>
     public partial class SMSQLWzAGReplicaRepProp : UserControl, ISMWizardPage
     {
@@ -73,6 +73,10 @@ namespace SMSQLUISnapIn
                         row["Readable"] = chkReadable.Checked;
                     }
                 }
+                // The clone job reads the replica's properties from the agent's data.
+                m_Wizard.m_Agent.m_Data.m_bSyncRep = chkSyncCommit.Checked;
+                m_Wizard.m_Agent.m_Data.m_bFailMode = chkAutoFailover.Checked;
+                m_Wizard.m_Agent.m_Data.m_bReadableSecondary = chkReadable.Checked;
                 SMWzPageMetadata md = this.Tag as SMWzPageMetadata;
                 md.m_panelCurrent.Visible = false;
                 if (md.m_wzNext != null)

@@ -335,6 +335,10 @@ namespace SMSQLUISnapIn
             this.tableRst.Controls.Add(this.panel1, 0, 1);
             this.tableRst.Controls.Add(this.splitContainerRoot, 0, 2);
             this.tableRst.Name = "tableRst";
+            this.tableRst.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tableRst.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
+            this.tableRst.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
+            this.tableRst.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.tableRst.Paint += new System.Windows.Forms.PaintEventHandler(this.tableRst_Paint);
             // 
             // panelStatus
