@@ -498,7 +498,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 SMSQLBackupSetRecord record = records[i];
                 if (logsAsked && !files[i].SimpleRecovery && !files[i].SystemDb)
                 {
-                    string logPath = SMSQLSnapInfo.LogBackupDir(dbSifDir) + @"\" + timeStamp + "__" + dbIn.wszDbName + SMSQLKeyStringsBase.LOGBACKUP_FILE_EXTENSION;
+                    string logPath = SMSQLSnapInfo.LogBackupFile(dbSifDir, timeStamp, dbIn.wszDbName);
                     string error = BackupLog(dbIn.wszServer, dbIn.wszDbName, logPath);
                     if (error != null)
                     {

@@ -232,7 +232,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
             }
             NotifyTask(SMSQLKeyStringsBase.TASK_RESTORE_BACKUP_LOGS, SMSQLKeyStringsBase.TASKID_RESTORE_BACKUP_LOGS);
             string dbSifDir = SMSQLSnapInfo.DatabaseDir(SnapInfoDirectory(instance, database), instance, database);
-            string logPath = SMSQLSnapInfo.LogBackupDir(dbSifDir) + @"\" + DateTime.Now.ToString("MM-dd-yyyy_HH.mm.ss") + "__" + database + SMSQLKeyStringsBase.LOGBACKUP_FILE_EXTENSION;
+            string logPath = SMSQLSnapInfo.LogBackupFile(dbSifDir, DateTime.Now.ToString(SMHelper.SMHelper.TIMESTAMP_FORMAT), database);
             error = BackupLog(instance, database, logPath);
             if (error != null && restoreIn.bLogBackFailAbort)
             {

@@ -108,6 +108,12 @@ namespace GaldaLor.SnapManager.SMSQLServices
             return dbSifDir + @"\LogBackup";
         }
 
+        /// <summary>A log backup of the database, in its LogBackup folder, named by its time stamp.</summary>
+        public static string LogBackupFile(string dbSifDir, string timeStamp, string database)
+        {
+            return LogBackupDir(dbSifDir) + @"\" + timeStamp + "__" + database + SMSQLClientCommon.SMSQLKeyStringsBase.LOGBACKUP_FILE_EXTENSION;
+        }
+
         public static void Write(string dbSifDir, SMSQLBackupSetRecord record)
         {
             string dir = SMSQLPaths.Resolve(SetDir(dbSifDir, record.TimeStamp));
