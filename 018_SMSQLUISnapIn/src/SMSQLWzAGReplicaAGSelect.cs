@@ -79,14 +79,17 @@ namespace SMSQLUISnapIn
                 // (the first one, as in the list) from the agent's data.
                 m_Agent.m_Data.m_strAgName = m_Wizard.m_AgData.m_selReplica;
                 var pDBs = m_Wizard.m_pDBs;
-                for (int i = (int)pDBs.cInstances - 1; i >= 0; i--)
+                string strInstance = null;
+                for (int i = 0; i < pDBs.cInstances && strInstance == null; i++)
                 {
-                    for (int j = 0; j < pDBs.pDbs[i].cAGs; j++)
+                    for (int j = 0; j < pDBs.pDbs[i].cAGs && strInstance == null; j++)
                     {
                         if (pDBs.pDbs[i].rgAGs[j].wszAGName == m_Agent.m_Data.m_strAgName)
-                            m_Agent.m_Data.m_instName = pDBs.pDbs[i].wszServer;
+                            strInstance = pDBs.pDbs[i].wszServer;
                     }
                 }
+                if (strInstance != null)
+                    m_Agent.m_Data.m_instName = strInstance;
                 SMWzPageMetadata md = this.Tag as SMWzPageMetadata;
                 md.m_panelCurrent.Visible = false;
                 if (md.m_wzNext != null)
