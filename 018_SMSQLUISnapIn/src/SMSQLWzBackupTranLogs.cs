@@ -58,7 +58,7 @@ namespace SMSQLUISnapIn
                 if (m_bClone)
                     return SMSQLResource.W_CLONE_BACKUP_SETTINGS;
                 else if (m_bReplica)
-                    return "Backup Transaction Logs";
+                    return SMSQLResource.W_BACKUP_TRANLOGS;
                 else
                     return SMSQLResource.W_BACKUP_TRANLOGS;
             }

@@ -83,7 +83,7 @@ namespace SMSQLUISnapIn
                 if (m_bClone)
                     return SMSQLResource.W_CLONE_BACKUP_SETTINGS;
                 if (m_bReplica)
-                    return "Verify Backup and Transaction Logs";
+                    return SMSQLResource.W_BACKUP_VERIFICATION;
                     return (SMSQLResource.W_BACKUP_OPTIONS);
             }
         }
