@@ -25,8 +25,6 @@ namespace SMSQLUISnapIn
         public bool m_bIsCluster;
         public SmLunList m_pVldList;
 
-        private bool m_bNTAuth = true;
-
         public SMSQLEventHandler m_Eventhandler = new SMSQLEventHandler();
         public SmSqlClusterNodes m_ClusterNodes = new SmSqlClusterNodes();
 
@@ -92,7 +90,7 @@ namespace SMSQLUISnapIn
         {
             bool bConnected;
             int lVersion;
-            m_Provider.admin.ConnectToSqlServer(m_strInstance, m_Data.m_strLogin, m_Data.m_strPasswd, m_bNTAuth, out bConnected, out lVersion);
+            m_Provider.admin.ConnectToSqlServer(m_strInstance, m_Data.m_strLogin, m_Data.m_strPasswd, m_Data.m_bNTAuth, out bConnected, out lVersion);
         }
 
         public bool ConnectToSQLServer(
@@ -106,7 +104,7 @@ namespace SMSQLUISnapIn
         {
             m_Data.m_strLogin = strUserName;
             m_Data.m_strPasswd = strPassword;
-            m_bNTAuth = bNTAuth;
+            m_Data.m_bNTAuth = bNTAuth;
 
             m_statusConnection = SMSQLConnectionStatus.Connecting;
 
