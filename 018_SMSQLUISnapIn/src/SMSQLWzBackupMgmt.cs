@@ -74,8 +74,6 @@ namespace SMSQLUISnapIn
 			{
 				if(m_bClone)
 					return SMSQLResource.W_CLONE_BACKUP_SETTINGS;
-				else if(m_bReplica)
-					return SMSQLResource.W_BACK_MGMT;
 				return SMSQLResource.W_BACK_MGMT;
             }
 		}

@@ -57,8 +57,6 @@ namespace SMSQLUISnapIn
             {
                 if (m_bClone)
                     return SMSQLResource.W_CLONE_BACKUP_SETTINGS;
-                else if (m_bReplica)
-                    return SMSQLResource.W_BACKUP_TRANLOGS;
                 else
                     return SMSQLResource.W_BACKUP_TRANLOGS;
             }
