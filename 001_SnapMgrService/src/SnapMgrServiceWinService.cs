@@ -63,8 +63,8 @@ namespace SnapMgrService
         }
         /// <summary>
         /// Starts the main service, then the queue service, writes event 300, then the FSR service
-        /// and the DR services. An exception is only traced, so the later steps are skipped and
-        /// OnStart still returns normally.
+        /// and the DR services. An exception is traced and rethrown, so the later steps are skipped and
+        /// OnStart fails.
         /// </summary>
         public void Start()
         {
@@ -88,6 +88,7 @@ namespace SnapMgrService
             catch (Exception ex)
             {
                 Trace.WriteIf(true, "SnapMgrService::OnStart: Exception: " + ex.GetType().ToString() + " " + ex.Message);
+                throw;
             }
         }
         /// <summary>
