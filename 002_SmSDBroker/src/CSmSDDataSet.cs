@@ -822,7 +822,7 @@ namespace SmSDBroker
                                     continue;
                                 // Exactly one connection is required. This also makes the element
                                 // read two lines below safe.
-                                if (Policy.PolicyConnections.Length != 1)
+                                if (Policy.PolicyConnections == null || Policy.PolicyConnections.Length != 1)
                                     continue;
 
                                 SDWServiceProxy.PolicyConnectionInfo[] conns = Policy.PolicyConnections;
@@ -3567,9 +3567,10 @@ namespace SmSDBroker
                                 NotifyClientEvent(strOptionString, true);
 
 
-                                // The match is by node id alone. Local and non-local copies are
-                                // both accepted; only the reported message differs.
-                                if (pBackupIdInfo.NodeId == iNodeId)
+                                // The match is by backup version and node id. Local and non-local
+                                // copies are both accepted; only the reported message differs.
+                                if (pBackupVersionInfo.BackupVersion == nBackupVersion
+                                    && pBackupIdInfo.NodeId == iNodeId)
                                 {
                                     NotifyClientEvent("found!", true);
                                     nRemoteBackupID = pBackupIdInfo.BackupId;
