@@ -147,7 +147,8 @@ namespace SmSDBroker
             try
             {
                 // Recursive search. If any directory cannot be read the whole listing is
-                // abandoned, the error is reported, and an empty list is returned.
+                // abandoned, the error is reported, and a list holding only the root is returned,
+                // so the LUN is never taken as having no other files.
                 strArray = Directory.GetFiles(root, searchPattern, SearchOption.AllDirectories);
                 if (strArray.Length != 0)
                 {
@@ -169,6 +170,8 @@ namespace SmSDBroker
             {
                 string event1 = "Exception occured while Getting Files for LUN  access point for LUN " + root + " Exception Desc :" + ex.Message;
                 NotifyClientEvent(event1, false);
+                list.Clear();
+                list.Add(root);
             }
             return list;
         }
