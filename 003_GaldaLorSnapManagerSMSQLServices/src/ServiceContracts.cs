@@ -47,7 +47,13 @@ namespace SMHelper
 
             // One pointer-sized slot per string: three strings in a 64-bit process take 24 bytes.
             // Release it with CleanUpNativeComStringArray.
-            return (char**)(void*)(Marshal.AllocCoTaskMem(strClrArray.Length * IntPtr.Size));
+            char** strNativeArray = (char**)(void*)(Marshal.AllocCoTaskMem(strClrArray.Length * IntPtr.Size));
+            for (int i = 0; i < strClrArray.Length; i++)
+            {
+                strNativeArray[i] = (char*)Marshal.StringToCoTaskMemUni(strClrArray[i]).ToPointer();
+            }
+
+            return strNativeArray;
         }
 
         public static unsafe void CleanUpNativeComStringArray(char** strArray)
