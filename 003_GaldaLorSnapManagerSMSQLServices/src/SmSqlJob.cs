@@ -86,10 +86,17 @@ namespace GaldaLor.SnapManager.SMSQLServices {
             
             try {
                 copyJob = new SMSQLJob();
-                // Only the members handled by the base copy are carried over; the backup, restore,
-                // mount, LUN and result fields of the new job keep their constructor values of
-                // null.
+                // The base copy carries over the inherited members; the backup, restore, mount,
+                // LUN, server and result fields declared here are copied after it.
                 base.Copy(this, copyJob);
+                copyJob.ParentJobData = ParentJobData;
+                copyJob.ProductionServers = ProductionServers == null ? null : new List<string>(ProductionServers);
+                copyJob.BackupInput = BackupInput;
+                copyJob.RestoreInput = RestoreInput;
+                copyJob.RestoreDbSet = RestoreDbSet;
+                copyJob.MountInformation = MountInformation;
+                copyJob.LunList = LunList;
+                copyJob.Result = Result;
             } catch (Exception e) {
                 // The exception is written to the console and swallowed, not rethrown.
                 Console.WriteLine(string.Format("{0} exception : {1}", e, e.Message));
