@@ -36,6 +36,9 @@ namespace GaldaLor.SnapManager.SMSQLServices
             Description = e.Description;
             Detail = e.Detail;
             ErrorCode = e.ErrorCode;
+            BackupResult = e.BackupResult;
+            BackupResults = e.BackupResults;
+            RestoreResult = e.RestoreResult;
             // The inner list is shared with e, not copied, so a change made through either object
             // is seen by both.
             if ((InnerException = e.InnerException) != null)
