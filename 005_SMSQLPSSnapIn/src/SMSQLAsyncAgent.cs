@@ -430,7 +430,7 @@ namespace SMSQLPSSnapIn
 				m_bUserCancel = false;
 				m_svrAgent.m_Eventhandler.cmd = cmd;
 				m_svrAgent.m_PSPrvdr.OnNotifyEvent += m_svrAgent.m_Eventhandler.NotifyEventHandler;
-				m_svrAgent.m_PSPrvdr.config.SetSmSqlConfig(invoker.m_pDBs, invoker.m_pNewSvr, invoker.m_pOldMDbs, invoker.m_pNewMDbs, m_pVldList, invoker.m_pCfgIn);
+				m_svrAgent.m_PSPrvdr.config.SetSmSqlConfig(invoker.m_pDBs, invoker.m_pNewSvr, invoker.m_pOldMDbs, invoker.m_pNewMDbs, invoker.m_pVldList, invoker.m_pCfgIn);
 				WriteToOutputPipe(invoker.m_pDBs);
 				WriteToOutputPipe(invoker.m_pNewSvr);
 				WriteToOutputPipe(invoker.m_pOldMDbs);
