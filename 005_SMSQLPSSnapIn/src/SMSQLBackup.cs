@@ -1134,6 +1134,7 @@ namespace SMSQLPSSnapIn
                     strLog.Add("The VerifyOnDestVolumes input parameter is not valid.");
                     strLog.Add("Valid Expression: Comma separated list of SourceFiler:SourceVolume:DestinationFiler:DestinationVolume");
                     bRet = false;
+                    continue;
                 }
                 m_overrideUserSelectedDestVolumeList.pListSrcDestVolumes[i] = new SmwSrcDestVolume();
                 m_overrideUserSelectedDestVolumeList.pListSrcDestVolumes[i].strSrcFiler = words[0];
@@ -1326,6 +1327,10 @@ namespace SMSQLPSSnapIn
         }
 
         return bRet;
+      }
+      catch (PipelineStoppedException)
+      {
+        throw;
       }
       catch (Exception ex)
       {
@@ -2334,8 +2339,7 @@ namespace SMSQLPSSnapIn
               m_BkupInfo.bMountNTAuth = false;
               m_BkupInfo.wszMountLogin = VerSvrLogin;
               // A null password means the stored encrypted password for this server and login is
-              // used. If decryption fails, Windows authentication is used instead, and the method
-              // returns at this point, so none of the settings below are applied.
+              // used. If decryption fails, Windows authentication is used instead.
               if (VerSvrPassword == null)
               {
                 String strPassword = string.Empty;
@@ -2351,9 +2355,11 @@ namespace SMSQLPSSnapIn
                   m_BkupInfo.bMountNTAuth = true;
                   m_BkupInfo.wszMountLogin = string.Empty;
                   m_BkupInfo.wszMountPasswd = string.Empty;
-                  return;
                 }
-                m_BkupInfo.wszMountPasswd = strPassword;
+                else
+                {
+                  m_BkupInfo.wszMountPasswd = strPassword;
+                }
 
               }
               else
@@ -3114,7 +3120,7 @@ namespace SMSQLPSSnapIn
           }
           if (this.PreCommandErrors[0] != EnumHandleCmdError.HANDLE_CMD_ERROR_NONE)
           {
-            cmdString += " -precmderrors " + "'" + PreCommandErrors.ToString() + "'";
+            cmdString += " -precmderrors " + "'" + PreCommandErrors[0].ToString() + "'";
           }
         }
         if (PostCmd.IsValidForRun() == true)
@@ -3134,7 +3140,7 @@ namespace SMSQLPSSnapIn
           }
           if (this.PostCommandErrors[0] != EnumHandleCmdError.HANDLE_CMD_ERROR_NONE)
           {
-            cmdString += " -postcmderrors " + "'" + PostCommandErrors.ToString() + "'";
+            cmdString += " -postcmderrors " + "'" + PostCommandErrors[0].ToString() + "'";
           }
         }
 
