@@ -159,6 +159,13 @@ namespace SMSQLPSSnapIn
 
             try
             {
+                // A previous record closes the client, so later records open it again.
+                if (null == m_jobClient)
+                {
+                    m_jobClient = new GaldaLor.SnapManager.SMSQLServices.SmSqlJobClient();
+                    m_jobClient.Connect(m_productionServer, SMSQLPSSnapinConfig.GetPSSnapinConfiguration());
+                }
+
                 Console.WriteLine(" ");
                 Console.WriteLine("The following jobs are being canceled or completely canceled :");
                 Console.WriteLine("-------------------------------------------------------------------------------");
