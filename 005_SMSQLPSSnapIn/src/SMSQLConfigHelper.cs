@@ -106,10 +106,10 @@ namespace SMSQLPSSnapIn
                     //	compare simple drive with volume
                     //	Only 1st letter is valid drive letter
                     szDrive = wszVolumePath.Substring(0, 1);
-                    // In the short-path case only the first letter is compared, so an entry
-                    // matches only when its strVLD is that single letter. Any longer volume name
-                    // is skipped here.
-                    if (szDrive.ToLower() != pVldList.rgVLDInfo[iDiskCounter].strVLD.ToLower())
+                    // In the short-path case an entry matches when its strVLD is that single
+                    // letter or that letter followed by ":\". Any other volume name is skipped here.
+                    if (szDrive.ToLower() != pVldList.rgVLDInfo[iDiskCounter].strVLD.ToLower() &&
+                        (szDrive + ":\\").ToLower() != pVldList.rgVLDInfo[iDiskCounter].strVLD.ToLower())
                     {
                         continue;
                     }
