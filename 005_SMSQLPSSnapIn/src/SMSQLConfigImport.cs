@@ -1062,7 +1062,9 @@ namespace SMSQLPSSnapIn
                                     // its last backslash, so "VERHOST\INST2" becomes "VERHOST". A
                                     // different name without a backslash leaves
                                     // m_PSAgent.m_strServer in place.
-                                    if (m_commConfig.verifyInfo.verifyInfoClient.strVerServer != m_PSAgent.m_strServer)
+                                    if (m_commConfig.verifyInfo.verifyInfoClient != null
+                                        && !string.IsNullOrEmpty(m_commConfig.verifyInfo.verifyInfoClient.strVerServer)
+                                        && m_commConfig.verifyInfo.verifyInfoClient.strVerServer != m_PSAgent.m_strServer)
                                     {
                                         int lastslash = m_commConfig.verifyInfo.verifyInfoClient.strVerServer.LastIndexOf("\\");
                                         if (lastslash != -1)
@@ -1118,6 +1120,10 @@ namespace SMSQLPSSnapIn
                                 SMSQLClientCommon.SMSQLKeyStringsBase.SERVER_REPORT_FOLDER_SHARE,
                                 SMSQLClientCommon.SMSQLKeyStringsBase.SMSQL_SHARE_REMRAK,
                                 SMSQLClientCommon.SMSQLKeyStringsBase.SMSQL_APP_NAME);
+                            if (ret == 1)
+                            {
+                                m_PSAgent.m_PSPrvdr.config.SetReportFolderPath(m_commConfig.reportFolder);
+                            }
                         }
 
                         //Set Share on fail over SQL server
