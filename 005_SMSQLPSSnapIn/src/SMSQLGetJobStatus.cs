@@ -137,7 +137,7 @@ namespace SMSQLPSSnapIn
                     // Keyed dictionaries sort the output. Running and finished jobs are ordered by
                     // JobID, queued jobs by Priority.
                     SortedDictionary<int, SMJobDetailedStatusData> runningJobs = new SortedDictionary<int, SMJobDetailedStatusData>();
-                    SortedDictionary<int, SMJobDetailedStatusData> queuedJobs = new SortedDictionary<int, SMJobDetailedStatusData>();
+                    SortedDictionary<Tuple<int, int>, SMJobDetailedStatusData> queuedJobs = new SortedDictionary<Tuple<int, int>, SMJobDetailedStatusData>();
                     SortedDictionary<int, SMJobDetailedStatusData> finishedJobs = new SortedDictionary<int, SMJobDetailedStatusData>();
                 
                     WriteDebug("foreach m_jobs");
@@ -166,9 +166,9 @@ namespace SMSQLPSSnapIn
                             {
                                 try
                                 {
-                                    // Keyed by Priority, so two queued jobs with the same priority
-                                    // keep only the one seen last, since the indexer overwrites.
-                                    queuedJobs[_jobDetailedStatus.Priority] = _jobDetailedStatus;
+                                    // Keyed by Priority and then JobID, so queued jobs with the same
+                                    // priority are all kept.
+                                    queuedJobs[Tuple.Create(_jobDetailedStatus.Priority, _jobDetailedStatus.JobID)] = _jobDetailedStatus;
                                 }
                                 catch (Exception Ex)
                                 {
