@@ -110,14 +110,6 @@ namespace SMSQLPSSnapIn
                 ThrowTerminatingError(new ErrorRecord(new ArgumentException("Invalid job priority", "Priority"), debugMessage, ErrorCategory.InvalidArgument, this));
             }
 
-            // JobID is mandatory, but 0 or a negative value still passes parameter binding, so it
-            // is rejected here.
-            if (m_jobID <= 0)
-            {
-                WriteError(new ErrorRecord(new ArgumentException("Invalid Job ID", "JobID"), "Invalid job id", ErrorCategory.InvalidArgument, this));
-                ThrowTerminatingError(new ErrorRecord(new ArgumentException("Invalid job id"), "Invalid job id", ErrorCategory.InvalidArgument, this));
-            }
-
             // An empty field means -Server was not given, because ValidateNotNullOrEmpty rejects
             // an explicit empty value. The local host name is used instead.
             if (string.Empty == m_productionServer)
@@ -165,6 +157,15 @@ namespace SMSQLPSSnapIn
 
             string debugMessage;
             int result = 0;
+            bool succeeded = false;
+
+            // JobID is mandatory, but 0 or a negative value still passes parameter binding, so it
+            // is rejected here.
+            if (m_jobID <= 0)
+            {
+                WriteError(new ErrorRecord(new ArgumentException("Invalid Job ID", "JobID"), "Invalid job id", ErrorCategory.InvalidArgument, this));
+                ThrowTerminatingError(new ErrorRecord(new ArgumentException("Invalid job id"), "Invalid job id", ErrorCategory.InvalidArgument, this));
+            }
 
             try
             {
@@ -187,6 +188,7 @@ namespace SMSQLPSSnapIn
                     Console.WriteLine(debugMessage);
                 }
                 Console.WriteLine("");
+                succeeded = true;
             }
             catch (FaultException<SMFW.SMQueueServiceException> e)
             {
@@ -206,9 +208,9 @@ namespace SMSQLPSSnapIn
             }
             finally
             {
-                // The connection is closed once the record is handled, whether it succeeded or
-                // failed. Setting the field to null lets the later stages skip a second close.
-                if (null != m_jobClient)
+                // The connection is closed here only when the record failed; otherwise it stays
+                // open for later records. Setting the field to null lets the later stages skip a second close.
+                if (!succeeded && null != m_jobClient)
                 {
                     if (m_jobClient.IsConnected)
                     {
@@ -255,8 +257,8 @@ namespace SMSQLPSSnapIn
 
             try
             {
-                // This close only has an effect when ProcessRecord did not run. Otherwise the
-                // client is already null here.
+                // This closes the connection kept open across the processed records, or the one
+                // opened when ProcessRecord did not run.
                 if (null != m_jobClient)
                 {
                     if (m_jobClient.IsConnected)
