@@ -222,6 +222,12 @@ namespace SMSQLPSSnapIn
                     {
                         foreach (KeyValuePair<string, string> entry in info.lstInstances)
                         {
+                            int nSep = entry.Key.IndexOf('\\');
+                            string strEntryHost = (nSep != -1) ? entry.Key.Substring(0, nSep) : entry.Key;
+                            if (String.Compare(strEntryHost, strHost, true) != 0)
+                            {
+                                continue;
+                            }
                             strSQLInstance = entry.Key;
                             // Skips the instance that already failed, comparing without case.
                             if (strSQLInstance.ToLower() == Server.ToLower())
@@ -407,9 +413,8 @@ namespace SMSQLPSSnapIn
         {
             try
             {
-                if (cmd == null)
-                    return;
-                cmd.WriteDebug("HandleAuthenticationMode-begin");
+                if (cmd != null)
+                    cmd.WriteDebug("HandleAuthenticationMode-begin");
 
                 // An empty or null user name means Windows authentication; the stored user name
                 // and password are left untouched.
@@ -435,7 +440,8 @@ namespace SMSQLPSSnapIn
                                     Server, UserName);
                         ErrorRecord err = new ErrorRecord(new Exception(warning), "[Decryption of Password failed]",
                                                 ErrorCategory.OpenError, this);
-                        cmd.WriteError(err);
+                        if (cmd != null)
+                            cmd.WriteError(err);
                         // When decryption fails, the agent falls back to Windows authentication
                         // and clears the credentials so a partial login is not left behind.
                         m_bNTAuth = true;
