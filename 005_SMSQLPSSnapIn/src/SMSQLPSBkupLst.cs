@@ -531,6 +531,8 @@ namespace SMSQLPSSnapIn
                     LoadDatabaseBackups((ulong)m_nInstanceIndex, i);
                     for (ulong j = 0; j < m_pDataSet.pDBsSet[m_nInstanceIndex].pDbSet[i].cFGs; j++)
                     {
+                        if (iVDiskID != -1 && j != (ulong)iFileGroupID)
+                            continue;
                         ulong k = 0;
                         ulong length = m_pDataSet.pDBsSet[m_nInstanceIndex].pDbSet[i].pFGSet[j].cSets;
                         WriteDebug("FG: " + j + " BSCount: " + length);
