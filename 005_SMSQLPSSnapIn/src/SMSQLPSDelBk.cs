@@ -626,6 +626,7 @@ namespace SMSQLPSSnapIn
                                                                                 m_pDataset.pDBsSet[i].pDbSet[j].pFGSet[o].wszFGName, m_pDataset.pDBsSet[i].pDbSet[j].wszDbName,
                                                                                 m_pDataset.pDBsSet[i].pDbSet[j].pFGSet[o].pFullSet[l].wszTimeStamp);
                                                         WriteDebug("Invoking - DeleteStreamFullBackup: [completed]");
+                                                        return;
                                                     }
 
                                                     // Asking to delete an archived copy of a backup that
@@ -1116,9 +1117,8 @@ namespace SMSQLPSSnapIn
 
                 wszSIFPath.Append(wszDbSIFDir);
 
-                // The format string uses "%ls" tokens, which String.Format does not replace, so
-                // the text is passed through as written and wszFGName is not inserted into it.
-                pwszFName.Append(String.Format("\\%ls%ls", SMSQLKeyStringsBase.SNAPINFO_PREFIX_FGDIR, wszFGName));
+                // The file group directory prefix and wszFGName form the directory name.
+                pwszFName.Append(String.Format("\\{0}{1}", SMSQLKeyStringsBase.SNAPINFO_PREFIX_FGDIR, wszFGName));
                 // A failed PathAppend is only reported; execution goes on with whatever path has
                 // been built so far.
                 bool bRetVal = SMSQLPSAgent.PathAppend(wszSIFPath, pwszFName);
@@ -1159,16 +1159,17 @@ namespace SMSQLPSSnapIn
                 }
 
                 //Construct the backup file name.
-                pwszFName.AppendFormat("%ls__%ls%ls%ls", wszTimeStamp + 1, wszDbName, wszAblation,
+                pwszFName.Length = 0;
+                pwszFName.AppendFormat("{0}__{1}{2}{3}", wszTimeStamp.Substring(1), wszDbName, wszAblation,
                                             SMSQLKeyStringsBase.DBBACKUP_FILE_EXTENSION);
                 bRetVal = SMSQLPSAgent.PathAppend(wszSIFPath, pwszFName);
                 if (bRetVal)
                 {
                     string wszErrMsg = "WARNING: It is not recommended to delete backup individually!\nAre you sure you want to delete the following full database backup (stream based)?\n\nHost Name: {0}\nServer Name: {1}\nDatabase Name: {2}\nBackup Time: {3}\nBackup File Path: {4}";
 
-                    // The same string concatenation applies here and in the DeleteStreamBackup
-                    // call.
-                    wszErrMsg = string.Format(wszErrMsg, wszHost, wszServer, wszDbName, wszTimeStamp + 1, wszSIFPath);
+                    // The timestamp without its retention digit is used here and in the
+                    // DeleteStreamBackup call.
+                    wszErrMsg = string.Format(wszErrMsg, wszHost, wszServer, wszDbName, wszTimeStamp.Substring(1), wszSIFPath);
 
                     if (!ShouldProcess(wszErrMsg, "SnapManager for SQL Server"))
                     {
@@ -1188,7 +1189,7 @@ namespace SMSQLPSSnapIn
                         agent.m_PSPrvdr.delete.DeleteStreamBackup(wszSIFPath.ToString(),
                                                                    wszServer,
                                                                    wszDbName,
-                                                                   wszTimeStamp + 1, wszHost, false);
+                                                                   wszTimeStamp.Substring(1), wszHost, false);
                     }
                     catch (FaultException<GaldaLor.SnapManager.SMSQLServices.SmException> e7)
                     {
