@@ -131,6 +131,7 @@ namespace SMSQLPSSnapIn
                         string errorId = "Illegal parameter request to recover database and leave in standby read-only mode";
                         SmSqlErrorPs.WriteError(this.cmd, errorMsg, ErrorCategory.InvalidArgument,
                             errorId);
+                        return false;
                     }
                 }
             }
@@ -284,6 +285,10 @@ namespace SMSQLPSSnapIn
 
             // recover or defer recovery
             GetSetInputDataForRecoverDatabaseMode(ref m_PSRstrData, ref m_RestoreIn, ref m_RstrAgent);
+            if (!String.IsNullOrEmpty(this.StandbyPath) && m_RestoreDbs.Any(db => db.bRecoverDb))
+            {
+                return false;
+            }
 
             // get number of transaction logs to apply parameter (default = all in invoked mode (not interactive))
             if ((null != this.TransLogsToApply) && (this.TransLogsToApply.Length > 0))
