@@ -368,7 +368,8 @@ namespace SMSQLPSSnapIn
                 {
                     string msg = "\nAvailability Group " + avialabilityGroup + " is not found    .";
                     cmd.WriteObject(msg);
-                    ThrowTerminatingError(new ErrorRecord(new Exception(msg), "Availability Group name is invalid", ErrorCategory.InvalidArgument, this));
+                    if (i == serverInstance.Length - 1)
+                        ThrowTerminatingError(new ErrorRecord(new Exception(msg), "Availability Group name is invalid", ErrorCategory.InvalidArgument, this));
                     continue;
                 }
                 else
@@ -554,21 +555,21 @@ namespace SMSQLPSSnapIn
         {
             DateTime tX = new DateTime();
             DateTime tY = new DateTime();
-            tX.AddHours(Convert.ToDouble(strTimeX.Substring(11, 2)));
-            tX.AddMinutes(Convert.ToDouble(strTimeX.Substring(14, 2)));
-            tX.AddSeconds(Convert.ToDouble(strTimeX.Substring(17, 2)));
-            tX.AddYears(Convert.ToInt32(strTimeX.Substring(6, 4)) - 1900);
-            tX.AddDays(Convert.ToDouble(strTimeX.Substring(3, 2)));
-            tX.AddMonths(Convert.ToInt32(strTimeX.Substring(0, 2)) - 1);
+            tX = tX.AddHours(Convert.ToDouble(strTimeX.Substring(11, 2)));
+            tX = tX.AddMinutes(Convert.ToDouble(strTimeX.Substring(14, 2)));
+            tX = tX.AddSeconds(Convert.ToDouble(strTimeX.Substring(17, 2)));
+            tX = tX.AddYears(Convert.ToInt32(strTimeX.Substring(6, 4)) - 1900);
+            tX = tX.AddMonths(Convert.ToInt32(strTimeX.Substring(0, 2)) - 1);
+            tX = tX.AddDays(Convert.ToDouble(strTimeX.Substring(3, 2)));
 
-            tY.AddHours(Convert.ToDouble(strTimeY.Substring(11, 2)));
-            tY.AddMinutes(Convert.ToDouble(strTimeY.Substring(14, 2)));
-            tY.AddSeconds(Convert.ToDouble(strTimeY.Substring(17, 2)));
-            tY.AddYears(Convert.ToInt32(strTimeY.Substring(6, 4)) - 1900);
-            tY.AddDays(Convert.ToDouble(strTimeY.Substring(3, 2)));
-            tY.AddMonths(Convert.ToInt32(strTimeY.Substring(0, 2)) - 1);
+            tY = tY.AddHours(Convert.ToDouble(strTimeY.Substring(11, 2)));
+            tY = tY.AddMinutes(Convert.ToDouble(strTimeY.Substring(14, 2)));
+            tY = tY.AddSeconds(Convert.ToDouble(strTimeY.Substring(17, 2)));
+            tY = tY.AddYears(Convert.ToInt32(strTimeY.Substring(6, 4)) - 1900);
+            tY = tY.AddMonths(Convert.ToInt32(strTimeY.Substring(0, 2)) - 1);
+            tY = tY.AddDays(Convert.ToDouble(strTimeY.Substring(3, 2)));
 
-            if ((tX.Millisecond - tY.Millisecond) >= 0)
+            if (tX >= tY)
                 return true;
 
             return false;
