@@ -581,8 +581,15 @@ namespace SMSQLPSSnapIn
 
 
                                 DateTime logEnd;
-                                // Assumes at least one log was chosen. A count of zero would make
-                                // this index the log just before the start.
+                                // At least one log must be chosen, since a count of zero would
+                                // make this index the log just before the start.
+                                if (pLogByVDisk.pOneLog[idx].nLogByVDiskCount <= 0)
+                                {
+                                    String restoreMsg = "\nThe Point-in-time restore value specified is not valid.  No transaction logs are available to apply after the full backup.";
+                                    cmd.WriteObject(restoreMsg);
+                                    ThrowTerminatingError(new ErrorRecord(new Exception(restoreMsg), "Point-in-Time Restore Time stamp is invalid", ErrorCategory.InvalidArgument, this));
+                                    return false;
+                                }
                                 SmSqlDataSetBackup pByVDisklog = pLogsByVdisk.pByVInstanceSet[i].pByVDbSet[j].pByVLogSet[end_cLogIdx - 1];
                                 if (pByVDisklog.IsBkIntervalValid())
                                 {
