@@ -123,13 +123,16 @@ namespace SMSQLPSSnapIn
                                     if (restoreIn.bPointInTime == true)
                                     {
                                         // Point in time is applied only when this entry's name
-                                        // equals the requested database at the same position. On a
+                                        // equals one of the requested databases. On a
                                         // mismatch the point-in-time setup is skipped for this
                                         // entry.
-                                        if(pByVdiskSet.ppwszDbName[i].ToLower().Trim() != m_PSRstrData.m_strDatabasename[i].ToLower().Trim())
+                                        if (!Array.Exists(m_PSRstrData.m_strDatabasename, n => n.ToLower().Trim() == pByVdiskSet.ppwszDbName[i].ToLower().Trim()))
                                         {
                                             break;
                                         }
+
+                                        //Get the Point-in-time value
+                                        timeRefNow = SMHelper.SMHelper.GetPointinTimeDateTime(wszPointInTime);
                                         
                                         //Validate the Point-in-time
                                         //Get the full backup start time
@@ -644,11 +647,11 @@ namespace SMSQLPSSnapIn
             }
             ppData.pFGSet[0].cSets = 1;
             ppData.pFGSet[0].pFullSet = new SmSqlDataSetBackup[ppData.pFGSet[0].cSets];
-            // The full backup object is created only when a timestamp exists. The assignments
-            // after this block depend on it being there.
+            // The full backup object is always created; its timestamp is copied only when one
+            // exists. The assignments after this block depend on the object being there.
+            ppData.pFGSet[0].pFullSet[0] = new SmSqlDataSetBackup();
             if (!string.IsNullOrEmpty(pDataset.pDBsSet[m_nInstanceIndex].pDbSet[m_nDbIndex].pFGSet[m_nFileGroupIndex].pFullSet[m_nFullBkIndex].wszTimeStamp))
             {
-                ppData.pFGSet[0].pFullSet[0] = new SmSqlDataSetBackup();
                 ppData.pFGSet[0].pFullSet[0].wszTimeStamp = pDataset.pDBsSet[m_nInstanceIndex].pDbSet[m_nDbIndex].pFGSet[m_nFileGroupIndex].pFullSet[m_nFullBkIndex].wszTimeStamp;
             }
             ppData.pFGSet[0].pFullSet[0].bStreamBased = pDataset.pDBsSet[m_nInstanceIndex].pDbSet[m_nDbIndex].pFGSet[m_nFileGroupIndex].pFullSet[m_nFullBkIndex].bStreamBased;
