@@ -353,12 +353,12 @@ namespace SMSQLPSSnapIn
             {
                 try
                 {
-                    // The pre-increment changes nFullBkupLastLSN on every test that gets past the
-                    // first condition. Later iterations therefore compare against a value that has
-                    // already been increased. For example, a full backup LSN of 100 is tested as
-                    // 101 against the first qualifying log.
+                    // The second condition compares nFullBkupLastLSN + 1 without changing
+                    // nFullBkupLastLSN, so every iteration compares against the same value. For
+                    // example, a full backup LSN of 100 is tested as 101 against each qualifying
+                    // log.
                     if (pLogSet[cLogCnt].nFirstLSN <= nFullBkupLastLSN &&
-                        (++nFullBkupLastLSN) < pLogSet[cLogCnt].nLastLSN) 
+                        (nFullBkupLastLSN + 1) < pLogSet[cLogCnt].nLastLSN) 
                     {
                         // The index found here is overwritten below with the loop counter. Because
                         // break leaves cLogCnt equal to the match, the result is still the
