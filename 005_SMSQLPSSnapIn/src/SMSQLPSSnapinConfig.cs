@@ -50,8 +50,9 @@ namespace SMSQLPSSnapIn
 
                 if (m_configuration == null)
                 {
-                    m_configuration = new SMFW.SMConfiguration();
-                    m_configuration.Init(SMSQLPSSnapinConfig.ConfigurationFile);
+                    SMFW.SMConfiguration configuration = new SMFW.SMConfiguration();
+                    configuration.Init(SMSQLPSSnapinConfig.ConfigurationFile);
+                    m_configuration = configuration;
                 }
             }
             catch (Exception e)
