@@ -1024,11 +1024,12 @@ namespace SMSQLPSSnapIn
                             ErrorCategory.InvalidArgument, this));
                 }
                 // Naming explicit destination volumes implies verifying on destination volumes, so
-                // the switch is forced on before GetSetInputData copies it into
+                // the switch is forced on and also written into
                 // bRunVerifOnDestVolumes.
                 if (this.VerDestVolume == true || this.VerifyOnDestVolumes != null)
                 {
                     this.VerDestVolume = true;
+                    this.m_BkupInfo.bRunVerifOnDestVolumes = true;
                     strLog.Add("Integrity Verification will use available Snapmirror destination volumes.");
                 }
                 if (this.VerifyOnDestVolumes != null)
@@ -1069,8 +1070,8 @@ namespace SMSQLPSSnapIn
                     // override it already had.
                     this.m_BkupInfo.overrideUserSelectedDestVolumeList = this.m_overrideUserSelectedDestVolumeList;
                 }
-                // Archive checks may switch on VerifyArchiveBackup. That correction reaches the
-                // cmdlet property only, not m_BkupInfo, which GetSetInputData has already filled.
+                // Archive checks may switch on VerifyArchiveBackup. That correction is written to
+                // both the cmdlet property and m_BkupInfo, which GetSetInputData has already filled.
                 bool bValid = ValidateArchiveInputParameters(ref strLog);
                 if (!bValid)
                 {
@@ -1526,8 +1527,7 @@ namespace SMSQLPSSnapIn
                         m_BkupInfo.wszMountLogin = this.VerSvrLogin;
                         // A login without a password makes the code look for a stored password for
                         // this server and login pair. If decryption fails, it falls back to
-                        // Windows authentication and returns early, so nothing after this point in
-                        // GetSetInputData is set.
+                        // Windows authentication and the remaining settings are still filled in.
                         if (this.VerSvrPassword == null)
                         {
                             string strTmpPassword = string.Empty;
@@ -1545,12 +1545,13 @@ namespace SMSQLPSSnapIn
                                 m_BkupInfo.bMountNTAuth = true;
                                 m_BkupInfo.wszMountLogin = string.Empty;
                                 m_BkupInfo.wszMountPasswd = string.Empty;
-                                // Returning here skips the availability group, database list,
-                                // retention, DBCC and command settings. The finally block still
-                                // writes the end trace.
-                                return;
+                                // The availability group, database list, retention, DBCC and
+                                // command settings below are still set.
                             }
-                            m_BkupInfo.wszMountPasswd = strTmpPassword;
+                            else
+                            {
+                                m_BkupInfo.wszMountPasswd = strTmpPassword;
+                            }
                         }
                         else
                         {
@@ -1830,6 +1831,7 @@ namespace SMSQLPSSnapIn
                     strLog.Add("For verify-backup, the -ArchiveBackup cannot be specified with out with -VerifyArchiveBackup switch.");
                     strLog.Add("The -VerifyArchiveBackup switch will be set.");
                     this.VerifyArchiveBackup = true;
+                    this.m_BkupInfo.bVerifyOnRemoteBackup = true;
                 }
                 if (this.ArchiveBackup == true)
                 {
