@@ -241,14 +241,14 @@ namespace SMSQLPSSnapIn
                         }
 
                         WriteVerbose("Validating the -Config parameter");
-                        // The existing file is removed only after the administrator confirms.
+                        // The existing file is overwritten at export only after the administrator confirms.
                         // Declining ends the cmdlet with a terminating error.
                         if (File.Exists(ControlFilePath))
                         {
                             WriteVerbose(ControlFilePath + " already exists.");
                             if (ShouldContinue("Do you want to replace the existing file?", "SnapManager for SQL Server"))
                             {
-                                File.Delete(ControlFilePath);
+                                WriteVerbose(ControlFilePath + " will be overwritten by the export.");
 
                             }
                             else
