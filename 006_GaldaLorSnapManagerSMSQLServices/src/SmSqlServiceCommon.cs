@@ -174,7 +174,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
 
             // Generating the full path pointing to the trace file
             string szPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            szPath = szPath + @"\" + szFileName;
+            szPath = System.IO.Path.Combine(szPath, szFileName);
 
             // AppendText creates the file if it does not exist and adds to the end if it does. A
             // missing directory or a denied write makes this throw, and WriteLine swallows that
@@ -207,7 +207,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
                 Close();
                 // fileName already carries the path prefix that the constructor added.
                 // CreateStreamWriter then places that whole string under the directory of the
-                // executing assembly.
+                // executing assembly, unless it is already an absolute path.
                 CreateStreamWriter(fileName);
                 string fStr;
                 fStr = FormatMessage(sMessage);
