@@ -502,8 +502,8 @@ namespace SMSQLUpgradeJobs
                 else
                 {
                     // -I and -W are both checked in the same pass, so "-I name -W pwd" is consumed
-                    // in one iteration. After -I, if the next token is not -W, the else-if chain
-                    // below reads that token as a switch in the same pass.
+                    // in one iteration. After -I, if the next token is not -W, that token is left
+                    // for the next pass of the loop.
                     if (i < argc && argv[i].ToUpper() == "-I")
                     {
                         g_bMountNTAuth = false;
@@ -516,6 +516,8 @@ namespace SMSQLUpgradeJobs
                                 return false;
                             }
                             g_wszMountLogin = argv[i];
+                            if (i + 1 >= argc || argv[i + 1].ToUpper() != "-W")
+                                continue;
                             i++;
                         }
                     }
