@@ -3081,7 +3081,7 @@ namespace SMFW
 				{
 					job = j;
 
-					message = String.Format("{0} job JobID={1} JobStatus={2} is running in Thread {3} with ThreadState={4}", job.JobData.JobType, job.JobData.JobID, job.JobData.JobStatus, job.RunningThread.ManagedThreadId, job.RunningThread.ThreadState);
+					message = String.Format("{0} job JobID={1} JobStatus={2} is running in Thread {3} with ThreadState={4}", job.JobData.JobType, job.JobData.JobID, job.JobData.JobStatus, (job.RunningThread != null) ? (object)job.RunningThread.ManagedThreadId : "none", (job.RunningThread != null) ? (object)job.RunningThread.ThreadState : "none");
 					s_trace.WriteInfo(methodName, message);
 					if (debugStatus != null)
 					{
@@ -3091,7 +3091,7 @@ namespace SMFW
 					// canceled here. Canceling lets its finish handler return the pool slot.
 					if (job.RunningThread == null || job.RunningThread.IsAlive == false)
 					{
-						message = String.Format("Cancel {0} job (JobID={1}, JobState={2}) which thread {3} has state {4}.", job.JobData.JobType, job.JobData.JobID, job.JobData.JobStatus, job.RunningThread.ManagedThreadId, job.RunningThread.ThreadState);
+						message = String.Format("Cancel {0} job (JobID={1}, JobState={2}) which thread {3} has state {4}.", job.JobData.JobType, job.JobData.JobID, job.JobData.JobStatus, (job.RunningThread != null) ? (object)job.RunningThread.ManagedThreadId : "none", (job.RunningThread != null) ? (object)job.RunningThread.ThreadState : "none");
 						if (debugStatus != null)
 						{
 							debugStatus.Add(message);
