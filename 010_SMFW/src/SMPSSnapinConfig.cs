@@ -36,10 +36,11 @@ namespace SMFW
                 // lazy initialize the SM configuration object
                 if (m_configuration == null)
                 {
-					// The field is assigned before Init runs. If Init fails, later calls skip
-					// creation and return the uninitialized object.
-					m_configuration = new SMConfiguration();
-					m_configuration.Init(ConfigurationFile);
+					// The field is assigned only after Init succeeds. If Init fails, later calls
+					// create and initialize a new object again.
+					SMConfiguration configuration = new SMConfiguration();
+					configuration.Init(ConfigurationFile);
+					m_configuration = configuration;
                 }
             }
             catch (Exception e)
