@@ -228,6 +228,7 @@ public class ServiceModelChannelFactory
 			// the element would throw here.
 			ntTcpBinding.ReliableSession.InactivityTimeout = vetTcpBindingElement.ReliableSession.InactivityTimeout;
 			ntTcpBinding.ReliableSession.Ordered = vetTcpBindingElement.ReliableSession.Ordered;
+			ntTcpBinding.ReliableSession.Enabled = vetTcpBindingElement.ReliableSession.Enabled;
 		}
 
 		// assign the security setting
@@ -373,6 +374,7 @@ public class ServiceModelChannelFactory
 		{
 			wsHttpBinding.ReliableSession.InactivityTimeout = wsHttpBindingElement.ReliableSession.InactivityTimeout;
 			wsHttpBinding.ReliableSession.Ordered = wsHttpBindingElement.ReliableSession.Ordered;
+			wsHttpBinding.ReliableSession.Enabled = wsHttpBindingElement.ReliableSession.Enabled;
 		}
 
 		// assign the security setting
