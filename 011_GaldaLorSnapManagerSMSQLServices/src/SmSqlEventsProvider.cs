@@ -51,7 +51,18 @@ namespace GaldaLor.SnapManager.SMSQLServices
 
             if (this.notify != null)
             {
-                this.notify.Unsubscribe();
+                ISMSQLNotify channel = this.notify;
+                System.Threading.ThreadPool.QueueUserWorkItem(delegate
+                {
+                    try
+                    {
+                        channel.Unsubscribe();
+                    }
+                    catch (Exception e)
+                    {
+                        Console.WriteLine("Ex {0}", e.Message);
+                    }
+                });
             }
         }
 
