@@ -567,16 +567,10 @@ namespace SMSQLClientCommon
 
 			dwOpVal = (uint)(bUseRecent? 1:0);
             SetDword(SMSQLKeyStringsBase.CLIENT_KEY_BACKUP_USERECENT, dwOpVal);
-			// The advanced flag is written only when it is true and bUseRecent is set. Clearing it
-			// never stores 0, so a previous 1 survives.
-			if(bUseRecent)
-			{
-				dwOpVal = (uint)(bUseRecentAdvanced? 1:0);
-				if(dwOpVal == 1)
-				{
-                    SetDword(SMSQLKeyStringsBase.CLIENT_KEY_BACKUP_USERECENT_ADV, dwOpVal);
-				}
-			}
+			// The advanced flag is stored as 1 only when it is true and bUseRecent is set.
+			// Otherwise 0 is stored.
+			dwOpVal = (uint)((bUseRecent && bUseRecentAdvanced)? 1:0);
+            SetDword(SMSQLKeyStringsBase.CLIENT_KEY_BACKUP_USERECENT_ADV, dwOpVal);
 
 		} // SetDBCCSettings
 
