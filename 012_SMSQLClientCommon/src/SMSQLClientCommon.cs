@@ -97,6 +97,7 @@ namespace SMSQLClientCommon {
 
 			strError = "";
 
+			Job createdJob = null;
 			try
 			{
 				// A null return from the connection helper makes the JobServer access throw, which
@@ -125,10 +126,10 @@ namespace SMSQLClientCommon {
 					// It is OK if it catches the error here when job doesn't exit;
 				}
 				// The job is created on the server before its step and schedule. A later failure
-				// returns false but leaves the partly built job in place, and a retry then reports
-				// that it already exists.
+				// returns false and drops the partly built job again, so a retry can create it.
 				Job spJob = new Job(jobServer, strJobName);
 				spJob.Create();
+				createdJob = spJob;
 
 				string strStepName = string.Empty;
 				// iJobType 0 means backup, 1 means clone, and any other value gets a generic step
@@ -294,6 +295,7 @@ namespace SMSQLClientCommon {
 					// The job must be applied to a target server before the Agent will run it.
 					// Here the target is the same server name used to connect.
 					spJob.ApplyToTargetServer(strServer);
+					createdJob = null;
 				}
 				catch(System.Exception eApply)
 				{
@@ -337,8 +339,25 @@ namespace SMSQLClientCommon {
 				strError = "An unexpected error occurred while creating SQL Server Agent Job [" + strJobName + "].\n";
 				return false;
 			}
+			finally
+			{
+				DropPartialJob(createdJob);
+			}
 			
 			return true;
+		}
+
+		private static void DropPartialJob(Job job)
+		{
+			if(job == null)
+				return;
+			try
+			{
+				job.Drop();
+			}
+			catch
+			{
+			}
 		}
 
 		/// <summary>
