@@ -64,7 +64,7 @@ namespace SMSQLClientCommon
                  (this.m_strHost == runCmd.m_strHost) &&
                  (this.m_strPath == runCmd.m_strPath) &&
                  (this.m_strArgs == runCmd.m_strArgs) &&
-                 (this.m_bRun == runCmd.m_bRun) &&
+                 ((false == bIncludeVolatile) || (this.m_bRun == runCmd.m_bRun)) &&
                  (this.m_eHandleErrors == runCmd.m_eHandleErrors)
                )
             {
