@@ -139,7 +139,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool StringsEqual(WideString* str1, WideString* str2) => CompareWideStrings(str1, vub((StringBuffer*) str2)) != 0;
+    internal static unsafe bool StringsEqual(WideString* str1, WideString* str2) => CompareWideStrings(str1, vub((StringBuffer*) str2)) == 0;
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsEmptyBuffer(StringBuffer* self) => wnb(self) == 0;
