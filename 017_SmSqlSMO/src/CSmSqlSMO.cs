@@ -453,7 +453,7 @@ namespace SmSqlSMO
 		{
 			Microsoft.SqlServer.Management.Common.FixedServerRoles role;	
 			role = this.m_pSMOBase.m_pConn.FixedServerRoles;
-			if(role == FixedServerRoles.SysAdmin)
+			if((role & FixedServerRoles.SysAdmin) == FixedServerRoles.SysAdmin)
 				return true;
 			else
 				return false;
@@ -495,6 +495,7 @@ namespace SmSqlSMO
         {
          	this.m_pSMOBase.Disconnect();
 			this.m_bConnected = false;
+			this.m_pDbsEnumerator = null;
         }
 
 		/// <summary>
