@@ -304,8 +304,9 @@ namespace SmSqlSMO
                 throw new Exception("Invalid SMO server pointer");
             string strProductLevel = m_pServer.Information.ProductLevel;
             // The last character of the product level is taken as a number. For example, "SP2"
-            // gives 2. A non-digit last character makes Convert.ToInt32 throw.
-            return Convert.ToInt32(strProductLevel.Substring(strProductLevel.Length - 1));
+            // gives 2. A non-digit last character, as in a level without a service pack, gives 0.
+            int nLevel;
+            return int.TryParse(strProductLevel.Substring(strProductLevel.Length - 1), out nLevel) ? nLevel : 0;
         }
 
         public bool GetIsClustered()
@@ -451,6 +452,10 @@ namespace SmSqlSMO
 
             try
             {
+                if (bForce)
+                {
+                    m_pServer.KillAllProcesses(strDbName);
+                }
                 m_pServer.DetachDatabase(strDbName, bUpdateStatics);
                 return true;
             }
@@ -942,7 +947,11 @@ namespace SmSqlSMO
         {
             if (disposing)
             {
-                // Only the references are cleared. The connection itself is not disconnected here.
+                // The connection is disconnected and the references are cleared.
+                if (m_pConn != null)
+                {
+                    m_pConn.Disconnect();
+                }
                 m_pConn = null;
                 m_pServer = null;
             }
