@@ -158,7 +158,15 @@ namespace SmSqlSMO
             // Without force the base class detaches as usual, so processes, single-user mode and
             // the immediate rollback below only happen when bForce is set.
             if (!bForce)
-                return base.DetachDatabase(strDbName, bUpdateStatics, false);
+            {
+                if (!base.DetachDatabase(strDbName, bUpdateStatics, false))
+                    return false;
+                if (m_pDb != null && String.Compare(m_pDb.Name, strDbName, true) == 0)
+                    m_pDb = null;
+                if (m_pDbs != null)
+                    m_pDbs.Refresh();
+                return true;
+            }
             try
             {
                 // Get database by name
@@ -176,6 +184,9 @@ namespace SmSqlSMO
                 // The detach runs even when the lookup above fails, so an unknown name reaches the
                 // server call and surfaces as an exception caught below.
                 m_pServer.DetachDatabase(strDbName, bUpdateStatics);
+                m_pDb = null;
+                if (m_pDbs != null)
+                    m_pDbs.Refresh();
                 return true;
             }
             catch (SmoException s)

@@ -51,6 +51,8 @@ namespace Microsoft.SqlServer.Management.Smo
         public T this[int index] { get { return Items()[index]; } }
         public T this[string name] { get { return Items().FirstOrDefault(i => string.Equals(KeyOf(i), name, StringComparison.OrdinalIgnoreCase)); } }
         public bool Contains(string name) { return this[name] != null; }
+        // The items are read from the local model on each call, so there is no cached list to re-read.
+        public void Refresh() { }
         public IEnumerator GetEnumerator() { return Items().GetEnumerator(); }
         public void CopyTo(Array array, int index) { ((ICollection)Items()).CopyTo(array, index); }
         public bool IsSynchronized { get { return false; } }
