@@ -558,9 +558,9 @@ namespace SmSqlSMO
                 strServiceName = "MSSQLSERVER";
                 GetSQLServiceName(strServer, ref strServiceName, ref strInst, bAgentJob);
 
-                // The managed computer is created once and then reused. A later call for a
-                // different server still queries the first computer.
-                if (m_pMgrComputer == null)
+                // The managed computer is reused only for the same host; a call for a different
+                // host creates a new one.
+                if (m_pMgrComputer == null || String.Compare(m_pMgrComputer.Name, strInst, true) != 0)
                     m_pMgrComputer = new ManagedComputer(strInst);
 
                 if (m_pMgrComputer.Services != null)
