@@ -57,12 +57,12 @@ namespace SmSqlSMO
                 try
                 {
 
-                    // One Restore object is reused across calls, and each call leaves exactly one
-                    // device on it. Removing index 0 before adding keeps the count at one, so the
-                    // next SQL command reads only this file.
+                    // One Restore object is reused across calls, and each call leaves at most one
+                    // device on it. Removing that device before adding keeps the count at one, so
+                    // the next SQL command reads only this file.
                     if (m_pRestore == null)
                         m_pRestore = new Restore();
-                    else
+                    else if (m_pRestore.Devices.Count > 0)
                         m_pRestore.Devices.RemoveAt(0);
 
                     m_pRestore.Devices.AddDevice(strBackupFile, DeviceType.File);
@@ -137,7 +137,7 @@ namespace SmSqlSMO
                     {
                         if (m_pRestore == null)
                             m_pRestore = new Restore();
-                        else
+                        else if (m_pRestore.Devices.Count > 0)
                             m_pRestore.Devices.RemoveAt(0);
 
                         m_pRestore.Devices.AddDevice(strBackupFile, DeviceType.File);
@@ -375,7 +375,7 @@ namespace SmSqlSMO
                     {
                         if (m_pRestore == null)
                             m_pRestore = new Restore();
-                        else
+                        else if (m_pRestore.Devices.Count > 0)
                             m_pRestore.Devices.RemoveAt(0);
 
                         m_pRestore.Database = strDb;
@@ -400,6 +400,7 @@ namespace SmSqlSMO
                             m_pRestore.StandbyFile = strStandbyFile;
                         else
                         {
+                            m_pRestore.StandbyFile = null;
                             m_pRestore.KeepReplication = bKeepReplication;
 
                             // NoRecovery will be false for the last file, bLast is true for the last file
@@ -461,7 +462,8 @@ namespace SmSqlSMO
                             m_pRestore = new Restore();
                         else
                         {
-                            m_pRestore.Devices.RemoveAt(0);
+                            if (m_pRestore.Devices.Count > 0)
+                                m_pRestore.Devices.RemoveAt(0);
                             bFirstRestore = false;
                         }
                         m_pRestore.Database = strDb;
@@ -481,6 +483,7 @@ namespace SmSqlSMO
                             m_pRestore.StandbyFile = strStandbyFile;
                         else
                         {
+                            m_pRestore.StandbyFile = null;
                             // Without a standby file, NoRecovery is set when recovery is not
                             // wanted, which leaves the database ready for logs.
                             m_pRestore.NoRecovery = (bRecovery == false) ? true : false;
