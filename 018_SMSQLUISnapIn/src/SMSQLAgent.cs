@@ -398,8 +398,8 @@ namespace SMSQLUISnapIn
         }
 
         /// <summary>
-        /// Returns 0 on success. A failure to create the provider comes back as the HRESULT from
-        /// PromptException, which has already shown the message.
+        /// Returns 0 on success. A failure to create the provider comes back as a failing HRESULT,
+        /// and the message has already been shown.
         /// </summary>
         public uint GetINtapSnapMgrInterface(String strSQLServerName)
         {
@@ -410,8 +410,10 @@ namespace SMSQLUISnapIn
 
                 if (hr == 0 && m_Provider == null)
                 {
+                    hr = 0x80004005;
                     String strMsg = "SnapManager initialization failed.";
                     strMsg += SMSQLHResult.GetErrorDescription(hr);
+                    MessageBox.Show(strMsg, SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                     return hr;
                 }
@@ -628,6 +630,10 @@ namespace SMSQLUISnapIn
                 {
                     pAgent = new SMSQLAgent(strMountServer);
                     pAgent.ConnectToServer(strMountServer);
+                    if (!pAgent.ValidateISnapMgr())
+                    {
+                        return false;
+                    }
                 }
 
                 pAgent.ServiceProvider.config.SetMountPointRegSettings(
