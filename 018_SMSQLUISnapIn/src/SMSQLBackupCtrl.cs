@@ -16,6 +16,7 @@ namespace SMSQLUISnapIn
         public SMSQLBackupNode exNode;
         public SMSQLServerNode nodeRoot;
         private int spltrDistance;
+        private bool bFilterPaneHidden = false;
 
         /// <summary>
         /// Delegate for Asynchronous operation - called when the load is complete for backup data
@@ -93,7 +94,7 @@ namespace SMSQLUISnapIn
         {
             try
             {
-                LoadActionPane(true);
+                LoadActionPane(!bFilterPaneHidden);
             }
             catch (System.Exception exp)
             {
@@ -380,13 +381,14 @@ namespace SMSQLUISnapIn
 
         public void DelClone_handler(object sender, ActionEventArgs e)
         {
+            bool bSetActive = false;
             try
             {
                 try
                 {
                     // A per-server lock shared with other operations. The finally block releases
-                    // it on every exit, including this early return, so the other operation's lock
-                    // is cleared too.
+                    // it only if this handler took it, so this early return leaves the other
+                    // operation's lock in place.
                     if (SMSQLActiveOperations.IsActive(m_Provider.m_svrSMSQL.m_strServer))
                     {
                         System.Windows.Forms.MessageBox.Show("Complete the existing operation before you start the operation.", SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -394,6 +396,7 @@ namespace SMSQLUISnapIn
                     }
                     try
                     {
+                        bSetActive = true;
                         SMSQLActiveOperations.SetActive(m_Provider.m_svrSMSQL.m_strServer);
                     }
                     catch (System.Exception)
@@ -511,7 +514,10 @@ namespace SMSQLUISnapIn
             {
                 try
                 {
-                    SMSQLActiveOperations.SetInActive(m_Provider.m_svrSMSQL.m_strServer);
+                    if (bSetActive)
+                    {
+                        SMSQLActiveOperations.SetInActive(m_Provider.m_svrSMSQL.m_strServer);
+                    }
                 }
                 catch (System.Exception)
                 {
@@ -745,6 +751,7 @@ namespace SMSQLUISnapIn
             // example, with width 766, grpAction 239 and splitter 5, this is 766 - 239 - 5 - 10 =
             // 512.
             spltCntrBkupTreeAndFilter.SplitterDistance = spltCntrBkupTreeAndFilter.Width - grpAction.Width - spltCntrBkupTreeAndFilter.SplitterWidth - 10;
+            bFilterPaneHidden = false;
         }
 
         private void listBackup_MouseClick(object sender, MouseEventArgs e)
@@ -974,6 +981,7 @@ namespace SMSQLUISnapIn
                 // This changes the filter header panel, while ShowFilterPane changes the tree
                 // panel. The two toggles do not act on the same panel.
                 spltCntrFiltersInput.Panel1.AutoScroll = false;
+                bFilterPaneHidden = true;
                 spltCntrBkupTreeAndFilter.SuspendLayout();                
                 spltCntrBkupTreeAndFilter.Panel2MinSize = 1;
                 // The current distance is saved so ShowFilterPane can restore it. Panel2MinSize is
@@ -995,6 +1003,7 @@ namespace SMSQLUISnapIn
             {
                 //Switch the action and update the display
                 spltCntrBkupTreeAndFilter.Panel1.AutoScroll = true;
+                bFilterPaneHidden = false;
                 spltCntrBkupTreeAndFilter.SuspendLayout();
                 // If the pane is shown before it was ever hidden, spltrDistance is still 0. The
                 // tree panel then collapses, or the set throws and is swallowed below.
