@@ -647,7 +647,7 @@ namespace SMSQLUISnapIn
                 {
                     // Each node's Tag must be an SMNode whose m_Data is a dictionary holding an
                     // SmSqlDatabase under the "DATA" key; otherwise a cast or null access throws
-                    // and the catch returns true.
+                    // and the catch returns false.
                     SMNode n = tn.Tag as SMNode;
                     Dictionary<object, object> nodeData = (Dictionary<object, object>)n.m_Data;
                     SmSqlDatabase inst = nodeData[(object)"DATA"] as SmSqlDatabase;
@@ -688,7 +688,7 @@ namespace SMSQLUISnapIn
             }
             catch (Exception)
             {
-                return true;
+                return false;
             }
             return true;
         }
