@@ -105,10 +105,9 @@ namespace SMSQLUISnapIn
                         item2.SubItems.Add(m_pDataInfo.pCoBackInfo[n].wszVDisks);
                         item2.SubItems.Add(m_pDataInfo.pCoBackInfo[n].wszDbSIFPath);
                         item2.SubItems.Add(m_pDataInfo.pCoBackInfo[n].wszSIFDisk);
-                        // Inserted at n + 1 so co-backups follow the main row in their array
-                        // order; a null entry is skipped, which makes later indexes point past the
-                        // list end, where Insert appends instead.
-                        listBkups.Items.Insert((int)n + 1, item2);
+                        // Appended so co-backups follow the main row in their array order; a
+                        // null entry is skipped and the later entries still append in order.
+                        listBkups.Items.Add(item2);
                     }
                 }
             }
