@@ -239,7 +239,7 @@ namespace SMSQLUISnapIn
                 m_ServerData = formRegSvr.ServerData;
 
                 // Create an agent for this server
-                m_Agent = new SMSQLAgent(m_ServerData.SQLInstance);
+                SMSQLAgent agent = new SMSQLAgent(m_ServerData.SQLInstance);
 
 
                 // Verify that the server name is not empty
@@ -263,13 +263,14 @@ namespace SMSQLUISnapIn
                 bool bRet = true;
                 // The comparison ignores case, so a host given in different case still counts as
                 // the local connection.
-                bool bIsRemote = (m_strConnectedServer.ToLower() == m_Agent.m_strServer.ToLower()) ? false : true;
-                bRet = m_Agent.ConnectToSQLServer(true, false, null, m_ServerData.NTAuth, m_ServerData.User, m_ServerData.Password, bIsRemote);
+                bool bIsRemote = (m_strConnectedServer.ToLower() == agent.m_strServer.ToLower()) ? false : true;
+                bRet = agent.ConnectToSQLServer(true, false, null, m_ServerData.NTAuth, m_ServerData.User, m_ServerData.Password, bIsRemote);
                 if (!bRet)
                 {
                     Logger.Write("Connection to server failed while adding new server : " + m_ServerData.Server);
                     return;
                 }
+                m_Agent = agent;
                 txtServer.Text = m_ServerData.SQLInstance;
 
                 //Clear existing Tree
@@ -496,6 +497,8 @@ namespace SMSQLUISnapIn
                 
                 bool bAlreadyAdded = false;
                 bool bSysDbAdded = false;
+                List<TreeNode> tnNewDbs = new List<TreeNode>();
+                List<TreeNode> tnNewGroupNodes = new List<TreeNode>();
                           
                 foreach (TreeNode tn in tnSelDbs)
                 {
@@ -525,8 +528,9 @@ namespace SMSQLUISnapIn
                     if (!m_lstDisplayDbs.Contains(strLV))
                     {
                         m_lstDBNodes.Add(tn);
+                        tnNewDbs.Add(tn);
                         // Add the database to the group
-                        treeGroup.SelectedNode.Nodes.Add(strLV);
+                        tnNewGroupNodes.Add(treeGroup.SelectedNode.Nodes.Add(strLV));
                         m_lstDisplayDbs.Add(strLV);
                     }
                     else
@@ -538,24 +542,31 @@ namespace SMSQLUISnapIn
                     treeBkup.UpdateParentTree(tn, false);
                 }
                 // Only one warning is shown. The duplicate warning wins over the system-database
-                // warning, and either one skips the backup-set check below.
+                // warning, and the backup-set check below still runs for the databases that were added.
                 if (bAlreadyAdded)
                 {
                     MessageBox.Show("Databases that were already added will not be added again. \n", SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    return;
                 }
                 else if (bSysDbAdded)
                 {
                     MessageBox.Show("System databases or stream-based databases are not supported in federated backup so will not be added. \n", SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    return;
                 }
-                else
+                if (tnNewDbs.Count > 0)
                 {
                     //Need to check if the new DB selected belongs to same Instance and keep track of LSN
                     SmSqlInstances wSvr = new SmSqlInstances();
                     wSvr.wszHost = m_Agent.m_strServer;
-                    if (!SMSQLBackUpHelper.IsSelectedBackupSetsOK(ref wSvr, ref tnSelDbs, ref m_Provider.m_lVldList))
+                    List<TreeNode> tnChkDbs = new List<TreeNode>(tnNewDbs);
+                    if (!SMSQLBackUpHelper.IsSelectedBackupSetsOK(ref wSvr, ref tnChkDbs, ref m_Provider.m_lVldList))
+                    {
+                        for (int i = 0; i < tnNewDbs.Count; i++)
+                        {
+                            m_lstDBNodes.Remove(tnNewDbs[i]);
+                            m_lstDisplayDbs.Remove(tnNewGroupNodes[i].Text);
+                            tnNewGroupNodes[i].Remove();
+                        }
                         return;
+                    }
                 }
             }
             catch (Exception ex)
