@@ -662,8 +662,8 @@ namespace SMSQLUISnapIn
                 if (!bNoWarnPartialMirror)
                 {
                     string message = "Warning: Not all the LUNs that are selected for back up or verification are configured for SnapMirror replication.\n\nYou should configure SnapMirror replication for all the LUNs hosting SQL Server databases and the SnapManager SnapInfo directory.\n\nContinue?";
-                    if (MessageBox.Show(message, SMSQLResource.MSG_TITLE, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes) return true;
-                    return false;
+                    if (MessageBox.Show(message, SMSQLResource.MSG_TITLE, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
+                        return false;
                 }
             }
 
