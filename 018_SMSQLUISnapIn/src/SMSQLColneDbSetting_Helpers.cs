@@ -430,6 +430,16 @@ namespace SMSQLUISnapIn
 
         #region GetBackupGroup()
 
+        private static bool ContainsDbOfInstance(List<int> pDBGrp, List<int> pInstGrp, int nDBIndex, int nInstIndex)
+        {
+            for (int p = 0; p < pDBGrp.Count && p < pInstGrp.Count; p++)
+            {
+                if (pDBGrp[p] == nDBIndex && pInstGrp[p] == nInstIndex)
+                    return true;
+            }
+            return false;
+        }
+
         public static void GetBackupGroup(int nInstID, int nDBID,
             List<List<int>> pGroupList, List<List<int>> pGroupListInst,
             out List<int> pInstGrp, out List<int> pDBGrp)
@@ -443,8 +453,8 @@ namespace SMSQLUISnapIn
                 for (int k = pGroupList[j].Count, m = 0; m < k; m++)
                 {
                     // If nDBID is -1, every group that contains any database of instance nInstID
-                    // is gathered. A group is skipped when its first database index is already in
-                    // the result, which stops the same group being added once for each of its
+                    // is gathered. A group is skipped when its first database, with its instance,
+                    // is already in the result, which stops the same group being added once for each of its
                     // members.
                     if (nDBID == -1)
                     {
@@ -452,7 +462,7 @@ namespace SMSQLUISnapIn
                             && pGroupList[j].Count > 0)
                         {
                             int nDBIndex = pGroupList[j][0];
-                            if (!pDBGrp.Contains(nDBIndex))
+                            if (!ContainsDbOfInstance(pDBGrp, pInstGrp, nDBIndex, pGroupListInst[j][0]))
                             {
                                 pDBGrp.AddRange(pGroupList[j]);
                                 pInstGrp.AddRange(pGroupListInst[j]);
