@@ -961,14 +961,16 @@ namespace SMSQLUISnapIn
                 }
             }
 
-            // Three cases. Two unpaired disks form a new pair and take the next share-two id; for
+            // Three cases. Two unclassified disks form a new pair and take the next share-two id; for
             // example, with nLastShareTwoId 4 both disks get id 4 and the counter becomes 5. Two
             // disks already paired with each other are left alone. Any other mix sends both disks
             // to free layout.
             if (nIndex1 != -1 && nIndex2 != -1 &&
                 !pVldList.rgVLDInfo[nIndex1].bSMBshare && !pVldList.rgVLDInfo[nIndex2].bSMBshare)
             {
-                if (!pVldList.rgVLDInfo[nIndex1].bCanShareTwo && !pVldList.rgVLDInfo[nIndex2].bCanShareTwo)
+                if (!pVldList.rgVLDInfo[nIndex1].bCanShareTwo && !pVldList.rgVLDInfo[nIndex2].bCanShareTwo &&
+                    !pVldList.rgVLDInfo[nIndex1].bCanShareDb && !pVldList.rgVLDInfo[nIndex2].bCanShareDb &&
+                    !pVldList.rgVLDInfo[nIndex1].bFreeLayout && !pVldList.rgVLDInfo[nIndex2].bFreeLayout)
                 {
                     pVldList.rgVLDInfo[nIndex1].bCanShareTwo = true;
                     pVldList.rgVLDInfo[nIndex1].lAnotherPairShare2Index = (int)nIndex2;
