@@ -260,11 +260,13 @@ namespace SMSQLUISnapIn
                                                 "See the event log for more details.\n\n " +
                                                 "Please free some disk space and retry the operation.", ui32HResult);
                             SMSQLHResult.MsgBox(MessageBoxButtons.OK, MessageBoxIcon.Information, msg);
+                            return;
                         }
                         else if (ui32HResult == 0xC0040916)
                         {
                             strErrMsg = "Unable to proceed with SnapManager Configuration Wizard.";
                             SMSQLHResult.ReportCode(ui32HResult, strErrMsg);
+                            return;
                         }
                     }
                 }
@@ -601,7 +603,7 @@ namespace SMSQLUISnapIn
                                            CONTROL_FILE_SECTION.CF_SEC_GENERAL_SETTINGS|| this.ctrlConfigImpExp.m_eSection == CONTROL_FILE_SECTION.CF_SEC_ALL)
                     && this.ctrlConfigImpExp.m_commConfig.reportFolder != null)
                 {
-                    int hr = 0;
+                    int hr = 1;
                     string strServerName = null;
                     string strShareName = null;
                     bool bLocal = false;
@@ -624,7 +626,7 @@ namespace SMSQLUISnapIn
                                               SMSQLKeyStrings.SMSQL_SHARE_REMRAK,
                                               SMSQLKeyStrings.SMSQL_APP_NAME);
                     }
-                    if (hr == 0)
+                    if (hr == 1)
                     {
                         hr = SMHelper.SMHelper.SetReportFolderShare(strShareName,
                                                this.ctrlConfigImpExp.m_commConfig.reportFolder,
