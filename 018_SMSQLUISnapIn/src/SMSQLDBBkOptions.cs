@@ -129,6 +129,10 @@ namespace SMSQLUISnapIn
                 // The flag changes only when the naming dialog returns OK. Cancel keeps the
                 // previous value.
                 bUseRecentAdvanced = dlg.chkEnhNaming.Checked;
+                if (eventModified != null)
+                {
+                    eventModified();
+                }
             }
         }
     }
