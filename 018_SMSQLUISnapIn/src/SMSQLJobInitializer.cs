@@ -250,6 +250,8 @@ namespace SMSQLUISnapIn
                 ConstructPath(out strInstallPath);
                 string strCommand = string.Empty;
                 strCommand = GetStrcmdlet(false);
+                if (String.IsNullOrEmpty(strCommand))
+                    return false;
                 SMSQLScheduleDlg scheduleDlg = new SMSQLScheduleDlg(m_Agent);
                 scheduleDlg.SetSchedule(POWERSHELL, strCommand, strInstallPath, true, m_bVerify, m_nRetentLevel, m_bClusterAware);
 
@@ -269,6 +271,8 @@ namespace SMSQLUISnapIn
             try
             {
                 GetBackupInData();
+                if (m_pBkInfo == null)
+                    return string.Empty;
 
 
                 // Always set m_bClusterAware to false to fix SMSQL-6659.
@@ -1382,6 +1386,7 @@ namespace SMSQLUISnapIn
                             }
                             else
                             {
+                                m_pBkInfo = null;
                                 return;
                             }
                         }
@@ -1757,6 +1762,8 @@ namespace SMSQLUISnapIn
                 }
 
 
+                if (strCommand.EndsWith(", "))
+                    strCommand = strCommand.Substring(0, strCommand.Length - 2);
                 strCommand = strCommand + " -d ";
                 for (int i = 0; i < lstInstances.Count; i++)
                 {
@@ -1769,6 +1776,8 @@ namespace SMSQLUISnapIn
                             strCommand = strCommand + ", ";
                     }
                 }
+                if (strCommand.EndsWith(", "))
+                    strCommand = strCommand.Substring(0, strCommand.Length - 2);
             }
 
             if (m_lstNewSqlServerInstances.Count > 0)
@@ -1973,6 +1982,8 @@ namespace SMSQLUISnapIn
 
                 ConstructPath(out strInstallPath);
                 GetBackupInData();
+                if (m_pBkInfo == null)
+                    return false;
 
                 // Always set m_bClusterAware to false to fix SMSQL-6659.
                 m_bClusterAware = false;
@@ -1995,6 +2006,8 @@ namespace SMSQLUISnapIn
                 }
 
                 GetCloneParameters(ref strCommand, ref strCommandDel);
+                if (m_htNewDBs.Count != m_lstSelDBs.Count)
+                    return false;
 
                 SMSQLScheduleDlg scheduleDlg = new SMSQLScheduleDlg(m_Agent);
                 scheduleDlg.SetSchedule(POWERSHELL, strCommand, strInstallPath, true, m_bVerify,
