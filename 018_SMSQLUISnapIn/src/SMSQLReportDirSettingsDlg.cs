@@ -208,7 +208,7 @@ namespace SMSQLUISnapIn
                     }
                     if (bYes == false && uiErrorCode == SMSQLMessageCode.SMSQL_SUCCESS)
                     {
-                        int iStatus = 0;
+                        int iStatus = 1;
 
                         //create share on SnapManager host, with the computer name of the sql server in the remark section.
                         if (String.Compare(strSQLHost, m_Agent.m_strServer, true) != 0)
@@ -216,9 +216,9 @@ namespace SMSQLUISnapIn
                             iStatus = SMHelper.SMHelper.SetReportFolderShare(m_Agent.m_strServer, strFilePath.ToString(), true, SMSQLKeyStrings.SERVER_REPORT_FOLDER_SHARE, SMSQLKeyStrings.SMSQL_SHARE_REMRAK, SMSQLKeyStrings.SMSQL_APP_NAME);
                         }
 
-                        // A status of 0 from the first share lets the second share run; any other
+                        // A status of 1 from the first share lets the second share run; any other
                         // value skips it and falls through to the checks below.
-                        if (iStatus == 0)
+                        if (iStatus == 1)
                         {
                             //Create share on SMSQL service host, with the computer name of the sql server in the remark section.
                             iStatus = SMHelper.SMHelper.SetReportFolderShare(strSQLHost, strFilePath.ToString(), false, SMSQLKeyStrings.SERVER_REPORT_FOLDER_SHARE, SMSQLKeyStrings.SMSQL_SHARE_REMRAK, SMSQLKeyStrings.SMSQL_APP_NAME);
@@ -237,7 +237,7 @@ namespace SMSQLUISnapIn
                                 }
                             }
                         }
-                        if (iStatus == 1)
+                        if (iStatus == 1 && uiErrorCode == SMSQLMessageCode.SMSQL_SUCCESS)
                         {
                             // On success the text box shows the path without its trailing
                             // backslash, and then the dialog closes.
@@ -250,6 +250,13 @@ namespace SMSQLUISnapIn
                         {
                             // The OK button has DialogResult.OK, so resetting it to None keeps the
                             // dialog open after a sharing step returns 0.
+                            DialogResult = DialogResult.None;
+                        }
+                        else if (uiErrorCode != SMSQLMessageCode.SMSQL_SUCCESS)
+                        {
+                            strMessage = String.Format("Failed to set the SnapManager Report Directory path on the SQL server computer {0}.", strSQLHost);
+                            strMessage += "\n" + SMSQLHResult.GetErrorDescription(uiErrorCode);
+                            MessageBox.Show(strMessage, SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             DialogResult = DialogResult.None;
                         }
                     }
