@@ -260,9 +260,9 @@ namespace SMSQLUISnapIn
                     if (System.Windows.Forms.MessageBox.Show("Do you want to print all the selected reports using current print settings?\n", SMSQLResource.MSG_TITLE, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) != System.Windows.Forms.DialogResult.Yes)
                         return;
                     int yes = treeRp.CachedNodes.Count;
-                    // Each report is loaded into the shared browser and printed in turn. The loop
-                    // returns at the first node without a tag and at the first folder, so later
-                    // reports are not printed.
+                    // Each report is loaded into its own off-screen browser and printed once it
+                    // has loaded. The loop returns at the first node without a tag and at the
+                    // first folder, so later reports are not printed.
                     foreach (TreeNode node in treeRp.CachedNodes)
                     {
                         System.Windows.Forms.TreeNode selectedNode = node;
@@ -271,9 +271,9 @@ namespace SMSQLUISnapIn
                         string strPath = selectedNode.Tag as string;
                         if (Directory.Exists(strPath))
                             return;
-                        webBrowser.Url = new System.Uri(strPath);
-                        webBrowser.Navigate(strPath);
-                        webBrowser.Print();
+                        WebBrowser wbPrint = new WebBrowser();
+                        wbPrint.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(PrintLoadedReport);
+                        wbPrint.Url = new System.Uri(strPath);
                     }
                 }
             }
@@ -284,6 +284,22 @@ namespace SMSQLUISnapIn
             finally
             {
                 Cursor.Current = Cursors.Default;
+            }
+        }
+        private void PrintLoadedReport(object sender, WebBrowserDocumentCompletedEventArgs e)
+        {
+            WebBrowser wbPrint = (WebBrowser)sender;
+            try
+            {
+                wbPrint.Print();
+            }
+            catch (Exception ex)
+            {
+                System.Windows.Forms.MessageBox.Show("Failed to print the selected reports." + "\nDetails : " + ex.Message, SMSQLResource.MSG_TITLE, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
+            }
+            finally
+            {
+                wbPrint.Dispose();
             }
         }
         private void print_Triggered(object sender, ActionEventArgs e)
