@@ -24,7 +24,7 @@ namespace SMSQLUISnapIn
         /// and the restore record, then records the disk the file lands on. The restore record must
         /// have the same filegroup and file layout as pDb. Returns false only when the path is not
         /// on a known disk. If no file matches, the rename is skipped, but the disk is still
-        /// resolved and written to the log file at index cLogFiles, which is out of range.
+        /// resolved and added to the disk list, and no file record is updated.
         /// </summary>
         public static bool SetDBNewFilePath(ref SmLunList pVldList, ref SmSqlDatabase pDb, string strLogicalName, String strNewLogicalName, String strFilePath, ref SmSqlNewRestorePath pNewRstPath, ref List<String> lstDisk, ref String lunDisplay)
         {
@@ -89,7 +89,7 @@ namespace SMSQLUISnapIn
                 pDb.pFileGroup[fg].pDbFile[df].nDisk = nDiskNum;
                 pDb.pFileGroup[fg].pDbFile[df].wszDBDisk = strDiskName;
             }
-            else
+            else if (lg < pDb.cLogFiles)
             {
                 pDb.pLogFile[lg].nDisk = nDiskNum;
                 pDb.pLogFile[lg].wszDBDisk = strDiskName;
@@ -771,7 +771,7 @@ namespace SMSQLUISnapIn
         {
             String strDiskDrive = wszDisk;
             if (strDiskDrive.Length <= 3)
-                strDiskDrive += ":\\";
+                strDiskDrive = strDiskDrive.Substring(0, 1) + ":\\";
             int nDiskNum = SMSQLConfigHelper.VolumePathGetDriveNumber_UniqueID(ref strDiskDrive, ref pVldList, false);
 
             bool found = false;
