@@ -237,7 +237,12 @@ namespace SMSQLUISnapIn
             {
                 //
                 // For restore from a clone & restore from unmanaged backup neither provide the Clone action.
-                this.m_parentView.SelectionData.ActionsPaneItems.RemoveAt(2);
+                for (int i = this.m_parentView.SelectionData.ActionsPaneItems.Count - 1; i >= 0; i--)
+                {
+                    Microsoft.ManagementConsole.Action paneAction = this.m_parentView.SelectionData.ActionsPaneItems[i] as Microsoft.ManagementConsole.Action;
+                    if (paneAction != null && paneAction.DisplayName == SMSQLResource.W_CLONE)
+                        this.m_parentView.SelectionData.ActionsPaneItems.RemoveAt(i);
+                }
             }
             
         }
@@ -455,6 +460,7 @@ namespace SMSQLUISnapIn
 
 		public void DeleteBackup_handler(object sender,ActionEventArgs e )
 		{
+			bool bActiveSet = false;
 			try
 			{
 				//Check if any other operation is already active
@@ -462,8 +468,8 @@ namespace SMSQLUISnapIn
 				{
 					MessageBox.Show("Complete the existing operation before you start the operation.",
 						SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information );
-						// This return also runs the finally block, which clears the active flag
-						// even though this call never set it.
+						// This return also runs the finally block, which leaves the active flag
+						// alone because this call never set it.
 						return;
 				}
 				else
@@ -473,6 +479,7 @@ namespace SMSQLUISnapIn
 					try
 					{
 						SMSQLActiveOperations.SetActive(m_Provider.m_svrSMSQL.m_strServer);
+						bActiveSet = true;
 					}
 					catch(Exception treeex1)
 					{
@@ -594,7 +601,8 @@ namespace SMSQLUISnapIn
 				//Mark this plugin as inactive
 				try
 				{
-					SMSQLActiveOperations.SetInActive(m_Provider.m_svrSMSQL.m_strServer);
+					if (bActiveSet)
+						SMSQLActiveOperations.SetInActive(m_Provider.m_svrSMSQL.m_strServer);
 				}
 				catch(Exception treeex1)
 				{}
@@ -643,10 +651,10 @@ namespace SMSQLUISnapIn
 
 			// The first candidate file name uses only the first four characters of the database
 			// name, e.g. database "Sales01" gives "...__Sale..."; a name shorter than four
-			// characters throws here.
+			// characters is used whole.
 			wszSourcePath.AppendFormat(@"{0}__{1}{2}{3}", 
 				wszTimeStamp.Substring(1),
-				wszDbName.Substring(0, 4),
+				wszDbName.Length > 4 ? wszDbName.Substring(0, 4) : wszDbName,
 				szBkType,
 				SMSQLKeyStrings.DBBACKUP_FILE_EXTENSION);
 
@@ -748,6 +756,7 @@ namespace SMSQLUISnapIn
 
 		public void MgmtGroup_handler(object sender, ActionEventArgs e )
 		{
+			bool bActiveSet = false;
 			try
 			{
 				//Check if any other operation is already active
@@ -763,6 +772,7 @@ namespace SMSQLUISnapIn
 					try
 					{
 						SMSQLActiveOperations.SetActive(m_Provider.m_svrSMSQL.m_strServer);
+						bActiveSet = true;
 					}
 					catch(Exception treeex1)
 					{
@@ -882,7 +892,8 @@ namespace SMSQLUISnapIn
 				//Mark this plugin as inactive
 				try
 				{
-					SMSQLActiveOperations.SetInActive(m_Provider.m_svrSMSQL.m_strServer);
+					if (bActiveSet)
+						SMSQLActiveOperations.SetInActive(m_Provider.m_svrSMSQL.m_strServer);
 				}
 				catch(Exception treeex1)
 				{}
@@ -895,6 +906,7 @@ namespace SMSQLUISnapIn
 
 		public void MountAndAttachDb_handler(object sender, ActionEventArgs e)
 		{
+			bool bActiveSet = false;
 
 			try
 			{
@@ -912,6 +924,7 @@ namespace SMSQLUISnapIn
 					{
 						SMSQLActiveOperations.SetActive(m_Provider.m_svrSMSQL.m_strServer);
                     
+						bActiveSet = true;
 						bool remoteBackup = this.treeRestore.IsRemoteBackupToBeRestored();
 
 
@@ -934,7 +947,8 @@ namespace SMSQLUISnapIn
 				Cursor.Current = Cursors.Default;
 				try
 				{
-					SMSQLActiveOperations.SetInActive(m_Provider.m_svrSMSQL.m_strServer);
+					if (bActiveSet)
+						SMSQLActiveOperations.SetInActive(m_Provider.m_svrSMSQL.m_strServer);
 				}
 				catch(Exception treeex1)
 				{}
