@@ -163,21 +163,21 @@ namespace SMSQLUISnapIn
             DateTime X = new DateTime();
             DateTime Y = new DateTime();
 
-            X.AddHours(Convert.ToDouble(strTimeX.Substring(11, 2)));	//hour
-            X.AddMinutes(Convert.ToDouble(strTimeX.Substring(14, 2)));	//minutes
-            X.AddSeconds(Convert.ToDouble(strTimeX.Substring(17, 2)));	//second
-            X.AddYears(Convert.ToInt32(strTimeX.Substring(6, 4)) - 1900);	//year
-            X.AddDays(Convert.ToDouble(strTimeX.Substring(3, 2)));	//day
-            X.AddMonths(Convert.ToInt32(strTimeX.Substring(0, 2)) - 1);	//month
+            X = X.AddHours(Convert.ToDouble(strTimeX.Substring(11, 2)));	//hour
+            X = X.AddMinutes(Convert.ToDouble(strTimeX.Substring(14, 2)));	//minutes
+            X = X.AddSeconds(Convert.ToDouble(strTimeX.Substring(17, 2)));	//second
+            X = X.AddYears(Convert.ToInt32(strTimeX.Substring(6, 4)) - 1);	//year
+            X = X.AddMonths(Convert.ToInt32(strTimeX.Substring(0, 2)) - 1);	//month
+            X = X.AddDays(Convert.ToDouble(strTimeX.Substring(3, 2)) - 1);	//day
 
-            Y.AddHours(Convert.ToDouble(strTimeY.Substring(11, 2)));	//hour
-            Y.AddMinutes(Convert.ToDouble(strTimeY.Substring(14, 2)));	//minutes
-            Y.AddSeconds(Convert.ToDouble(strTimeY.Substring(17, 2)));	//second
-            Y.AddYears(Convert.ToInt32(strTimeY.Substring(6, 4)) - 1900);	//year
-            Y.AddDays(Convert.ToDouble(strTimeY.Substring(3, 2)));	//day
-            Y.AddMonths(Convert.ToInt32(strTimeY.Substring(0, 2)) - 1);	//month
+            Y = Y.AddHours(Convert.ToDouble(strTimeY.Substring(11, 2)));	//hour
+            Y = Y.AddMinutes(Convert.ToDouble(strTimeY.Substring(14, 2)));	//minutes
+            Y = Y.AddSeconds(Convert.ToDouble(strTimeY.Substring(17, 2)));	//second
+            Y = Y.AddYears(Convert.ToInt32(strTimeY.Substring(6, 4)) - 1);	//year
+            Y = Y.AddMonths(Convert.ToInt32(strTimeY.Substring(0, 2)) - 1);	//month
+            Y = Y.AddDays(Convert.ToDouble(strTimeY.Substring(3, 2)) - 1);	//day
 
-            if (X.Millisecond - Y.Millisecond >= 0)
+            if (X >= Y)
                 return true;
             else
                 return false;
@@ -243,7 +243,7 @@ namespace SMSQLUISnapIn
                                     Int32 endLogIndex = (int)pLogsByVdisk.pByVInstanceSet[j].pByVDbSet[k].cLogs;
                                     // The newest log for this database supplies the fork ID and
                                     // timestamp used by the permission check.
-                                    SmSqlDataSetBackup lastLogApplied = pLogsByVdisk.pByVInstanceSet[j].pByVDbSet[k].pByVLogSet[pLogByVDisk.pOneLog[i].nLogByVDiskStartIndex - 1];
+                                    SmSqlDataSetBackup lastLogApplied = (endLogIndex > 0) ? pLogsByVdisk.pByVInstanceSet[j].pByVDbSet[k].pByVLogSet[pLogByVDisk.pOneLog[i].nLogByVDiskStartIndex - 1] : null;
 
                                     // LSN based Verification.
                                     // Stop LSN Checking.
@@ -278,7 +278,7 @@ namespace SMSQLUISnapIn
                                         }
                                     }
 
-                                    if (!bStopLsnChk)
+                                    if (!bStopLsnChk && lastLogApplied != null)
                                     {
 
                                         string selLsnStr = string.Empty;
