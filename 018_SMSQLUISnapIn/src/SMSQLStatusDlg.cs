@@ -335,7 +335,7 @@ namespace SMSQLUISnapIn
                 string strText = string.Empty;
                 for (int i = 0; i < lines.Length; i++)
                 {
-                    strText += lines[i];
+                    strText += lines[i].Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
                     strText += System.Environment.NewLine;
                 }
 
@@ -350,7 +350,7 @@ namespace SMSQLUISnapIn
                 //Bug-878102 Invalid mark display in unicode format in browser window
                 doc.Write(string.Empty);
 
-                doc.Write(strText);
+                doc.Write("<pre>" + strText + "</pre>");
                 // Gives the browser 100 ms to take in the written content before the dialog opens.
                 Thread.Sleep(100);
 
