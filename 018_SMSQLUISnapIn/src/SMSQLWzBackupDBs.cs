@@ -150,8 +150,24 @@ namespace SMSQLUISnapIn
                 // picture.
                 this.tableRst.RowStyles[0].Height = 0;
             }
-            catch (Exception)
+            catch (Exception excp)
             {
+                // A wizard closed before the load finished has no window to report to.
+                if (this.IsDisposed || !this.IsHandleCreated)
+                    return;
+                lblPleaseWait.Visible = false;
+                pictureProgress.Visible = false;
+                if (m_bBackup == true)
+                {
+                    m_Wizard.btnNext.Enabled = true;
+                    m_Wizard.btnBack.Enabled = true;
+                }
+                else if (m_bReplica == true)
+                {
+                    m_RWizard.btnNext.Enabled = true;
+                    m_RWizard.btnBack.Enabled = true;
+                }
+                System.Windows.Forms.MessageBox.Show("Failed to load backup information. Details: " + excp.Message, SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
