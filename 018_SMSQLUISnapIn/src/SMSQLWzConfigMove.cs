@@ -779,6 +779,7 @@ namespace SMSQLUISnapIn
         /// </summary>
         void InitShareDisksList()
         {
+            m_nShareDisks.Clear();
             if (m_pOldMDbs != null)
             {
                 for (ulong ii = 0; ii < m_pOldMDbs.cShareDisks; ii++)
@@ -856,8 +857,8 @@ namespace SMSQLUISnapIn
                         SMSQLConfigHelper.CopySqlDatabaseStruct(ref m_pDBs, ref m_pNewSvr);
                     }
 
-                    // InitShareDisksList only appends, so calling InitializeControl again (Undo
-                    // All) can add duplicate ids to m_nShareDisks.
+                    // InitShareDisksList rebuilds m_nShareDisks from scratch, so calling
+                    // InitializeControl again (Undo All) adds no duplicate ids.
                     InitShareDisksList();
 
                     // use for result grid mouse click to determine the image width
@@ -3316,7 +3317,7 @@ namespace SMSQLUISnapIn
                         long lInstance_DB_Flags = (((long)iSvrs) << 24) | (((long)ii) << 8) | 0xFF;
 
                         SMSQLConfigHelper.SetUsedDisk(ref nDisks, nTemp, ref pVldList, lInstance_DB_Flags,
-                        pNewSvrs.pDbs[iSvrs].pDb[ii].bSystemDb, ref m_nLastShareTwoId, ii, iSvrs, ref m_Wizard.m_mapItemInfo);
+                        pNewSvrs.pDbs[iSvrs].pDb[ii].bSystemDb, ref m_nLastShareTwoId, iSvrs, ii, ref m_Wizard.m_mapItemInfo);
                     }
                 }
             }
