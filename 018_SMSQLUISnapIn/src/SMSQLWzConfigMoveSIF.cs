@@ -672,8 +672,8 @@ namespace SMSQLUISnapIn
                     {
                         wszDisk = null;
 
-                        // snapInfo in newServer is preferred over oldServer
-                        bDiskFound = SMSQLConfigHelper.GetDiskNameFromFilePath(ref m_pNewSvr.pDbs[nInstance].wszDefaultSIF,
+                        // the stored user snapInfo path is checked here
+                        bDiskFound = SMSQLConfigHelper.GetDiskNameFromFilePath(ref wzPageMove.m_pDBs.pDbs[nInstance].wszDefaultSIF,
                                             ref m_pVldList, ref wszDisk);
                         bDiskFound = SMSQLConfigHelper.IsLocalDisk(ref wszDisk, ref m_pVldList);
                     }
