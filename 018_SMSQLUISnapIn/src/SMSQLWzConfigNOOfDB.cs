@@ -115,6 +115,9 @@ namespace SMSQLUISnapIn
             {
                 // Copies the count into the server object owned by the move page, so later pages
                 // read the same value.
+                int nMaxDbJob;
+                if (int.TryParse(textDBs.Text, out nMaxDbJob))
+                    m_nMaxDbJob = nMaxDbJob;
                 m_Wizard.ctrlConfigMoveDB.m_pNewSvr.nMaxDbJob = m_nMaxDbJob;
                 SMWzPageMetadata mySelfInfo = Tag as SMWzPageMetadata;
                 SmSqlInstances pNewSvr = m_Wizard.ctrlConfigMoveDB.m_pNewSvr;
