@@ -505,10 +505,10 @@ namespace SMSQLUISnapIn
             int nNoItems = 0;
             TreeGridNode nodeToDelete = null;
 
-            // The row removed here is treeSQL's current selection, not necessarily nodeDB itself.
-            if (treeSQL.SelectedRows.Count > 0)
+            // The row removed here is nodeDB itself, whatever treeSQL's current selection is.
+            if (nodeDB != null)
             {
-                nodeToDelete = treeSQL.SelectedRows[0] as TreeGridNode;
+                nodeToDelete = nodeDB;
                 SMSQLConfigHelper.DeleteSelectedItemList(
                     ref treeSQL, ref nodeToDelete, ref bRemoved, false, ref nNoItems);
             }
