@@ -377,7 +377,9 @@ namespace SMSQLUISnapIn
             retVal = SMSQLConfigHelper.GetDiskNameFromFilePath(ref sSIFPath, ref m_pVldList, ref old_MntPt);
             if (retVal == false)
             {
-                retVal = SMSQLConfigHelper.GetVolumePathName(new StringBuilder(sSIFPath), new StringBuilder(old_MntPt), Convert.ToUInt32(SMSQLKeyStrings.MAX_PATH - 1));
+                StringBuilder sbMntPt = new StringBuilder(old_MntPt, Convert.ToInt32(SMSQLKeyStrings.MAX_PATH));
+                retVal = SMSQLConfigHelper.GetVolumePathName(new StringBuilder(sSIFPath), sbMntPt, Convert.ToUInt32(SMSQLKeyStrings.MAX_PATH - 1));
+                old_MntPt = sbMntPt.ToString();
             }
 
             // geticondecide starts as the old path and comes back as the path moved onto the
