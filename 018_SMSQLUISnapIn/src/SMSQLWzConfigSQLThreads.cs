@@ -186,7 +186,7 @@ namespace SMSQLUISnapIn
                     {
                         // Instances with no service name get text in both value columns;
                         // ActionNext and the edit and apply-all buttons parse these columns as
-                        // integers, so such rows make those conversions throw.
+                        // integers and pass over values that are not numbers.
                         lvi.SubItems.Add("Not running");
                         lvi.SubItems.Add("Not running");
                     }
@@ -200,12 +200,13 @@ namespace SMSQLUISnapIn
         {
             try
             {
-                for (int i = 0; i < m_pNewSvr.cInstances; ++i)
+                for (int i = 0; i < lvInstances.Items.Count; ++i)
                 {
-                    // Copies the displayed, possibly edited, values back by row position, assuming
-                    // row i matches pDbs[i]; a missing row or non-numeric text throws and lands in
-                    // the catch below.
-                    m_pNewSvr.pDbs[i].lNewMaxWorkThread = Convert.ToInt32(lvInstances.Items[i].SubItems[2].Text);
+                    // Copies the displayed, possibly edited, values back through each row's Tag
+                    // index into pDbs; rows whose value is not numeric are skipped.
+                    int nNewThreads;
+                    if (int.TryParse(lvInstances.Items[i].SubItems[2].Text, out nNewThreads))
+                        m_pNewSvr.pDbs[(int)lvInstances.Items[i].Tag].lNewMaxWorkThread = nNewThreads;
                 }
 
                 // Show the next page.
@@ -261,8 +262,12 @@ namespace SMSQLUISnapIn
                 return;
             SMSQLSQLThreadEditDlg dlg = new SMSQLSQLThreadEditDlg();
             dlg.m_strInstance = lvInstances.SelectedItems[0].Text;
-            dlg.m_nCurrThread = Convert.ToInt32(lvInstances.SelectedItems[0].SubItems[1].Text);
-            dlg.m_nNewThreads = Convert.ToInt32(lvInstances.SelectedItems[0].SubItems[2].Text);
+            int nCurrThread, nNewThreads;
+            if (!int.TryParse(lvInstances.SelectedItems[0].SubItems[1].Text, out nCurrThread)
+                || !int.TryParse(lvInstances.SelectedItems[0].SubItems[2].Text, out nNewThreads))
+                return;
+            dlg.m_nCurrThread = nCurrThread;
+            dlg.m_nNewThreads = nNewThreads;
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 lvInstances.SelectedItems[0].SubItems[2].Text = dlg.m_nNewThreads.ToString();
@@ -272,6 +277,9 @@ namespace SMSQLUISnapIn
         private void btnApplyAll_Click(object sender, EventArgs e)
         {
             if (lvInstances.SelectedItems.Count == 0)
+                return;
+            int nSelThreads;
+            if (!int.TryParse(lvInstances.SelectedItems[0].SubItems[2].Text, out nSelThreads))
                 return;
             for (int i = 0; i < lvInstances.Items.Count; ++i)
             {
