@@ -118,6 +118,8 @@ namespace SMSQLUISnapIn
                 // A disabled radio button could still carry a check from an earlier visit, which
                 // would send ActionNext down the group branch.
                 rdAGBackup.Checked = false;
+                if (!rdFederated.Checked)
+                    rdNoFederated.Checked = true;
 
                 // The marker check keeps the host note from being appended again each time the
                 // page is activated.
@@ -206,6 +208,7 @@ namespace SMSQLUISnapIn
                         // Choosing federated clears AgParameter so settings from an earlier group
                         // visit are not carried into a federated backup.
                         m_Wizard.m_BackupData.m_bFederated = true;
+                        m_Wizard.m_BackupData.m_bAGBackup = false;
                         m_Wizard.ctrlAvlGrpBackup.AgParameter = null;
                     }
                     else if (rdAGBackup.Checked == true)
