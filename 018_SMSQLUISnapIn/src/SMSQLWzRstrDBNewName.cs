@@ -168,7 +168,7 @@ namespace SMSQLUISnapIn
                     m_CWizard.m_RstData.m_strNewDbName      = txtNewDBName.Text.Trim();
                 
                 SMWzPageMetadata pageMetaData = Tag as SMWzPageMetadata;
-                if(pageMetaData.m_wzNext != null)
+                if(pageMetaData.m_wzNext != null && !m_bClone)
                 {
                     pageMetaData.m_panelCurrent.Visible = false;
                     m_smWz.ShowWizardPage(pageMetaData.m_wzNext);
@@ -214,7 +214,10 @@ namespace SMSQLUISnapIn
                             bDbNameAssigned = true;
                         }
                         m_CWizard.m_lstbNewCloneDbNameAssinged.Add(bDbNameAssigned);
-                        m_smWz.AddtoWizard(this, m_CWizard.ctrlRstrServer);
+                        if (pageMetaData.m_wzNext != null)
+                            m_smWz.ShowWizardPage(pageMetaData.m_wzNext);
+                        else
+                            m_smWz.AddtoWizard(this, m_CWizard.ctrlRstrServer);
                     }
                     else
                     {
