@@ -354,6 +354,7 @@ namespace SMSQLUISnapIn
                         MessageBox.Show("Please select a backup dataset for reseed.", SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information); 
                     else
                         MessageBox.Show("Please select a backup dataset for restore.", SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information); 
+                    return;
                 } 
                 
                 // Without a selected tree node there is no item data to copy, so the page does not
