@@ -170,6 +170,10 @@ namespace SMSQLUISnapIn
                 
                 // Loads the stored drive-letter or mount-point choice for this server before the
                 // user sees the page.
+                if (String.IsNullOrEmpty(strServer))
+                {
+                    strServer = System.Environment.MachineName;
+                }
                 DisplayTargetServerMountPointSetting(strServer);
                 m_CWizard.m_RstData.m_strOrigServer = strServer;
                 m_Agent.m_Data.m_strCloneInst = strServer;
