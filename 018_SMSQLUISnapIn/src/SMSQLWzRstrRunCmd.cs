@@ -231,6 +231,8 @@ namespace SMSQLUISnapIn
                         break;
 
                     default:
+                        this.m_RestoreData.m_RunCmdPre = runCmdPre;
+                        this.m_RestoreData.m_RunCmdPost = runCmdPost;
                         break;
                 }
 
@@ -273,8 +275,8 @@ namespace SMSQLUISnapIn
         }
 
         /// <summary>
-        /// Returns false only when the dialog is dismissed without OK, which keeps the wizard on
-        /// this page. Choosing No always succeeds and skips the dialog.
+        /// Returns false when the dialog is dismissed without OK or the chosen settings are not
+        /// valid, which keeps the wizard on this page. Choosing No always succeeds and skips the dialog.
         /// </summary>
         private bool PromptForRunCmdSettings()
         {
@@ -344,6 +346,7 @@ namespace SMSQLUISnapIn
                 {
                     MessageBox.Show("Please specify valid 'Run Command' settings or choose to not run a command with the current operation.", SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     this.m_bPromptForRunCmdSettings = true;
+                    return false;
                 }
             }
             catch (Exception exc)
