@@ -441,7 +441,7 @@ namespace SMSQLUISnapIn
                                         // A plain restore to a different host root asks for
                                         // confirmation. Any answer other than Yes stays on this
                                         // page. Cancel is treated the same as No.
-                                        if ((!m_bClone) && (m_RstData.m_bRestoreFromOtherServer))
+                                        if ((!m_bClone) && (!m_RstData.m_bRestoreFromOtherServer))
                                         {
                                             SmSqlSrvName srvNameNew = new SmSqlSrvName(m_RstData.m_strNewServer);
                                             SmSqlSrvName srvNameOld = new SmSqlSrvName(m_Agent.m_Data.m_strServerName);
@@ -646,12 +646,11 @@ namespace SMSQLUISnapIn
                 m_RstData.m_strNewServer = m_Agent.m_strInstance;
                 txtServer.Text = m_Agent.m_strInstance;
 
-                // Each row's target is reset to its own source instance. The virtual instance is
-                // used only where the source is blank.
+                // Each row's target is set to the virtual instance.
                 string tmpInstance;
                 for (int iLoop = 0; iLoop < lstDBs.Items.Count; iLoop++)
                 {
-                    tmpInstance = lstDBs.Items[iLoop].SubItems[1].Text;
+                    tmpInstance = m_Agent.m_strInstance;
                     if (string.IsNullOrEmpty(tmpInstance)) tmpInstance = m_Agent.m_strInstance;
                     lstDBs.Items[iLoop].SubItems[2].Text = tmpInstance;
                 }
