@@ -185,7 +185,7 @@ namespace SMSQLUISnapIn
                 // box.
                 SMSQLRestoreRecovery.BuildList(m_pVdiskSet, ref lstDatabaseRecovery);
             }
-            else
+            else if (m_bClone)
             {
                 String wszSIFDir = String.Empty;
                 SMSQLRestoreRecovery.BuildList(true, m_CWizard.m_lstDBNodes, ref lstDatabaseRecovery, ref wszSIFDir);
@@ -211,7 +211,7 @@ namespace SMSQLUISnapIn
                     }
                 }
             }
-            else
+            else if (m_bClone)
             {
                  // Replaces the clone wizard's array so its length matches m_nSelected;
                  // m_pbRecovery must be repointed at the new array or the radio and grid handlers
@@ -278,10 +278,9 @@ namespace SMSQLUISnapIn
             {
                 m_pbRecovery = m_pVdiskSet.pbRecovery;
             }
-            else
+            else if (m_bClone)
             {
-                // With no by-vdisk set this falls back to the clone wizard's array, so in restore
-                // mode m_CWizard must be set or this line throws.
+                // With no by-vdisk set a clone falls back to the clone wizard's array.
                 m_pbRecovery = m_CWizard.m_pbRecovery;
             }
         }
@@ -410,9 +409,10 @@ namespace SMSQLUISnapIn
 
                 SmSqlDataSetDatabases m_pByVdiskSet = null;
                 // In restore mode m_RstProvider must be set; if no instance is selected the page
-                // stays put and nothing is shown from here.
+                // stays put and its panel is shown again.
                 if (!m_RstProvider.GetSelectedDatasetInstance(SMSQLHResult.NotifyType.Restore, out m_pByVdiskSet))
                 {
+                    wzMetaData.m_panelCurrent.Visible = true;
                     return;
                 }
 
