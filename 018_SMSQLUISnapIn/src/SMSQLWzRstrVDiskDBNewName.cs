@@ -105,6 +105,12 @@ namespace SMSQLUISnapIn
                     txtOtherLocation.Hide();
                     btnOtherLocation.Hide();
                 }
+                else if (m_bReplica)
+                {
+                    m_pDataSet = m_RWizard.m_RstProvider.m_pDataSet;
+                    if (lstDBs.Items != null && (lstDBs.Items.Count <= 0))
+                        BuildDatabaseList();
+                }
                 else
                 {
                     m_pDataSet = m_Wizard.m_RstProvider.m_pDataSet;
