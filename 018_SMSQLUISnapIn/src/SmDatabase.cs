@@ -65,8 +65,17 @@ namespace SMSQLUISnapIn
         {
             try
             {
-                // A null operand throws here and the catch returns false, so even two null
-                // references compare unequal, and != then returns true.
+                // Two null references compare equal; a null and a non-null reference compare unequal.
+                if (ReferenceEquals(smDb, smDb1))
+                {
+                    return true;
+                }
+
+                if (ReferenceEquals(smDb, null) || ReferenceEquals(smDb1, null))
+                {
+                    return false;
+                }
+
                 if (smDb._database == null && smDb1._database == null)
                 {
                     return true;
