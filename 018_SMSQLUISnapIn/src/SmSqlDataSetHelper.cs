@@ -1023,6 +1023,7 @@ namespace SMSQLUISnapIn
                         // which is to be ignored from the conparison
                         if ((pSvrs.pDbs[lInst].pDb[lDb].bSameDisk_AllFiles ||
                              pSvrs.pDbs[lInst].pDb[lDb].bTwoDisks_AllFiles) &&
+                            nMultiDBsDiskID != -1 &&
                             pSvrs.pDbs[lInst].pDb[lDb].nMultiDBsDiskID == nMultiDBsDiskID)
                         {
                             continue;
