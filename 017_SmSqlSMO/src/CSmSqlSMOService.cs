@@ -611,7 +611,7 @@ namespace SmSqlSMO
             GetSQLServerInstance(strServer, ref strName, ref strComputerName, ref bDefaultInstance);
 
             pMgrComputer = m_pMgrComputer;
-            if (pMgrComputer == null)
+            if (pMgrComputer == null || String.Compare(pMgrComputer.Name, strComputerName, true) != 0)
             {
                 pMgrComputer = new ManagedComputer(strComputerName);
                 m_pMgrComputer = pMgrComputer;
