@@ -279,6 +279,7 @@ public class ServiceModelChannelFactory
 			// object.
 			wsFederationHttpBinding.ReliableSession.InactivityTimeout = wsFederationHttpBindingElement.ReliableSession.InactivityTimeout;
 			wsFederationHttpBinding.ReliableSession.Ordered = wsFederationHttpBindingElement.ReliableSession.Ordered;
+			wsFederationHttpBinding.ReliableSession.Enabled = wsFederationHttpBindingElement.ReliableSession.Enabled;
 		}
 
 		// Assign Reader Quotas setting
