@@ -2332,7 +2332,7 @@ namespace SMFW
 				foreach (SMVerificationJobEx j in runningJobs)
 				{
 					message = string.Format("                              JobType={0}, JobID={1}, JobState={2}, ThreadID={3}, ThreadState={4}, IsAlive={5}",
-						j.JobData.JobType, j.JobData.JobID, j.JobData.JobStatus, j.RunningThread.ManagedThreadId, j.RunningThread.ThreadState, j.RunningThread.IsAlive);
+						j.JobData.JobType, j.JobData.JobID, j.JobData.JobStatus, (j.RunningThread != null) ? (object)j.RunningThread.ManagedThreadId : "none", (j.RunningThread != null) ? (object)j.RunningThread.ThreadState : "none", (j.RunningThread != null) && j.RunningThread.IsAlive);
 					retVal.Add(message);
 				}
 
