@@ -79,6 +79,16 @@ namespace SmSqlSMO.Tests
         }
 
         [Fact]
+        public void ASysadminLoginWithFurtherServerRolesIsASystemAdmin()
+        {
+            string instance = Local(@"C:\SQLServer\MSSQLSERVER\instance.xml");
+            File.WriteAllText(instance, File.ReadAllText(instance).Replace("Roles=\"SysAdmin\"", "Roles=\"SysAdmin,DBCreator\""));
+            CSmSqlSMO smo = new CSmSqlSMO();
+            Assert.True(smo.GetServerInstance(m_server, null, null, true, 30));
+            Assert.True(smo.IsSystemAdmin());
+        }
+
+        [Fact]
         public void BacksUpAndRestoresADatabaseThroughAStreamFile()
         {
             string dataFile = Local(@"C:\SQLServer\MSSQLSERVER\SalesDB\SalesDB.mdf");
