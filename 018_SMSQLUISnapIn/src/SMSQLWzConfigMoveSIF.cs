@@ -388,14 +388,16 @@ namespace SMSQLUISnapIn
             // so we will do some checking.
             String SIFPathDisk = null;
             // The replacement needs the current disk name; when the path's disk is not in
-            // m_pVldList this lookup fails and SIFPathDisk stays null.
+            // m_pVldList the volume path is asked of the system instead.
             bool bDiskFound = SMSQLConfigHelper.GetDiskNameFromFilePath(ref m_pNewSvr.pDbs[lIndex].wszDefaultSIF,
                             ref m_pVldList, ref SIFPathDisk);
             if (bDiskFound == false)
             {
-                StringBuilder strvolumePathName = new StringBuilder();
+                StringBuilder strvolumePathName = new StringBuilder(SMSQLKeyStrings.SMSQL_MAX_PATH);
                 bool retHR = SMSQLConfigHelper.GetVolumePathName(new StringBuilder(m_pNewSvr.pDbs[lIndex].wszDefaultSIF),
                     strvolumePathName, Convert.ToUInt32(SMSQLKeyStrings.SMSQL_MAX_PATH - 1));
+                if (retHR)
+                    SIFPathDisk = strvolumePathName.ToString();
             }
 
             // Replacing the drive
