@@ -72,5 +72,21 @@ namespace SMSQLUISnapIn.Tests
             Assert.Equal("VM", root.m_lstChildren[0].m_strNodeName);
             Assert.StartsWith("VM_DB ", root.m_lstChildren[0].m_lstChildren[0].m_strNodeName);
         }
+
+        // The data protection page's check: a database outside any shared-disk set whose qtree
+        // another such database also uses.
+        [Fact]
+        public void QTreeOfTwoDatabasesOutsideASetCountsAsShared()
+        {
+            SmSqlDatabase[] dbs = new SmSqlDatabase[2];
+            for (int i = 0; i < 2; i++)
+            {
+                SmSqlFileGroup fg = new SmSqlFileGroup { cDbFiles = 1, pDbFile = new[] { new SmSqlDbLogFile { nQTree = 5 } } };
+                dbs[i] = new SmSqlDatabase { bSameDisk_AllFiles = true, nMultiDBsDiskID = -1, cFGs = 1, pFileGroup = new[] { fg }, pLogFile = new SmSqlDbLogFile[0] };
+            }
+            SmSqlInstances svrs = new SmSqlInstances { cInstances = 1, pDbs = new[] { new SmSqlDatabases { cDBs = 2, pDb = dbs } } };
+
+            Assert.True(SmSqlDataSetHelper.IsSingleQTreeUsedByOtherDatabases(5, -1, 0, 0, svrs));
+        }
     }
 }
