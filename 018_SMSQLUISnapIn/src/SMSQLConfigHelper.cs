@@ -1352,7 +1352,7 @@ namespace SMSQLUISnapIn
         /// <summary>
         /// Returns the unique disk id of the LUN whose name matches the path, or -1 if none
         /// matches. Paths of up to 3 characters are compared by their first letter only, so "E",
-        /// "E:" and "E:\" all match the entry "E". Longer paths must match a full mount-point name,
+        /// "E:" and "E:\" all match the entry "E" or "E:\". Longer paths must match a full mount-point name,
         /// case-insensitively. Without a LUN list, the drive number from the path is returned
         /// instead. bGetVolPath is not used.
         /// </summary>
@@ -1379,7 +1379,8 @@ namespace SMSQLUISnapIn
                 if (wszVolumePath.Length <= 3 )
                 {
                     wszPath = wszVolumePath.Substring(0,1);
-                    if ( wszPath.ToLower() != pVldList.rgVLDInfo[j].strVLD.ToLower())
+                    if ( wszPath.ToLower() != pVldList.rgVLDInfo[j].strVLD.ToLower() &&
+                        (wszPath + ":\\").ToLower() != pVldList.rgVLDInfo[j].strVLD.ToLower())
                     {
                         continue;
                     }
