@@ -129,5 +129,21 @@ namespace SMSQLUISnapIn.Tests
             Assert.Equal(2, nCount);
             Assert.Equal(1, nDbs);
         }
+
+        [Fact]
+        public void SharedDiskDatabaseWithoutLogBackupsGetsNoLogs()
+        {
+            string strLeaf = string.Empty;
+            SMSQLClientCommon.SmSqlSrvName.GetInstanceLeaf("HOST1", false, ref strLeaf);
+            SmSqlDataSetByVdisk set = new SmSqlDataSetByVdisk { cByVdiskDbs = 1, ppwszDbName = new[] { "Sales" }, ppwszInstance = new[] { "HOST1" },
+                pnLastLSN = new decimal[] { 100 }, ppwszLastRecoveryId = new string[1], pDbStatus = new EnumDbStatus[1], ReconciledForkId = new string[1] };
+            SmSqlDataSetByVdiskLogDb db = new SmSqlDataSetByVdiskLogDb { wszDbName = "Sales", cLogs = 0, pByVLogSet = new SmSqlDataSetBackup[0], bSortOnLSN = true };
+            SmSqlDataSetByVdiskLogs logs = new SmSqlDataSetByVdiskLogs { cByVInstance = 1,
+                pByVInstanceSet = new[] { new SmSqlDataSetByVdiskLogInstance { wszInstance = strLeaf, cByVDbs = 1, pByVDbSet = new[] { db } } } };
+
+            SmSqlRestoreLogByVdisk result = null;
+            Assert.True(SMSQLRestoreHelper.GetByVDiskLogBackupStartIndex(ref result, "", ref logs, ref set));
+            Assert.Equal(0, result.pOneLog[0].nLogByVDiskCount);
+        }
     }
 }
