@@ -775,13 +775,13 @@ namespace SMSQLPSSnapIn
 
 		/// <summary>
 		/// Records the disk's unique id in m_nShareDisks. Returns true when it was already present.
-		/// A name of 3 characters or fewer such as "E" is widened to "E:\" before lookup.
+		/// A name of 3 characters or fewer such as "E" or "E:\" is taken as the root "E:\" for lookup.
 		/// </summary>
 		static private bool AddToShareDiskArray(ref SmLunList pVldList, ref string wszDisk, ref List<int> m_nShareDisks)
 		{
 			string str = wszDisk;
 			if (str.Length <= 3)
-				str += ":\\";
+				str = str.Substring(0, 1) + ":\\";
 
 			int index = SMSQLConfigHelper.VolumePathGetDriveNumber_UniqueID(ref str, ref pVldList, false );
 			bool bFound = false;
