@@ -26,4 +26,15 @@ public class TranslateJobTests
         Assert.Contains("'HOST', '1', 'db1'", line);
         Assert.Contains(" –mgmt all", line);
     }
+
+    [Fact]
+    public void SwitchAfterVerifyLoginWithoutPasswordIsRead()
+    {
+        string[] oldJob = { @"C:\SM\SmSqlJob.exe", "-H", "HOST", "-I", "sa", "-S", "HOST", "-C", "1", "db1", "-D", "3" };
+
+        string line = new SMSQLTranslateJob(oldJob).Translate();
+
+        Assert.Contains("'HOST', '1', 'db1'", line);
+        Assert.Contains(" -RetainBackups 3", line);
+    }
 }
