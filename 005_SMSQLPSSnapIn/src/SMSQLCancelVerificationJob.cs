@@ -100,21 +100,6 @@ namespace SMSQLPSSnapIn
             string debugMessage;
             SMFW.SMConfiguration pSConfig = null;
 
-            //check for parameters
-            if (!m_cancelAllJobs)
-            {
-                // JobID is checked only when a single job is being cancelled. With -AllJobs the ID
-                // is ignored, so its default of 0 is accepted.
-                if (m_jobID <= 0)
-                {
-                    // The error is written first so it shows in the error stream with the JobID
-                    // parameter named. ThrowTerminatingError then stops the cmdlet before any
-                    // connection is opened.
-                    WriteError(new ErrorRecord(new ArgumentException("Invalid Job ID", "JobID"), "Invalid Job ID", ErrorCategory.InvalidArgument, this));
-                    ThrowTerminatingError(new ErrorRecord(new ArgumentException("Invalid Job ID"), "Invalid Job ID", ErrorCategory.InvalidArgument, this));
-                }
-            }
-
             // ValidateNotNullOrEmpty rejects an empty value that is passed in, so an empty field
             // here means -Server was not given. In that case the local host name is used.
             if (string.Empty == m_productionServer)
@@ -156,6 +141,21 @@ namespace SMSQLPSSnapIn
 
             string debugMessage;
             SMSQLJob[] canceledJobs = null;
+
+            //check for parameters
+            if (!m_cancelAllJobs)
+            {
+                // JobID is checked only when a single job is being cancelled. With -AllJobs the ID
+                // is ignored, so its default of 0 is accepted.
+                if (m_jobID <= 0)
+                {
+                    // The error is written first so it shows in the error stream with the JobID
+                    // parameter named. ThrowTerminatingError then stops the cmdlet before any
+                    // job is cancelled.
+                    WriteError(new ErrorRecord(new ArgumentException("Invalid Job ID", "JobID"), "Invalid Job ID", ErrorCategory.InvalidArgument, this));
+                    ThrowTerminatingError(new ErrorRecord(new ArgumentException("Invalid Job ID"), "Invalid Job ID", ErrorCategory.InvalidArgument, this));
+                }
+            }
 
             try
             {
