@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
+using GaldaLor.SnapManager.SMSQLServices;
 using SMSQLPSSnapIn;
 using Xunit;
 
@@ -62,5 +63,19 @@ public class SnapInTests
         Assert.StartsWith("new-backup –svr 'H' -d  'H\\I', '2', 'db1', 'db2'", line);
         Assert.Contains(" -RetainBackups 7", line);
         Assert.Contains(" –mgmt standard", line);
+    }
+
+    [Fact]
+    public void BackupJobLineNamesThePreCommandErrorHandling()
+    {
+        var job = new SMSQLBackup();
+        job.Server = "H";
+        job.PreCommand = true;
+        job.PreCommandHost = "H";
+        job.PreCommandPath = @"C:\pre.cmd";
+        job.PreCommandErrors = new[] { EnumHandleCmdError.ContinueOnError };
+
+        string value = job.ConvertToString().Split(new[] { " -precmderrors '" }, StringSplitOptions.None)[1].Split('\'')[0];
+        Assert.Equal(EnumHandleCmdError.ContinueOnError, (EnumHandleCmdError)Enum.Parse(typeof(EnumHandleCmdError), value));
     }
 }
