@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 using GaldaLor.SnapManager.SMSQLServices;
@@ -77,5 +78,18 @@ public class SnapInTests
 
         string value = job.ConvertToString().Split(new[] { " -precmderrors '" }, StringSplitOptions.None)[1].Split('\'')[0];
         Assert.Equal(EnumHandleCmdError.ContinueOnError, (EnumHandleCmdError)Enum.Parse(typeof(EnumHandleCmdError), value));
+    }
+
+    [Fact]
+    public void ExportConfigKeepsTheExistingControlFileWhenItsInputIsRefused()
+    {
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+        File.WriteAllText(file, "<old/>");
+        var export = new SMSQLConfigExport { Server = "H", ControlFilePath = file, Section = new[] { "nosuchsection" } };
+
+        Assert.False(export.ValidateInput(out List<string> log));
+
+        Assert.Equal("<old/>", File.ReadAllText(file));
+        File.Delete(file);
     }
 }
