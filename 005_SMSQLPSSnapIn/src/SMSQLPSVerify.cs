@@ -1058,6 +1058,7 @@ namespace SMSQLPSSnapIn
                             strLog.Add("The VerifyOnDestVolumes input parameter is not valid.");
                             strLog.Add("Valid Expression: Comma separated list of SourceFiler:SourceVolume:DestinationFiler:DestinationVolume");
                             bRet = false;
+                            continue;
                         }
                         this.m_overrideUserSelectedDestVolumeList.pListSrcDestVolumes[i] = new SMFW.SmwSrcDestVolume();
                         this.m_overrideUserSelectedDestVolumeList.pListSrcDestVolumes[i].strSrcFiler = strFilerVolume[0];
@@ -1077,6 +1078,10 @@ namespace SMSQLPSSnapIn
                 {
                     bRet = false;
                 }
+            }
+            catch (PipelineStoppedException)
+            {
+                throw;
             }
             catch (Exception excep)
             {
