@@ -6,8 +6,8 @@ using SMSQLClientCommon;
 namespace SMSQLPSSnapIn
 {
     /// <summary>
-    /// SupportsShouldProcess is declared, but ProcessRecord never calls ShouldProcess, so -WhatIf
-    /// does not stop the restore.
+    /// SupportsShouldProcess is declared: the restore that ProcessRecord runs asks ShouldProcess
+    /// through this cmdlet, so -WhatIf stops the restore.
     /// </summary>
     [Cmdlet("reseed", "backup", SupportsShouldProcess = true)]
 

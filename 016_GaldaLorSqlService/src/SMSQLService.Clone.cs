@@ -27,7 +27,7 @@ namespace GaldaLor.SnapManager.SMSQLServices
     }
 
     /// <summary>
-    /// Clones (issue 8): a backup set's snapshots mounted and attached under a new name, detached
+    /// Clones: a backup set's snapshots mounted and attached under a new name, detached
     /// and dismounted again by delete-clone, split from their snapshot by split-clone. The clones
     /// are kept in clones.xml in the service's data folder.
     /// </summary>

@@ -12,7 +12,7 @@ using Microsoft.SqlServer.Management.Smo;
 namespace GaldaLor.SnapManager.SMSQLServices
 {
     /// <summary>
-    /// Restore (issue 8): a backup set's snapshots are restored in place, or mounted and copied
+    /// Restore: a backup set's snapshots are restored in place, or mounted and copied
     /// to a new database name and path, or mounted and attached as a clone; then the chosen log
     /// backups are applied. Backup sets are read from the SnapInfo directory (SMSQLSnapInfo).
     /// </summary>
