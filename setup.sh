@@ -11,11 +11,11 @@ stubs/Smo/make-instance.sh "$@" || true
 
 # The client keys' install path, where scheduled tasks find the job launcher, and the service's
 # AppID key, where Run As keeps its account. The key names are the code's own constants.
-csharp -r:012_SMSQLClientCommon/bin/Debug/SMSQLClientCommon.dll -r:018_SMSQLUISnapIn/bin/Debug/SMSQLUISnapIn.dll -e "
+csharp -r:SMSQLClientCommon/bin/Debug/SMSQLClientCommon.dll -r:SMSQLUISnapIn/bin/Debug/SMSQLUISnapIn.dll -e "
 foreach (string key in new string[] { SMSQLClientCommon.SMSQLKeyStringsBase.CLIENT_KEY, SMSQLUISnapIn.SMSQLKeyStrings.CLIENT_KEY })
-    Microsoft.Win32.Registry.LocalMachine.CreateSubKey(key).SetValue(SMSQLClientCommon.SMSQLKeyStringsBase.SMSQL_INSTALL_PATH, \"$top/014_SMSQLJobLauncher/bin/Debug/\");
+    Microsoft.Win32.Registry.LocalMachine.CreateSubKey(key).SetValue(SMSQLClientCommon.SMSQLKeyStringsBase.SMSQL_INSTALL_PATH, \"$top/SMSQLJobLauncher/bin/Debug/\");
 Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(\"APPID\\\\\" + SMSQLUISnapIn.SMSQLKeyStrings.SMSQLSVRV_APP_GUID).Close();"
 
 # The PowerShell snap-in, under the names the launcher, the console and the upgrade tool add it by.
-mono stubs/System.Management.Automation/Host/bin/Debug/PSHost.exe -register 005_SMSQLPSSnapIn/bin/Debug/SMSQLPSSnapIn.dll \
+mono stubs/System.Management.Automation/Host/bin/Debug/PSHost.exe -register SMSQLPSSnapIn/bin/Debug/SMSQLPSSnapIn.dll \
     GaldaLor.SnapManager.SQL.PS.Admin smsqlshell.psc1 smeshell.psc1

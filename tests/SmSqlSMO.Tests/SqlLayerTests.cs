@@ -9,7 +9,7 @@ using Xunit;
 namespace SmSqlSMO.Tests
 {
     /// <summary>
-    /// The SQL layer's jobs through 017's own classes, on a SQL Server stand-in instance that the
+    /// The SQL layer's jobs through SmSqlSMO's own classes, on a SQL Server stand-in instance that the
     /// setup script creates in a fresh drives folder for each test.
     /// </summary>
     public class SqlLayerTests : IDisposable
