@@ -145,7 +145,7 @@ namespace SMSQLPSSnapIn
         /// <param name="m_PSRstrData"></param>
         /// <param name="m_RestoreIn"></param>
         /// <param name="m_RstrAgent"></param>
-        private void GetSetInputDataForRecoverDatabaseMode(ref SMSQLPSRestoreData m_PSRstrData, ref SmSqlRestoreDbIn m_RestoreIn, ref SMSQLPSAgent m_RstrAgent)
+        private bool GetSetInputDataForRecoverDatabaseMode(ref SMSQLPSRestoreData m_PSRstrData, ref SmSqlRestoreDbIn m_RestoreIn, ref SMSQLPSAgent m_RstrAgent)
         {
             // A single value, or none, applies to every database. More than one value is matched
             // to the databases by position.
@@ -186,7 +186,7 @@ namespace SMSQLPSSnapIn
             }
             // This runs after the flags are assigned so that explicit and defaulted values are
             // both checked against standby mode.
-            CheckNoRecoverySpecifiedInStandbyMode();
+            return CheckNoRecoverySpecifiedInStandbyMode();
         }
 
         private bool GetSetInputDataForFindBackupToRestore(ref SMSQLPSRestoreData m_PSRstrData, ref SmSqlRestoreDbIn m_RestoreIn, ref SMSQLPSAgent m_RstrAgent)
@@ -284,8 +284,7 @@ namespace SMSQLPSSnapIn
             }
 
             // recover or defer recovery
-            GetSetInputDataForRecoverDatabaseMode(ref m_PSRstrData, ref m_RestoreIn, ref m_RstrAgent);
-            if (!String.IsNullOrEmpty(this.StandbyPath) && m_RestoreDbs.Any(db => db.bRecoverDb))
+            if (!GetSetInputDataForRecoverDatabaseMode(ref m_PSRstrData, ref m_RestoreIn, ref m_RstrAgent))
             {
                 return false;
             }
