@@ -647,12 +647,9 @@ namespace SMSQLUISnapIn
                 txtServer.Text = m_Agent.m_strInstance;
 
                 // Each row's target is set to the virtual instance.
-                string tmpInstance;
                 for (int iLoop = 0; iLoop < lstDBs.Items.Count; iLoop++)
                 {
-                    tmpInstance = m_Agent.m_strInstance;
-                    if (string.IsNullOrEmpty(tmpInstance)) tmpInstance = m_Agent.m_strInstance;
-                    lstDBs.Items[iLoop].SubItems[2].Text = tmpInstance;
+                    lstDBs.Items[iLoop].SubItems[2].Text = m_Agent.m_strInstance;
                 }
                 return true;
             }
