@@ -133,16 +133,7 @@ namespace SMSQLUISnapIn
                 // re-enabled in either case.
                 lblPleaseWait.Visible = false;
                 // Enable the wizard button
-                if (m_bBackup == true)
-                {
-                    m_Wizard.btnNext.Enabled = true;
-                    m_Wizard.btnBack.Enabled = true;
-                }
-                else if (m_bReplica == true)
-                {
-                    m_RWizard.btnNext.Enabled = true;
-                    m_RWizard.btnBack.Enabled = true;
-                }
+                EnableWizardButtons();
 
                 splitContainerRoot.Visible = true;
                 pictureProgress.Visible = false;
@@ -157,17 +148,23 @@ namespace SMSQLUISnapIn
                     return;
                 lblPleaseWait.Visible = false;
                 pictureProgress.Visible = false;
-                if (m_bBackup == true)
-                {
-                    m_Wizard.btnNext.Enabled = true;
-                    m_Wizard.btnBack.Enabled = true;
-                }
-                else if (m_bReplica == true)
-                {
-                    m_RWizard.btnNext.Enabled = true;
-                    m_RWizard.btnBack.Enabled = true;
-                }
+                EnableWizardButtons();
                 System.Windows.Forms.MessageBox.Show("Failed to load backup information. Details: " + excp.Message, SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>Enables the wizard buttons that the load disabled.</summary>
+        private void EnableWizardButtons()
+        {
+            if (m_bBackup == true)
+            {
+                m_Wizard.btnNext.Enabled = true;
+                m_Wizard.btnBack.Enabled = true;
+            }
+            else if (m_bReplica == true)
+            {
+                m_RWizard.btnNext.Enabled = true;
+                m_RWizard.btnBack.Enabled = true;
             }
         }
 
