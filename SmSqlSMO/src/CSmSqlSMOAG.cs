@@ -289,9 +289,8 @@ namespace SmSqlSMO
                             if (GetAGDatabaseByName(ref wszDBName, ref pAGDb))
                             {
                                 // Up to five join attempts with a 4 s wait before each, so up to
-                                // about 20 s. Refresh picks up state the primary has changed. Each
-                                // failure is ignored, and true is returned even if all five
-                                // attempts fail.
+                                // about 20 s. Refresh picks up state the primary has changed. A
+                                // failure is retried; the fifth one is passed on.
                                 for (Int32 i = 0; i <= 4; i++)
                                 {
                                     try
@@ -303,6 +302,8 @@ namespace SmSqlSMO
                                     }
                                     catch (Exception)
                                     {
+                                        if (i == 4)
+                                            throw;
                                     }
                                 }
                                 return true;

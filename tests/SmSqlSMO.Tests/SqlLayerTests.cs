@@ -150,5 +150,19 @@ namespace SmSqlSMO.Tests
             Assert.Contains("Database 'SalseDB' does not exist", backup.GetLastSMOError());
             Assert.Equal(backup.GetLastSMOError(), m_messages[m_messages.Count - 1]);
         }
+
+        [Fact]
+        public void JoiningADatabaseToAGroupOnASecondaryFailsWhenNoAttemptSucceeds()
+        {
+            // SalesDB here is online, not restored WITH NORECOVERY, so it cannot join.
+            Directory.CreateDirectory(Local(@"C:\SQLServer\availability-groups"));
+            File.WriteAllText(Local(@"C:\SQLServer\availability-groups\AG1.xml"), "<AvailabilityGroup Name='AG1' PrimaryReplicaServerName='OTHER'>"
+                + "<Replica Name='OTHER' /><Replica Name='" + m_server + "' /><Database Name='SalesDB' JoinedReplicas='OTHER' /></AvailabilityGroup>");
+            CSmSqlSMOAG smo = new CSmSqlSMOAG(30);
+            Assert.True(smo.ConnectSqlInstance(m_server, null, null, true, 30));
+            string database = "SalesDB", group = "AG1";
+
+            Assert.ThrowsAny<Exception>(() => smo.AddDatabaseToAG(ref database, ref group));
+        }
     }
 }
