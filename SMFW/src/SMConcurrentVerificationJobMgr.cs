@@ -3247,7 +3247,7 @@ namespace SMFW
 			return (false);
 		}
 
-		protected void SetRunningJobFinished(int jobID, SMJobStatus jobStatus)
+		protected void SetRunningJobFinished(int jobID, string backupServer, SMJobStatus jobStatus)
 		{
 			string methodName = null;
 			SMVerificationJobEx job = null;
@@ -3293,7 +3293,7 @@ namespace SMFW
 							for (int i = 0; i < m_runningVerificationJobs.Count; i++)
 							{
 								runningJob = m_runningVerificationJobs[i];
-								if (runningJob.JobData.JobID == jobID)
+								if (runningJob.JobData.JobID == jobID && String.Compare(runningJob.JobData.ProductionSnapManagerServer, backupServer, true) == 0)
 								{
 									// Each running job holds one slot of the pool semaphore, so
 									// that slot is given back only when the job is found here. If
@@ -3562,7 +3562,7 @@ namespace SMFW
 
 				// The job is moved to the finished list first, so that parent bookkeeping and the
 				// dispatcher see the freed slot.
-				SetRunningJobFinished(job.JobData.JobID, jobStatus);
+				SetRunningJobFinished(job.JobData.JobID, job.JobData.ProductionSnapManagerServer, jobStatus);
 
 				OnParentJobStatusChanged(job.JobData);
 

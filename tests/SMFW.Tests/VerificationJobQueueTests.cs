@@ -15,9 +15,9 @@ public class VerificationJobQueueTests : IDisposable
         public readonly ManualResetEvent Started = new ManualResetEvent(false);
         readonly List<int> m_startOrder;
 
-        public GatedJob(int jobID, List<int> startOrder)
+        public GatedJob(int jobID, List<int> startOrder, string server = "SRV")
             : base(new SMJob { JobID = jobID, JobType = SMJobType.SM_BACKUP_DEFERRED_INTEGRITY_VERIFICATION,
-                ProductionSnapManagerServer = "SRV", ProductionServerHost = Dns.GetHostName() }, null, null)
+                ProductionSnapManagerServer = server, ProductionServerHost = Dns.GetHostName() }, null, null)
         {
             m_startOrder = startOrder;
         }
@@ -142,5 +142,38 @@ public class VerificationJobQueueTests : IDisposable
         Assert.True(m_mgr.SetRestoreInProgress(null, new IntPtr(2), SMRestoreAction.SMRESTORE_ACTION_NONE, null));
         Assert.True(m_mgr.IsRunningRestore);
         Assert.Throws<Exception>(() => m_mgr.SetFullBackupInProgress(null, new IntPtr(3)));
+    }
+
+    [Fact]
+    public void AJobThatFinishesLeavesTheRunningJobOfTheSameIdFromAnotherServerRunning()
+    {
+        string key = m_key + "-2";
+        using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key))
+        {
+            k.SetValue("MaxConcurrentRunningJobs", 2, RegistryValueKind.DWord);
+        }
+        JobMgr mgr = new JobMgr();
+        SMJobQueue queue = new SMJobQueue(10);
+        mgr.Initialize(key, queue, new NoEvents());
+        try
+        {
+            GatedJob a = new GatedJob(1, m_startOrder, "SRV1"), b = new GatedJob(1, m_startOrder, "SRV2");
+            queue.Enqueue(a);
+            Assert.True(a.Started.WaitOne(10000));
+            queue.Enqueue(b);
+            Assert.True(b.Started.WaitOne(10000));
+
+            b.Gate.Set();
+            WaitFor(() => b.JobData.JobStatus == SMJobStatus.SM_STATUS_SUCCEEDED);
+            Thread.Sleep(300);
+
+            Assert.Equal(new[] { "SRV1" }, Array.ConvertAll(mgr.GetJobs(SMJobStatus.SM_STATUS_RUNNING), j => j.ProductionSnapManagerServer));
+            a.Gate.Set();
+        }
+        finally
+        {
+            mgr.Shutdown();
+            Registry.LocalMachine.DeleteSubKeyTree(key, false);
+        }
     }
 }
