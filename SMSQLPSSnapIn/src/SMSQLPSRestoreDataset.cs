@@ -366,8 +366,8 @@ namespace SMSQLPSSnapIn
         }
 
         /// <summary>
-        /// Unlike the overload above, this passes find.strHost to the service and not the resolved
-        /// strDsHost. pDatabase is assigned only after a fresh load, not on the early returns.
+        /// Like the overload above, this passes the resolved host strDsHost to the service.
+        /// pDatabase is assigned only after a fresh load, not on the early returns.
         /// </summary>
         public void LoadDatabaseBackups(ref SmSqlRestoreDatasetCursor cursor, ref SmSqlFindRestoreDataset find, ref SmSqlDataSetInstances pRestoreDatasets, ref SmSqlDataSetDatabase pDatabase)
         {
@@ -404,7 +404,7 @@ namespace SMSQLPSSnapIn
                     m_agent.m_PSPrvdr.restore.GetOneDbDataSets(
 	                    pRestoreDatasets.pDBsSet[cursor.rdsetIdx].wszServer,
 	                    pRestoreDatasets.pDBsSet[cursor.rdsetIdx].bByVdisk,
-	                    find.strHost,
+	                    strDsHost,
 	                    ref pRestoreDatasets.pDBsSet[cursor.rdsetIdx].pDbSet[cursor.dbIdx],
 	                    false,
                         strAutoShareName,
