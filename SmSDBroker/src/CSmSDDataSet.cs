@@ -3691,7 +3691,7 @@ namespace SmSDBroker
         /// Finds the given backup version on the mirror target node by node name,
         /// case-insensitively, using the list-backup iterator. The first match on each page is
         /// reported, and later entries on that page are skipped. nRemoteBackupID is reset to 0 here
-        /// and is not assigned from a match. transferStatus is not assigned by this method.
+        /// and set to the id of each match. transferStatus is not assigned by this method.
         /// </summary>
         public bool DatasetGetRemoteBackupID2(
             String strDataSet,
@@ -3822,6 +3822,7 @@ namespace SmSDBroker
 
                             // Print debug info
 
+                            nRemoteBackupID = pBackupInfo.BackupId;
                             strOptionString = string.Format("Backup ID: {0}", pBackupInfo.BackupId);
                             NotifyClientEvent(strOptionString);
                             strOptionString = string.Format("Backup Node Name: {0}", pBackupInfo.NodeName);
