@@ -412,11 +412,12 @@ namespace SmSqlSMO
                                 m_pRestore.KeepReplication = false;
                         }
 
-                        // Point-in-time applies only to the log marked for it. A value set here
-                        // stays on the reused Restore for later calls, because it is never
-                        // cleared.
+                        // Point-in-time applies only to the log marked for it; any other call
+                        // clears a value left on the reused Restore.
                         if (bPointInTimeLast == true && strPointInTime != null && strPointInTime.Length > 1)
                             m_pRestore.ToPointInTime = strPointInTime;
+                        else
+                            m_pRestore.ToPointInTime = null;
 
                         m_pRestore.PercentCompleteNotification = 5;
                         // Removing the handler before adding it keeps exactly one subscription on
@@ -478,6 +479,7 @@ namespace SmSqlSMO
                         m_pRestore.Devices.AddDevice(strBackupFile, DeviceType.File);
                         m_pRestore.ReplaceDatabase = bForceRestore;
                         m_pRestore.Action = RestoreActionType.Database;
+                        m_pRestore.ToPointInTime = null;
 
                         if (strStandbyFile != null && strStandbyFile.Length >= 2)
                             m_pRestore.StandbyFile = strStandbyFile;
