@@ -129,15 +129,20 @@ namespace SMSQLUISnapIn
             }
 
             List<string> lstDbs = new List<string>();
+            // A second Next (after a failed check, or after Back) counts the tree again from zero.
+            m_lstGroupDBNodes.Clear();
+            m_cDBs = 0;
+            m_cInstances = 0;
+            m_MaxGrpID = -1;
             
             // Walks the federated root, which Load always adds first. Each child is a "groupN"
-            // node whose children are database entries, so every entry is listed with its group,
-            // for example "Sales [SQL01] -- group2".
+            // node whose children are database entries, so every entry is listed as its text, for
+            // example "Sales [SQL01]".
             for (int i=0; i < treeGroup.Nodes[0].Nodes.Count; i++)
             {
                 foreach (TreeNode node in treeGroup.Nodes[0].Nodes[i].Nodes)
                 {
-                    lstDbs.Add(node.Text +" -- "+ node.Parent.Text);
+                    lstDbs.Add(node.Text);
                     m_lstGroupDBNodes.Add(node);
                     m_cDBs++;
                 }               
@@ -261,8 +266,8 @@ namespace SMSQLUISnapIn
                     }
                 }
 
-                // The display list is replaced with the flat list built above, so later duplicate
-                // checks compare against entries in their "-- groupN" form.
+                // The display list is replaced with the flat list built above, in the same
+                // "dbname [parent text]" form that the duplicate checks and removal look up.
                 m_lstDisplayDbs = lstDbs;
                 m_Wizard.m_BackupData.m_MaxGrpID = m_MaxGrpID;
             }
@@ -569,6 +574,8 @@ namespace SMSQLUISnapIn
 
                 bool bDbReDup = false;
                 bool bSystem = false;
+                List<TreeNode> lstNewDbs = new List<TreeNode>();
+                List<TreeNode> lstNewGroupNodes = new List<TreeNode>();
 
                 foreach (TreeNode node in checkedNodes)
                 {
@@ -607,7 +614,8 @@ namespace SMSQLUISnapIn
                             if (!m_lstDisplayDbs.Contains(strDbViewName))
                             {
                                 m_lstDBNodes.Add(node);
-                                treeGroup.SelectedNode.Nodes.Add(strDbViewName);
+                                lstNewDbs.Add(node);
+                                lstNewGroupNodes.Add(treeGroup.SelectedNode.Nodes.Add(strDbViewName));
                                 m_lstDisplayDbs.Add(strDbViewName);
                             }
                             else
@@ -622,18 +630,15 @@ namespace SMSQLUISnapIn
                     }
                 }
 
-                // The duplicate and system-database warnings return before the per-host check, so
-                // that check runs only when every checked database was accepted.
+                // Only one warning is shown, the duplicate one first. The per-host check below still
+                // runs for the databases that were added.
                 if (bDbReDup == true)
                 {
                     MessageBox.Show("Databases that were already added will not be added again. \n", SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    return;
                 }
-
-                if (bSystem == true)
+                else if (bSystem == true)
                 {
                     MessageBox.Show("System databases or stream-based databases are not supported in federated backup so will not be added. \n", SMSQLResource.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    return;
                 }
 
 
@@ -641,8 +646,15 @@ namespace SMSQLUISnapIn
                 SmSqlInstances pSvr = new SmSqlInstances();
                 pSvr.wszHost = m_Agent.m_strServer;
 
-                if (SMSQLBackUpHelper.IsSelectedBackupSetsOK(ref pSvr, ref checkedNodes, ref m_Provider.m_lVldList) == false)
+                if (SMSQLBackUpHelper.IsSelectedBackupSetsOK(ref pSvr, ref lstNewDbs, ref m_Provider.m_lVldList) == false)
                 {
+                    // A rejected selection is taken out of the group tree and the lists again.
+                    for (int i = 0; i < lstNewDbs.Count; i++)
+                    {
+                        m_lstDBNodes.Remove(lstNewDbs[i]);
+                        m_lstDisplayDbs.Remove(lstNewGroupNodes[i].Text);
+                        lstNewGroupNodes[i].Remove();
+                    }
                     return;
                 }
 
