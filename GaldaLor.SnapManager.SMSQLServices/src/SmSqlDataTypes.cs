@@ -755,6 +755,12 @@ namespace GaldaLor.SnapManager.SMSQLServices
            return (0 != bkStartDate ?
                    DateTime.FromOADate(bkStartDate) : DateTime.MinValue);
        }
+
+       /// <summary>A member-wise copy, so one view of a backup can select its own remote copy.</summary>
+       public SmSqlDataSetBackup Copy()
+       {
+           return (SmSqlDataSetBackup)MemberwiseClone();
+       }
     }
 
     [Serializable]

@@ -104,12 +104,11 @@ namespace SMSQLUISnapIn
                                     }
 
                                     nodeBackupArch.m_strType = strRemoteNodeType;
-                                    // All copies share the same setBackup object, so
-                                    // nSelRemoteBackup ends up as the last index by the time the
-                                    // loop is done; anything reading it later sees that value, not
-                                    // the one set for this copy.
-                                    setBackup.nSelRemoteBackup = i;
-                                    nodeBackupArch.m_Data["DATA"] = setBackup;
+                                    // Each copy gets its own backup object, which selects this
+                                    // secondary copy.
+                                    SmSqlDataSetBackup setBackupArch = setBackup.Copy();
+                                    setBackupArch.nSelRemoteBackup = i;
+                                    nodeBackupArch.m_Data["DATA"] = setBackupArch;
 
                                     string volumelist = string.Empty;
                                     // Builds "system:volume" pairs joined by commas with no
