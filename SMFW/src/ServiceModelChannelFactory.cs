@@ -73,9 +73,10 @@ public class ServiceModelChannelFactory
 		// Null is the failure result. Callers get null when the endpoint is unknown or when any
 		// step below throws.
 		System.ServiceModel.DuplexChannelFactory<TChannel> duplexChannelFactory = null;
-		// This stays null when the binding name matches none of the branches below, or when the
-		// named binding configuration is not found. The factory is then still constructed, with a
-		// null binding.
+		// An endpoint that names no binding configuration gets its binding type's defaults. This
+		// stays null when the binding name matches none of the branches below, or when the named
+		// binding configuration is not found. The factory is then still constructed, with a null
+		// binding.
 		Binding binding = null;
 		try
 		{
@@ -98,6 +99,10 @@ public class ServiceModelChannelFactory
 						AssignBindingSettings(basicHttpBinding, basicHttpBindingElement);
 						binding = basicHttpBinding;
 					}
+					else if (String.IsNullOrEmpty(endpointElement.BindingConfiguration))
+					{
+						binding = new BasicHttpBinding();
+					}
 				}
 				else if (endpointElement.Binding.ToLower() == "wshttpbinding")
 				{
@@ -109,6 +114,10 @@ public class ServiceModelChannelFactory
 						wsHttpBinding = new WSHttpBinding();
 						AssignBindingSettings(wsHttpBinding, wsHttpBindingElement);
 						binding = wsHttpBinding;
+					}
+					else if (String.IsNullOrEmpty(endpointElement.BindingConfiguration))
+					{
+						binding = new WSHttpBinding();
 					}
 				}
 				else if (endpointElement.Binding.ToLower() == "wsdualhttpbinding")
@@ -122,6 +131,10 @@ public class ServiceModelChannelFactory
 						AssignBindingSettings(wsDualHttpBinding, wsDualHttpBindingElement);
 						binding = wsDualHttpBinding;
 					}
+					else if (String.IsNullOrEmpty(endpointElement.BindingConfiguration))
+					{
+						binding = new WSDualHttpBinding();
+					}
 				}
 				else if (endpointElement.Binding.ToLower() == "wsfederationhttpbinding")
 				{
@@ -134,6 +147,10 @@ public class ServiceModelChannelFactory
 						AssignBindingSettings(wsFederationHttpBinding, wsFederationHttpBindingElement);
 						binding = wsFederationHttpBinding;
 					}
+					else if (String.IsNullOrEmpty(endpointElement.BindingConfiguration))
+					{
+						binding = new WSFederationHttpBinding();
+					}
 				}
 				else if (endpointElement.Binding.ToLower() == "nettcpbinding")
 				{
@@ -145,6 +162,10 @@ public class ServiceModelChannelFactory
 						netTcpBinding = new NetTcpBinding();
 						AssignBindingSettings(netTcpBinding, netTcpBindingElement);
 						binding = netTcpBinding;
+					}
+					else if (String.IsNullOrEmpty(endpointElement.BindingConfiguration))
+					{
+						binding = new NetTcpBinding();
 					}
 				}
 
