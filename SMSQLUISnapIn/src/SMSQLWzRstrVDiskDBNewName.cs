@@ -389,8 +389,8 @@ namespace SMSQLUISnapIn
                     }
                 }
 
-                // With no next page recorded yet, the target server page is added. That branch
-                // reads m_Wizard's page for every mode except clone, including replica.
+                // With no next page recorded yet, the target server page is added; the replica
+                // wizard has none and goes on to its verification settings page.
                 SMUIBaseLib.SMWzPageMetadata smWzNav = this.Tag as SMUIBaseLib.SMWzPageMetadata;
                 if (smWzNav.m_wzNext != null)
                 {
@@ -402,6 +402,8 @@ namespace SMSQLUISnapIn
                     smWzNav.m_panelCurrent.Visible = false;
                     if (m_bClone)
                         m_smWz.AddtoWizard(this, m_CWizard.ctrlTargetServer);
+                    else if (m_bReplica)
+                        m_smWz.AddtoWizard(this, m_RWizard.ctrlVerificationSettings);
                     else
                         m_smWz.AddtoWizard(this, m_Wizard.ctrlTargetServer);
                 }
