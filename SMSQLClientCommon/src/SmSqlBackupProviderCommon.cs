@@ -32,7 +32,7 @@ namespace SMSQLClientCommon
                     switch (pDb.pVolume[0].eLunType)
                     {
                         case EnumLunType.LSU_VMDK:
-                            sDbPreamble = "VLD";
+                            sDbPreamble = "VMDK";
                             break;
 
 						case EnumLunType.LSU_STANDARD:
@@ -40,7 +40,7 @@ namespace SMSQLClientCommon
 							break;
 
 						case EnumLunType.LSU_VIRTUAL_DISK:
-							sDbPreamble = "VMDK";
+							sDbPreamble = "VLD";
 							break;
 
 						case EnumLunType.LSU_SMB_SHARE:

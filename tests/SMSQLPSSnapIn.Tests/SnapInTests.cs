@@ -92,4 +92,20 @@ public class SnapInTests
         Assert.Equal("<old/>", File.ReadAllText(file));
         File.Delete(file);
     }
+
+    [Fact]
+    public void ADatabaseOnAVmdkDiskOrAVirtualDiskIsShownWithItsOwnDiskType()
+    {
+        foreach (EnumLunType type in new[] { EnumLunType.LSU_VMDK, EnumLunType.LSU_VIRTUAL_DISK })
+        {
+            SmSqlDatabase db = new SmSqlDatabase { wszDbName = "SalesDB", bSameDisk_AllFiles = true, cVolume = 1,
+                pVolume = new[] { new SmVolumeInfo { eLunType = type } },
+                pFileGroup = new[] { new SmSqlFileGroup { pDbFile = new[] { new SmSqlDbLogFile { wszDBDisk = "F" } } } } };
+
+            SMSQLClientCommon.SmSqlBackupProviderCommon.GetDatabaseDisplayStatus(new SmSqlDatabases(), db, out bool bad, out string status);
+
+            Assert.False(bad);
+            Assert.Equal(type == EnumLunType.LSU_VMDK ? "VMDK F:" : "VLD F:", status);
+        }
+    }
 }
