@@ -20,6 +20,7 @@ namespace SMSQLUISnapIn
             this.btnChooseSnapMirror = new System.Windows.Forms.Button();
             this.gbChooseSnapMirror = new System.Windows.Forms.GroupBox();
             this.lblChooseSnapMirror = new System.Windows.Forms.Label();
+            this.buttonHelp = new System.Windows.Forms.Button();
             this.gbChooseSnapMirror.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -50,6 +51,16 @@ namespace SMSQLUISnapIn
             this.lblChooseSnapMirror.Size = new System.Drawing.Size(346, 23);
             this.lblChooseSnapMirror.TabIndex = 0;
             this.lblChooseSnapMirror.Text = "Choose SnapMirror and SnapVault Destination Volumes to be used for verification:";
+            // 
+            // buttonHelp
+            // 
+            this.buttonHelp.Location = new System.Drawing.Point(348, 185);
+            this.buttonHelp.Name = "buttonHelp";
+            this.buttonHelp.Size = new System.Drawing.Size(75, 23);
+            this.buttonHelp.TabIndex = 1;
+            this.buttonHelp.Text = "Help";
+            this.buttonHelp.UseVisualStyleBackColor = true;
+            this.buttonHelp.Click += new System.EventHandler(this.buttonHelp_Click);
             // 
             // SMSQLAccessLUN
             // 
