@@ -79,10 +79,7 @@ namespace SMSQLUISnapIn
         protected SMSQLAgent m_Agent;
         protected SMUIBaseLib.SMWzPageMetadata m_Tag;
 
-        /// <summary>
-        /// The only constructor is private, so no class outside this type can derive from it.
-        /// </summary>
-        private SMWizardPage(SMSQLAgent sqlAgent, SMUIBaseLib.SMWzPageMetadata PageMetadata)
+        protected SMWizardPage(SMSQLAgent sqlAgent, SMUIBaseLib.SMWzPageMetadata PageMetadata)
         {
             m_Agent = sqlAgent;
             m_Tag = PageMetadata;
